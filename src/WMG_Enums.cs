@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public static class WMG_Enums
+{
+	public enum labelTypes
+	{
+		/// <summary>
+		/// None is 0, the default for an unset field.
+		/// </summary>
+		None,
+		Labels_Only,
+		Labels_Percents,
+		Labels_Values,
+		Labels_Values_Percents,
+		Values_Only,
+		Percents_Only,
+		Values_Percents
+	};
+}

@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 namespace Game {
-public class GameEngine
+public partial class GameEngine
 {
 	public enum DRAW_OBJ    {
 		DRAW_PICTURE = 0,

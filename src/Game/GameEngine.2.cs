@@ -1,4 +1,3 @@
-using Game.Scripts;
 using System;
 using System.Collections;
 using UnityEngine;

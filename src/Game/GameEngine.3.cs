@@ -1,6 +1,5 @@
 using System.IO;
 using UnityEngine;
-using DG.Tweening;
 using System.Runtime.Serialization.Formatters.Binary;
 
 namespace Game

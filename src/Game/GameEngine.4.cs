@@ -1,8 +1,6 @@
 using UnityEngine;
 using System;
 using System.Text;
-using DG.Tweening;
-using Ookii.Dialogs;
 
 using GameExtern;
 

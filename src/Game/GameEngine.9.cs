@@ -1,9 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
-using Games.Utils;
 using UnityEngine;
 using UnityEngine.UI;
-using DG.Tweening;
 using System.IO;
 
 namespace Game

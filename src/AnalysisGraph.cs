@@ -2,7 +2,7 @@ using UnityEngine;
 using System;
 using Game;
 using GameExtern;
-using GameRes;
+using static GameRes;
 
 /// <summary>
 /// Draws the evaluation graph as dot nodes linked by red lines under graphDotsObj. It tracks one

@@ -258,7 +258,7 @@ public class ControlButton_Root : KeyEventHandler
             if (Global.Is2PGame()
                 && Global.IsVSController()
                 && ret == 2 
-                && (nController != GameEngine.MM_GetTurn_1P2P() + 1))
+                && (nController != (int)GameEngine.MM_GetTurn_1P2P() + 1))
                 return;
  
             Debug.Log("KeyPressed VS2P : 2P=" + Global.Is2PGame() + ", status=" + ret + ", controller=" + nController + ", turn=" + GameEngine.MM_GetTurn_1P2P());

@@ -2,8 +2,6 @@ using System.Collections;
 using UnityEngine;
 
 using Game;
-using DNF;
-using PS.InputDeviceManage;
 
 ///《道場メニューのスクリプト》
 

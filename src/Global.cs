@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using System.Runtime.CompilerServices;
 using System.IO;
-using Game.GameEngine;
+using static Game.GameEngine;
 
 public class Global
 {

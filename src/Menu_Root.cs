@@ -1,5 +1,4 @@
 using System.Collections;
-using DG.Tweening;
 using Game;
 using UnityEngine;
 
@@ -337,7 +336,7 @@ public class Menu_Root : KeyEventHandler, MessageControlEvent
 		}
 		else if (((Texture)menuBtns[1].GetComponent<UITexture>().mainTexture).name.Equals("I1_menuBtn_2"))
 		{
-			MessageControl.OnShowWindow(Game.GameEngine.IDS_CONFIRM_TORYO_GAME, 0, 1002, this, -1, isHighlight: true);
+			MessageControl.OnShowWindow(Game.GameEngine.IDS_CONFIRM_TORYO_GAME, 0, 1002, this, -1, true);
 		}
 		else if (((Texture)menuBtns[1].GetComponent<UITexture>().mainTexture).name.Equals("I1_menuBtn_8"))
 		{
@@ -433,7 +432,7 @@ public class Menu_Root : KeyEventHandler, MessageControlEvent
 			menuBtns[i].GetComponent<UITexture>().alpha = 1f;
 		}
 		yield return 0;
-		SettingWnd.Instance.OnShowWindow(bInGame: false);
+		SettingWnd.Instance.OnShowWindow(false);
 		DeActiveMenu();
 	}
 

@@ -103,12 +103,12 @@ public class OpenPanelManager : KeyEventHandler
     {
     }
 
-    public override void OnKeyPress(KeyEventHandler.KEYS key, int nController)
+    public override void OnKeyPress(KEYS key, int nController)
     {
         switch (key)
         {
-            case KeyEventHandler.KEYS.UP:
-            case KeyEventHandler.KEYS.ALT_UP:    /* Up */
+            case KEYS.UP:
+            case KEYS.ALT_UP:    /* Up */
                 SoundManager.m_pYomiSound.PlaySE(GameEngine.WSD_SE_SYOGI_CURSOR);
                 selectedBtnFocus--;
 
@@ -133,8 +133,8 @@ public class OpenPanelManager : KeyEventHandler
                 }
 
                 break;
-            case KeyEventHandler.KEYS.DOWN:
-            case KeyEventHandler.KEYS.ALT_DOWN:     /* Down */
+            case KEYS.DOWN:
+            case KEYS.ALT_DOWN:     /* Down */
                 SoundManager.m_pYomiSound.PlaySE(GameEngine.WSD_SE_SYOGI_CURSOR);
                 selectedBtnFocus++;
 
@@ -152,18 +152,18 @@ public class OpenPanelManager : KeyEventHandler
                     OnCommand("ArrowDown");
                 }
                 break;
-            case KeyEventHandler.KEYS.R:   
+            case KEYS.R:   
                 OnCommand("ArrowDown");
                 break;
-            case KeyEventHandler.KEYS.L:  
+            case KEYS.L:  
                 OnCommand("ArrowUp");
                 break;
-            case KeyEventHandler.KEYS.B:
-            case KeyEventHandler.KEYS.ALT_B:     /* Cancel */
+            case KEYS.B:
+            case KEYS.ALT_B:     /* Cancel */
                 OnCommand("btnB");
                 break;
-            case KeyEventHandler.KEYS.A:
-            case KeyEventHandler.KEYS.ALT_A:     /* Select */
+            case KEYS.A:
+            case KEYS.ALT_A:     /* Select */
                 OnCommand("btnSelect");
                 break;
         }

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.Collections;
 using Game;
-using www.Welmelio.Com.Unity;
 /// <summary>
 /// Partner picker. The selection is an index from 0 to 5. pairButton holds 7 character buttons and,
 /// at index CHARA_BTN_COUNT, the focus marker, so it needs 8 entries.

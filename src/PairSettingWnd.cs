@@ -1,10 +1,8 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Ookii.Dialogs;
 using System;
 
-using www.Welmelio.Com.Unity;
 /// <summary>
 /// Partner selection screen for pair matches. Every command is ignored until isEnableKey is set,
 /// and PairCharTab sets it through EnableKey only when no paused match is waiting.

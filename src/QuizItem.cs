@@ -1,5 +1,4 @@
 using UnityEngine;
-using Consts;
 
 public class QuizItem : MonoBehaviour {
     private bool m_bEnable = false;

@@ -144,14 +144,14 @@ public class SchoolMenuWnd : KeyEventHandler
 		if (Global.g_userInfo.GetRoom1Flag() == 0)
 		{
 			base.transform.Find("CR_Mswin_root/CR_Mswin_text").GetComponent<UILabel>().text = sz_room_explain[0];
-			m_btnMenus[1].GetComponent<SchoolMenuItem>().SetEnable(enable: false);
-			m_btnMenus[2].GetComponent<SchoolMenuItem>().SetEnable(enable: false);
+			m_btnMenus[1].GetComponent<SchoolMenuItem>().SetEnable(false);
+			m_btnMenus[2].GetComponent<SchoolMenuItem>().SetEnable(false);
 		}
 		else
 		{
 			base.transform.Find("CR_Mswin_root/CR_Mswin_text").GetComponent<UILabel>().text = sz_room_explain[1];
-			m_btnMenus[1].GetComponent<SchoolMenuItem>().SetEnable(enable: true);
-			m_btnMenus[2].GetComponent<SchoolMenuItem>().SetEnable(enable: true);
+			m_btnMenus[1].GetComponent<SchoolMenuItem>().SetEnable(true);
+			m_btnMenus[2].GetComponent<SchoolMenuItem>().SetEnable(true);
 		}
 	}
 
@@ -238,7 +238,7 @@ public class SchoolMenuWnd : KeyEventHandler
 			// Under the lock every unfocused slot is disabled again after paging.
 			if (Global.g_userInfo.GetRoom1Flag() == 0)
 			{
-				m_btnMenus[i].GetComponent<SchoolMenuItem>().SetEnable(enable: false);
+				m_btnMenus[i].GetComponent<SchoolMenuItem>().SetEnable(false);
 			}
 		}
 		SetPageButtonText(m_nPageIndex);

@@ -347,7 +347,7 @@ public class SettingWnd : KeyEventHandler, MessageControlEvent
                     //ゲーム画面開いてなかったら戻る
                     if (!GameRes.g_GameRes.gameObject.transform.GetChild(0).gameObject.activeSelf)
                     {
-                        ShogiWndMgr.Instance.SwitchWindow(ShogiWndMgr.APP_WND_ID.APP_WND_GAME, ShogiWndMgr.APP_WND_ID.APP_WND_OPENING);
+                        ShogiWndMgr.Instance.SwitchWindow((int)ShogiWndMgr.APP_WND_ID.APP_WND_GAME, (int)ShogiWndMgr.APP_WND_ID.APP_WND_OPENING);
                     }
                     else
                     {
@@ -377,7 +377,7 @@ public class SettingWnd : KeyEventHandler, MessageControlEvent
                     //ゲーム画面開いてなかったら戻る
                     if (!GameRes.g_GameRes.gameObject.transform.GetChild(0).gameObject.activeSelf)
                     {
-                        ShogiWndMgr.Instance.SwitchWindow(ShogiWndMgr.APP_WND_ID.APP_WND_GAME, ShogiWndMgr.APP_WND_ID.APP_WND_OPENING);
+                        ShogiWndMgr.Instance.SwitchWindow((int)ShogiWndMgr.APP_WND_ID.APP_WND_GAME, (int)ShogiWndMgr.APP_WND_ID.APP_WND_OPENING);
                     }
                     else
                     {

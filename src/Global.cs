@@ -2595,6 +2595,11 @@ public class Global
     /// </summary>
     public static byte g_byRandLevelId = 0;
 
+    // Index 0 of the have-time, byo-yomi and consideration-count settings means none (GetHaveTime, GetBoyomi).
+    public enum TIME_LEVEL { TIME_NOLIMIT }
+    public enum BOYOMI_LEVEL { BOYOMI_NO }
+    public enum DPTIME_TYPE { DPTIME_NOUSE }
+
     /// <summary>
     /// Bits 0 and 1 mark new or continued, 2 and 3 mark CPU or 2P, and 4 to 6 mark editor-type
     /// modes. Special modes add one high bit on top of the CPU bit. Example: GAME_MODE_RATING = 4 +

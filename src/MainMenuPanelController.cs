@@ -12,6 +12,9 @@ public class MainMenuPanelController : MonoBehaviour {
 
     public bool isEnableKey;		//キーイベントの可否
 
+    // Window ids (ShogiWndMgr.APP_WND_ID) of the seven menu buttons, the title and the resumed game.
+    public enum MENU_WINDOW_ID { SETUP = 4, GAME_LEVEL_SELECT = 7, OPERATION = 14, GAME_SITUATION = 6, EXTERNAL_CONTROL_CLASS = 8, TOWRITER = 15, GAME_RECORD = 9, TITLE = 2, KIFU = 19 }
+
     public GameObject dispTitleBG_1;
     public GameObject menuBtnRoot;
     public GameObject[] menuBtns;

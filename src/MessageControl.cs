@@ -7,6 +7,8 @@ using System.Collections;
 /// </summary>
 public class MessageControl : KeyEventHandler {
     public static MessageControl ME;
+    // msgType values: 0 two buttons (yes, no), 1 one button, 2 three buttons.
+    public enum PRESET_INDEX { YESNO, OK, YESNOCANCEL }
 
     private bool isEnableKey;
     private int g_bRootIndex;

@@ -43,7 +43,14 @@ public class ShogiWndMgr : MonoBehaviour, MessageControlEvent
 		APP_WND_GAME,
 		APP_WND_TEST,
 		APP_WND_SAVE,
-		APP_WND_LOAD
+		APP_WND_LOAD,
+		APP_WND_OPENING = APP_WND_MAINMENU
+	}
+
+	public enum ShogiWindow
+	{
+		GAME_WND = 19,
+		PAIRSETTING_WND = 14
 	}
 
 	/// <summary>

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using System.Runtime.CompilerServices;
 using System.IO;
-using Game.GameEngine;
+using static Game.GameEngine;
 
 public class Global
 {
@@ -2594,6 +2594,11 @@ public class Global
     /// it reaches a multiple of 10.
     /// </summary>
     public static byte g_byRandLevelId = 0;
+
+    // Index 0 of the have-time, byo-yomi and consideration-count settings means none (GetHaveTime, GetBoyomi).
+    public enum TIME_LEVEL { TIME_NOLIMIT }
+    public enum BOYOMI_LEVEL { BOYOMI_NO }
+    public enum DPTIME_TYPE { DPTIME_NOUSE }
 
     /// <summary>
     /// Bits 0 and 1 mark new or continued, 2 and 3 mark CPU or 2P, and 4 to 6 mark editor-type

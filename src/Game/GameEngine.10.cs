@@ -237,11 +237,20 @@ public partial class GameEngine
     public enum TimeReplay
     {
 	    /// <summary>
-	    /// Starts at 1, so 0 is not a member.
+	    /// The replay and think timers start at 1; None (0) names no timer.
 	    /// </summary>
+	    None = 0,
 	    TM_AUTOPLAY = 1,
 	    TM_AUTOBACK,
-	    TM_THINK
+	    TM_THINK,
+	    TV_AUTO_REPLAY,
+	    REPLAY_GAME_MODE,
+	    TIMER_START,
+	    ReachMaxMove,
+	    TimerID,
+	    ID_TIMER_GAMETIME,
+	    ePair,
+	    TR_GAME
     };
 
     public enum YomiageSound

@@ -455,7 +455,7 @@ namespace Game
                 m_sKifuStrings.Clear();
                 m_sKifuStrings.Add(IDS_KIFU_START);
                 DeleteItem(-1);
-                AddMove("", "", IDS_KIFU_START, "", 3);
+                AddMove("", "", IDS_KIFU_START, "", 3, "", "", 0, 0, 0);
                 if (bMove == true)
                 {
                     SetKifuCursorPos(0);

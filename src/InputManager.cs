@@ -29,7 +29,7 @@ public class InputManager : MonoBehaviour
 
 	/// <summary>
 	/// The default bindings, in SystemPad order: face buttons as SwitchButtonClickManager maps them
-	/// (D A, S B, W X, A Y, Q L, E R), arrows, and Return, Escape and the keypad arrows as the
+	/// (D A, S B, W X, A Y, Q L, E R), arrows, and Return, Escape and I, K, J, L as the
 	/// second bindings.
 	/// </summary>
 	public void LoadPadConfig()
@@ -37,8 +37,8 @@ public class InputManager : MonoBehaviour
 		padConfig.Pad = new KeyCode[]
 		{
 			KeyCode.D, KeyCode.Return, KeyCode.S, KeyCode.Escape, KeyCode.W, KeyCode.A,
-			KeyCode.UpArrow, KeyCode.Keypad8, KeyCode.DownArrow, KeyCode.Keypad2,
-			KeyCode.LeftArrow, KeyCode.Keypad4, KeyCode.RightArrow, KeyCode.Keypad6, KeyCode.Q, KeyCode.E
+			KeyCode.UpArrow, KeyCode.I, KeyCode.DownArrow, KeyCode.K,
+			KeyCode.LeftArrow, KeyCode.J, KeyCode.RightArrow, KeyCode.L, KeyCode.Q, KeyCode.E
 		};
 	}
 }

@@ -16,9 +16,9 @@ public class WMG_Link : MonoBehaviour
     // Puts the link midway between its nodes, turned along the line, as wide as the nodes are apart.
     public void Reposition()
     {
-        Transform space = transform.parent != null ? transform.parent : transform;
-        Vector3 a = space.InverseTransformPoint(fromNode.transform.position);
-        Vector3 b = space.InverseTransformPoint(toNode.transform.position);
+        Transform space = transform.parent;
+        Vector3 a = space != null ? space.InverseTransformPoint(fromNode.transform.position) : fromNode.transform.position;
+        Vector3 b = space != null ? space.InverseTransformPoint(toNode.transform.position) : toNode.transform.position;
         Vector3 d = b - a;
         transform.localPosition = (a + b) * 0.5f;
         transform.localEulerAngles = new Vector3(0, 0, Mathf.Rad2Deg * (float)System.Math.Atan2(d.y, d.x));

@@ -69,7 +69,12 @@ namespace UnityEngine
         public static void Log(object message) { Console.WriteLine(message ?? "Null"); }
         public static void LogError(object message) { Console.WriteLine(message ?? "Null"); }
         public static void LogFormat(string format, params object[] args) { Console.WriteLine(format, args); }
-        public static void LogException(Exception exception) { Console.WriteLine(exception.GetType().FullName + ": " + exception.Message + "\n" + exception.StackTrace); }
+        public static void LogException(Exception exception)
+        {
+            string[] stack = (exception.StackTrace ?? "").Split('\n');
+            Console.WriteLine(exception.GetType().FullName + ": " + exception.Message + "\n"
+                + string.Join("\n", stack.TakeWhile(l => !l.Contains("System.Reflection.") && !l.Contains("(wrapper ") && !l.Contains("UnityEngine.PlayerLoop"))));
+        }
     }
 
     public class AsyncOperation : YieldInstruction

@@ -8,6 +8,7 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         internal bool awoken, started;
+        internal System.Action update, fixedUpdate;
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {

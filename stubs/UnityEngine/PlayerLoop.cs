@@ -97,8 +97,8 @@ namespace UnityEngine
                     if (Message(b, "Start") is IEnumerator e) b.StartCoroutine(e);
                 }
             }
-            foreach (MonoBehaviour b in list) if (b.started && Live(b)) Message(b, "FixedUpdate");
-            foreach (MonoBehaviour b in list) if (b.started && Live(b)) Message(b, "Update");
+            foreach (MonoBehaviour b in list) if (b.fixedUpdate != null && b.started && Live(b)) Run(b.fixedUpdate);
+            foreach (MonoBehaviour b in list) if (b.update != null && b.started && Live(b)) Run(b.update);
 
             foreach (Pending p in invokes.Where(p => p.at <= now + 1e-6 && p.frame < Time.frameCount).ToList())
             {
@@ -137,6 +137,8 @@ namespace UnityEngine
         {
             if (!(c is MonoBehaviour b)) return;
             behaviours.Add(b);
+            b.update = Callback(b, "Update");
+            b.fixedUpdate = Callback(b, "FixedUpdate");
             if (hold == 0 && b.gameObject.activeInHierarchy) Wake(b);
         }
 
@@ -273,6 +275,18 @@ namespace UnityEngine
                 found = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
                     .FirstOrDefault(m => m.Name == name && (m.GetParameters().Length == 0 || oneParam && m.GetParameters().Length == 1));
             return methods[(type, name, oneParam)] = found;
+        }
+
+        static Action Callback(MonoBehaviour b, string name)
+        {
+            MethodInfo m = FindMethod(b.GetType(), name, false);
+            return m == null || m.ReturnType != typeof(void) || m.GetParameters().Length > 0 ? null : (Action)Delegate.CreateDelegate(typeof(Action), b, m);
+        }
+
+        static void Run(Action callback)
+        {
+            try { callback(); }
+            catch (Exception ex) { Debug.LogException(ex); }
         }
 
         static object Message(MonoBehaviour b, string name)

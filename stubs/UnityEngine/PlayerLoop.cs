@@ -17,6 +17,8 @@
 //   Press(key)                      the key is down during the next frame only
 //   Click(screenPos)                mouse button 0 goes down at screenPos during the next frame
 //   QuitRequested                   Application.Quit ran and no OnApplicationQuit called CancelQuit
+//   Roots(); Components(go)         the live root objects; go's components as they are (no blanks supplied)
+//   Send(go, method, args)          calls method on every component of go that has it (NGUI's OnClick and such)
 // Blank scene objects: on a scene object (made in a scene build, a copy of one, or a blank), Transform.Find and
 // GetChild create missing children blank, and GetComponent of a [BlankInScene] type (NGUI widgets, tweens, sliders,
 // BoxCollider, AudioSource, Camera) adds a blank one. Project MonoBehaviours are never supplied.
@@ -73,6 +75,17 @@ namespace UnityEngine
         }
 
         public static void Prefab(GameObject go) { go.asset = true; }
+
+        public static List<GameObject> Roots() => objects.Where(g => g.transform.parent == null).ToList();
+        public static List<Component> Components(GameObject go) => go.Live.ToList();
+        public static void Send(GameObject go, string method, params object[] args)
+        {
+            foreach (Component c in go.Live.ToList())
+            {
+                MethodInfo m = FindMethod(c.GetType(), method, args.Length == 1);
+                if (m != null) Call(c, m, m.GetParameters().Length == 0 ? null : args);
+            }
+        }
 
         public static void Press(KeyCode key) { Input.pending.Add(key); }
         public static void Click(Vector3 screenPos) { Input.pendingClick = screenPos; }

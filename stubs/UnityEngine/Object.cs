@@ -88,8 +88,10 @@ namespace UnityEngine
         internal void Attach(Component c) { c.go = this; components.Add(c); }
 
         // Calls the method on every component that has it, with the value when it takes a parameter.
+        // Like Unity, an inactive object gets no messages.
         public void SendMessage(string methodName, object value)
         {
+            if (!activeInHierarchy) return;
             bool found = false;
             foreach (Component c in Live.ToList())
             {

@@ -509,10 +509,13 @@ namespace Game
             public MOVE_DATA[] moveData = new MOVE_DATA[410];
         }
 
+        /// <summary>
+        /// UserSaveKifu.dat に書く形。空きの中断データも全手を持つ
+        /// </summary>
         [Serializable]
         public class KIFU_PAUSE_DATA_FOR_WIN : KIFU_INFO
         {
-            public MOVE_DATA_FOR_WIN[] moveData = new MOVE_DATA_FOR_WIN[410];
+            public MOVE_DATA_FOR_WIN[] moveData = NewArray<MOVE_DATA_FOR_WIN>(410);
         }
 
         /// <summary>

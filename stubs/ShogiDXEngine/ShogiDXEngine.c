@@ -17,8 +17,8 @@
  *   SS_CheckBoard: 0 ok, -1 in check, -2 dead piece, -3 nifu, -7 board error, -8 no king.
  *   Display orientation (rotated: square -> 170 - square, code ^ 0x80, stands swapped): GetBoard, GetLastMove,
  *   GetKikiBoard, CheckMoveable(2), PlayEditMove, PlayMove with bEnableRotate, GetMove, hint and best/worst moves,
- *   GetContinueOuteTurn. Standard: kifu moves, Get/SetIniBoard, GetTurn, SetKifuMove. SS_GetSituation: sente's
- *   view, pawn = 100, mate = +-30000. */
+ *   GetContinueOuteTurn, SetTurn (board edit only). Standard: kifu moves, Get/SetIniBoard, GetTurn, SetIniTurn,
+ *   SetKifuMove. SS_GetSituation: sente's view, pawn = 100, mate = +-30000. */
 #define _GNU_SOURCE
 #include <pthread.h>
 #include <stdatomic.h>
@@ -829,7 +829,7 @@ int SS_GetIniTurn(void *e) { return G.ini.turn; }
 void SS_SetTurn(void *e, int t)
 {
 	LOCK;
-	if (!G.n) { G.ini.turn = G.rotated ? t != SS_UP : t == SS_UP; rebuild(0); }
+	if (!G.n && G.status == 3) { G.ini.turn = G.rotated ? t != SS_UP : t == SS_UP; rebuild(0); }
 	UNLOCK;
 }
 int SS_GetTurn(void *e) { return G.cur.turn; }

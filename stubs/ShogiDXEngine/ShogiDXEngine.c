@@ -553,7 +553,7 @@ static void order(Mv *o, int n)
 		int kv = (o[i].cap ? VAL[o[i].cap & 15] * 16 - VAL[o[i].pc & 15] / 8 + 20000 : 0) + (o[i].naru ? 500 : 0);
 		if (kv) {
 			Mv t = o[f]; o[f] = o[i]; o[i] = t;
-			key[i] = key[f]; key[f] = kv; f++;
+			key[f++] = kv;
 		}
 	}
 	for (i = 1; i < f; i++)

@@ -55,11 +55,12 @@ public class GameMesStartPrefab : MonoBehaviour
             GameRes.g_GameRes.StopCoroutine(GameRes.g_GameRes.cTimeProc);
         }
         GameRes.g_GameRes.cTimeProc = GameRes.g_GameRes.StartCoroutine(Game.GameEngine.TimeCountProc());
+        // The banner goes only after AnimEnd has run: a timed Destroy could cancel the Invoke.
         base.Invoke("AnimEnd", 0.7f);
-        UnityEngine.Object.Destroy(base.gameObject, 0.7f);
     }
     public void AnimEnd()
     {
         Game.GameEngine.OnAnimEnd(10);
+        UnityEngine.Object.Destroy(base.gameObject);
     }
 }

@@ -18,8 +18,8 @@ public class KomaBoard : MonoBehaviour
     {
         get
         {
-            // Filled once on first use, so only KomaBoards that exist at that moment are included.
-            if (KomaBoard.s_komas == null)
+            // Filled on first use, and again once the scene that held them is gone.
+            if (KomaBoard.s_komas == null || KomaBoard.s_komas.Length == 0 || KomaBoard.s_komas[0] == null)
                 KomaBoard.s_komas = Object.FindObjectsOfType<KomaBoard>();
             return KomaBoard.s_komas;
         }

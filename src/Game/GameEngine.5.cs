@@ -244,6 +244,7 @@ namespace Game
                 SetFace(0, true, true, true, false);
             }
             m_bMustPlayTitleBgm = 0;
+            SS_SetStatus(2, -1, 1);
             GameEngine.PlayBGM_ByState(true);
 
             ChangeTurn();

@@ -765,6 +765,7 @@ namespace Game
             //对局结束
             if (ret2p == 3)
             {
+                nError = ShogiDXLib.DoSS_CheckBoard(nCheckMode);
                 string strError = "";
                 switch (nError)
                 {

@@ -61,43 +61,6 @@ namespace Game
         }
         #endregion
 
-        #region 対局 (#6)
-        public static void Start() { throw new NotImplementedException("#6"); }
-        public static void ChangeTurn() { throw new NotImplementedException("#6"); }
-        public static void OnChangeTurn() { throw new NotImplementedException("#6"); }
-        public static void ProcHumanMove() { throw new NotImplementedException("#6"); }
-        public static void ProcHumanMove1(MOVE pMove) { throw new NotImplementedException("#6"); }
-        public static void ProcHumanMove2(MOVE pMove) { throw new NotImplementedException("#6"); }
-        public static void ProcComputerMove2(int nRetCode, MM_TURN_1P2P curTurn) { throw new NotImplementedException("#6"); }
-        public static void OnRecvMove(int nParam) { throw new NotImplementedException("#6"); }
-        public static void PlaceMove(PLACE_TYPE placeMethod, MOVE pMove, bool bAnim) { throw new NotImplementedException("#6"); }
-        public static IEnumerator MoveKomaAniForReplay(MOVE pMove, PLACE_TYPE placeMethod, int bBlock, int bKomaAnim) { throw new NotImplementedException("#6"); }
-        public static void DrawArrows() { throw new NotImplementedException("#6"); }
-        public static void UpdateBackground() { throw new NotImplementedException("#6"); }
-        public static void SetBoardOption(BOARD_OPTION boardOption) { throw new NotImplementedException("#6"); }
-        public static bool IsMustPlayBuza() { throw new NotImplementedException("#6"); }
-        public static void SetMoveString(MOVE_ITEM[] pMoveArray) { throw new NotImplementedException("#6"); }
-        public static void SetKifuDataTitle(string szTitle) { throw new NotImplementedException("#6"); }
-        public static void SetContentInfo(string szInfo) { throw new NotImplementedException("#6"); }
-        public static void AddGameResultToKifuList() { throw new NotImplementedException("#6"); }
-        public static void StartTimer(TimeReplay nID) { throw new NotImplementedException("#6"); }
-        public static void StartTimer_() { throw new NotImplementedException("#6"); }
-        public static void KillTimer(TimeReplay nID) { throw new NotImplementedException("#6"); }
-        public static void EndTimer(TimeReplay nID) { throw new NotImplementedException("#6"); }
-        public static IEnumerator TimeCountProc() { throw new NotImplementedException("#6"); }
-        public static void CalculateTimeOnPos(int nPos) { throw new NotImplementedException("#6"); }
-        public static void GameEnd(int nWinner, int bTimeOut, int nReason) { throw new NotImplementedException("#6"); }
-        public static void GameEnd_SenititeOte(int nWinner) { throw new NotImplementedException("#6"); }
-        public static void PostGameEnd() { throw new NotImplementedException("#6"); }
-        public static void OnGameEnd1() { throw new NotImplementedException("#6"); }
-        public static void OnGameStop(bool bSave, bool bShowMessage) { throw new NotImplementedException("#6"); }
-        public static void OnToryo() { throw new NotImplementedException("#6"); }
-        public static void OnMenu_Rotate(bool bRotateForAI) { throw new NotImplementedException("#6"); }
-        public static void OnMenu_Option() { throw new NotImplementedException("#6"); }
-        public static void InputEndProc() { throw new NotImplementedException("#6"); }
-        public static void MenuOptionBackup() { throw new NotImplementedException("#6"); }
-        #endregion
-
         #region ヒント・待った・解析 (#7)
         public static void OnHint() { throw new NotImplementedException("#7"); }
         public static void OnRecvHint() { throw new NotImplementedException("#7"); }

@@ -408,7 +408,7 @@ namespace Game
         }
         public static void FuriKomaProc()
         {
-            GameEngine.FurikomaProc();
+            GameRes.g_GameRes.StartCoroutine(FuriKomaEnd(GameEngine.FurikomaProc()));
         }
         public static MM_SENTE FurikomaProc()
         {

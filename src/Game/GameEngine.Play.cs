@@ -41,6 +41,19 @@ namespace Game
             SS_SetStatus(Global.g_userInfo.GetGameMode() == Global.GAME_MODE.MODE_BOARD_EDIT ? 3 : 0, -1, 1);
         }
 
+        /// <summary>
+        /// 振り駒の表示の後、その結果で先手を決めて対局を始める
+        /// </summary>
+        static IEnumerator FuriKomaEnd(MM_SENTE result)
+        {
+            yield return new WaitForSeconds(2f);
+            foreach (Transform mes in GameRes.g_GameRes.gameMesRoot.transform)
+                UnityEngine.Object.Destroy(mes.gameObject);
+            m_furikomaResult = result;
+            Setting2Engine(1);
+            StartNewGame1();
+        }
+
         public static void ChangeTurn()
         {
             m_nTurn = MM_GetTurn_1P2P() == MM_TURN_1P2P.MM_TURN_1P ? 0 : 1;

@@ -1315,15 +1315,15 @@ public class GameRes : KeyEventHandler, MessageControlEvent
 			}
 			break;
 		case 1002://board mode or setting mode replay
-			// Button 0 only gives keys back. Button 1 leaves for opponent selection with
-			// isContinueGame set and hides the board after 0.5 s. Button 2 restarts the game from
-			// the current position.
+			// Yes (0) leaves for opponent selection with isContinueGame set and hides the board
+			// after 0.5 s. No (1) restarts the game from the current position. Cancel (2) only
+			// gives keys back.
 			switch(btnIndex)
 			{
-			case 0:
+			case 2:
 				EnableKey(true);
 				break;
-			case 1:
+			case 0:
 			{
 				GameEngine.KillTimer(GameEngine.TimeReplay.REPLAY_GAME_MODE);
 				GameMenuObj.GetComponent<GameSettingWnd>().m_wndSelect = GameSettingWnd.WND_LIST.WND_SELOPP;
@@ -1334,7 +1334,7 @@ public class GameRes : KeyEventHandler, MessageControlEvent
 				StartCoroutine(HideGameBoard(0.5f));
 				break;
 			}
-			case 2:
+			case 1:
 			{
 				GameEngine.ResetMoveItemPtr(GameExtern.ShogiDXLib.DoSS_GetCurrentPos(0));
 				controlButton_Root.SetActive(false);

@@ -98,21 +98,6 @@ namespace Game
         public static void MenuOptionBackup() { throw new NotImplementedException("#6"); }
         #endregion
 
-        #region ヒント・待った・解析 (#7)
-        public static void OnHint() { throw new NotImplementedException("#7"); }
-        public static void OnRecvHint() { throw new NotImplementedException("#7"); }
-        public static void onMataBtnClicked() { throw new NotImplementedException("#7"); }
-        public static void OnThreadFunc() { throw new NotImplementedException("#7"); }
-        public static void OnRecvSituation(int nParam) { throw new NotImplementedException("#7"); }
-        public static void OnKaisekiEnd() { throw new NotImplementedException("#7"); }
-        public static void OnShowCandiEnd(int nParam) { throw new NotImplementedException("#7"); }
-        public static void OnShowJongjokProc() { throw new NotImplementedException("#7"); }
-        public static void ResetMoveItemPtr(int nPos) { throw new NotImplementedException("#7"); }
-        public static void GetMoveItemPtr(ref MOVE_ITEM[] pMoveArray) { throw new NotImplementedException("#7"); }
-        public static Vector3 GetMoveStartPoint(MOVE pMove) { throw new NotImplementedException("#7"); }
-        public static Vector3 GetMoveEndPoint(MOVE pMove) { throw new NotImplementedException("#7"); }
-        #endregion
-
         #region 保存・読込・中断 (#8)
         public static void OnMenu_Save(string path) { throw new NotImplementedException("#8"); }
         public static void OnMenu_LoadKifu(string path) { throw new NotImplementedException("#8"); }

@@ -28,16 +28,6 @@ public class SoundManager : MonoBehaviour {
 		CHANNEL_COUNT
 	}
 
-	private const int WSD_BGM_TITLE = 0x01000000;
-	private const int WSD_BGM_SETTING = 0x01000001;
-	private const int WSD_BGM_GAME_ROOM = 0x01000002;
-	private const int WSD_BGM_GAME_DOJO = 0x01000003;
-	private const int WSD_BGM_GAME_DOJO_KAGAWA = 0x01000004;
-	private const int WSD_BGM_GAME_PAIR_01 = 0x01000005;
-	private const int WSD_BGM_GAME_PAIR_02 = 0x01000006;
-	private const int WSD_BGM_TSUME = 0x01000007;
-	private const int WSD_BGM_REPLAY = 0x01000008;
-
 	private const int WSD_START = 0;
 	private const int WSD_WIN   = 1;
 	private const int WSD_LOSE  = 2;
@@ -90,8 +80,7 @@ public class SoundManager : MonoBehaviour {
 	private SOUND_STATE m_nListPlayState;
 
 	/// <summary>
-	/// Only six names, although bgmAudioClip has nine slots, so PlayBGM accepts indices 0 to 5
-	/// only.
+	/// GameEngine.WSD_BGM_* index these six names (bgmAudioClip has nine slots).
 	/// </summary>
 	private string[] bgmAudioClipStr = {
 		"shogi_dx2_op",

@@ -10,7 +10,7 @@ using Game;
 /// through OnKeyPress and clicks through PressedButton, and OnCommand drops everything while
 /// isEnableKey is false.
 /// </summary>
-public class OpenPanelManager : KeyEventHandler
+public class OpenPanelManager : KeyEventHandler, MessageControlEvent
 {
     public static OpenPanelManager Instance;
 
@@ -501,6 +501,15 @@ public class OpenPanelManager : KeyEventHandler
             return true;
 
         return false;
+    }
+
+    /// <summary>
+    /// The answer to the refusal of a kifu that cannot be read: back to the settings window, as B
+    /// does.
+    /// </summary>
+    public void OnClick_MessageControl(int messageID, int btnIndex)
+    {
+        ShogiWndMgr.Instance.SwitchWindow(0, 4);
     }
 
     public void onScrollBarValueChange()

@@ -398,7 +398,7 @@ public class SavePanelManager : KeyEventHandler, MessageControlEvent {
 		string sPath2 = GetKifuInfoFileName (savePos+1);
 		FileStream fs;
 		if (File.Exists (sPath2)) {
-			fs = File.OpenWrite (sPath2);
+			fs = File.Create (sPath2);
 		} else {
 			fs = File.Create (sPath2);
 		}

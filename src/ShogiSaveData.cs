@@ -109,7 +109,7 @@ public class ShogiSaveData : MonoBehaviour {
         string file_str_kifu = Application.dataPath + "/" + "UserSaveKifu.dat";
         FileStream fs;
         if (System.IO.File.Exists(file_str_kifu)) {
-            fs = System.IO.File.OpenWrite(file_str_kifu);
+            fs = System.IO.File.Create(file_str_kifu);
         }
         else {
             fs = System.IO.File.Create(file_str_kifu);

@@ -424,7 +424,7 @@ namespace Game
 
 			if( File.Exists( fname ) )
 			{
-				filestream = File.OpenWrite( fname );
+				filestream = File.Create( fname );
 			}
 			else
 			{
@@ -766,8 +766,7 @@ namespace Game
 				if( pMove[(i-1)].nDstPos == -1 ) m_pKifuData.moveData[(i-1)].data[2] = (byte)pMove[(i-1)].nDstKind;
 			}
 
-			// （とりあえず正しくないデータにしておく)
-			m_pKifuData.dwCheckSum		= 0;
+			m_pKifuData.dwCheckSum		= GetCheckSum();
 
 			m_bRightKifu	= 1;
 			m_bRomKifu = 0;

@@ -113,15 +113,6 @@ namespace Game
         public static Vector3 GetMoveEndPoint(MOVE pMove) { throw new NotImplementedException("#7"); }
         #endregion
 
-        #region 保存・読込・中断 (#8)
-        public static void OnMenu_Save(string path) { throw new NotImplementedException("#8"); }
-        public static void OnMenu_LoadKifu(string path) { throw new NotImplementedException("#8"); }
-        public static void OnMenu_LoadKifuForReplay(string path) { throw new NotImplementedException("#8"); }
-        public static void OnMenu_Pause() { throw new NotImplementedException("#8"); }
-        public static int ImportPauseData(int nKind) { throw new NotImplementedException("#8"); }
-        public static void ErasePauseData(int nKind) { throw new NotImplementedException("#8"); }
-        #endregion
-
         #region 道場・ペア (#9)
         public static int GetDojoJosekiName(int nLevel, int nChara, bool bSente, ref string szJosekiFile, ref string szJosekiFile2, ref int nJosekiID, ref int nJosekiID2, ref int nRand, int nPrevRandID) { throw new NotImplementedException("#9"); }
         public static void OnPairFriendThink_InMyTurn() { throw new NotImplementedException("#9"); }

@@ -852,6 +852,11 @@ public class DojoSettingWnd : KeyEventHandler, MessageControlEvent
                                             1001, this, -1, false);
                 break;
             case "btnSelect":
+                if (dojoCharTab.GetComponent<DojoCharTab>().IsLockedCharacter(dojoCharTab.GetComponent<DojoCharTab>().m_nDojoCharSelect))
+                {
+                    SoundManager.m_pYomiSound.PlaySE(Game.GameEngine.WSD_SE_SYOGI_NO);
+                    break;
+                }
                 SoundManager.m_pYomiSound.PlaySE(Game.GameEngine.WSD_SE_SYOGI_SET);
                 dojoCharTab.GetComponent<DojoCharTab>().SetFocus();
                 dojoCharTab.GetComponent<DojoCharTab>().ShowSelectedPlayerInfo();

@@ -1317,7 +1317,7 @@ public class Event_Root : KeyEventHandler {
         btnSkip.SetActive(false);
 
         GameRes.g_GameRes.SetGameWndId(GameRes.GAME_WND_ID.GAME_WND_NONE);
-        HidePanel(0.33f);
+        StartCoroutine(HidePanel(0.33f));
 
         m_bExit = true;
         // This hands key input back to the global handler that OnInitWindow turned off.
@@ -1372,36 +1372,15 @@ public class Event_Root : KeyEventHandler {
     }
 
     /// <summary>
-    /// Order matters here: the rule setup leaves g_playRule.nCpuLevel at 0, and the switch below
-    /// sets the level afterwards.
+    /// Order matters here: the rule setup leaves g_playRule.nCpuLevel at 0, and the level is set
+    /// afterwards.
     /// </summary>
     private void StartGame()
     {
         Global.g_userInfo.SetGameMode(Global.GAME_MODE.GAME_MODE_PAIR_NEW);
         SetparamsToRuleSetInfo();
-        // Opponent level by story stage: 0 gives 1, 1 gives 2, 2 gives 3, 3 gives 5, 4 gives 6 and
-        // 5 gives 9. Any other value keeps level 0.
-        switch (Global.g_userInfo.GetPairChara())
-        {
-            case 0:
-                Global.g_playRule.nCpuLevel = 1;
-                break;
-            case 1:
-                Global.g_playRule.nCpuLevel = 2;
-                break;
-            case 2:
-                Global.g_playRule.nCpuLevel = 3;
-                break;
-            case 3:
-                Global.g_playRule.nCpuLevel = 5;
-                break;
-            case 4:
-                Global.g_playRule.nCpuLevel = 6;
-                break;
-            case 5:
-                Global.g_playRule.nCpuLevel = 9;
-                break;
-        }
+        // The same level as PairSettingWnd.GotoGame, so PairCharTab maps it back to the partner.
+        Global.g_playRule.nCpuLevel = Global.PAIR_LEVELS[Global.g_userInfo.GetPairChara() + 1];
         PlayerInfoRootControl.ME.UpdateValueToSetting();
         ShogiWndMgr.Instance.SwitchWindow(0, (int)ShogiWndMgr.ShogiWindow.GAME_WND);
     }

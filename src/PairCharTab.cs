@@ -317,7 +317,7 @@ public class PairCharTab : KeyEventHandler, MessageControlEvent
 	{
 		isEnableKey = false;
 		FadeOutAnim();
-		HidePanel(0.33f);
+		StartCoroutine(HidePanel(0.33f));
 	}
 
 	public void SetBtnInitStatus()

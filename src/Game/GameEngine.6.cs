@@ -201,6 +201,20 @@ namespace Game
         /// @brief	将棋ペア終了処理
         public static void OnGameEnd_Pair(int nResult)
         {
+            // The pair record, and with a win the partners it unlocks, is saved first.
+            if (nResult == 0/*HUMAN_WIN*/)
+            {
+                Global.g_userInfo.AddPairWin();
+            }
+            else if (nResult == 1/*HUMAN_LOSE*/)
+            {
+                Global.g_userInfo.AddPairLose();
+            }
+            else
+            {
+                Global.g_userInfo.AddPairDraw();
+            }
+            ShogiSaveData.g_shogiSaveData.SaveAllUserData();
             // The face is chosen from m_nEndResult, while the menu choice below uses the nResult
             // argument.
             if (m_nEndResult == 0/*HUMAN_WIN*/)
@@ -220,7 +234,7 @@ namespace Game
             int nCurCharaIndex = Global.g_userInfo.GetPairChara();
             bool bWin = (Global.g_userInfo.GetPairWin(nCurCharaIndex) == 1);
 
-            // After a win against a character already beaten, or in a story game, the win menu
+            // After the first win against this partner, or in a story game, the win menu
             // replaces the end-position menu. The story flag is cleared so it applies to this one
             // result only.
             if (nResult == 0/*HUMAN_WIN*/ && (bWin || m_bPairStoryGame))

@@ -121,10 +121,5 @@ namespace Game
         public static int ImportPauseData(int nKind) { throw new NotImplementedException("#8"); }
         public static void ErasePauseData(int nKind) { throw new NotImplementedException("#8"); }
         #endregion
-
-        #region 道場・ペア (#9)
-        public static int GetDojoJosekiName(int nLevel, int nChara, bool bSente, ref string szJosekiFile, ref string szJosekiFile2, ref int nJosekiID, ref int nJosekiID2, ref int nRand, int nPrevRandID) { throw new NotImplementedException("#9"); }
-        public static void OnPairFriendThink_InMyTurn() { throw new NotImplementedException("#9"); }
-        #endregion
     }
 }

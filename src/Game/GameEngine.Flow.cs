@@ -112,14 +112,5 @@ namespace Game
         public static Vector3 GetMoveStartPoint(MOVE pMove) { throw new NotImplementedException("#7"); }
         public static Vector3 GetMoveEndPoint(MOVE pMove) { throw new NotImplementedException("#7"); }
         #endregion
-
-        #region 保存・読込・中断 (#8)
-        public static void OnMenu_Save(string path) { throw new NotImplementedException("#8"); }
-        public static void OnMenu_LoadKifu(string path) { throw new NotImplementedException("#8"); }
-        public static void OnMenu_LoadKifuForReplay(string path) { throw new NotImplementedException("#8"); }
-        public static void OnMenu_Pause() { throw new NotImplementedException("#8"); }
-        public static int ImportPauseData(int nKind) { throw new NotImplementedException("#8"); }
-        public static void ErasePauseData(int nKind) { throw new NotImplementedException("#8"); }
-        #endregion
     }
 }

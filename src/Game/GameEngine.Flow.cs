@@ -97,10 +97,5 @@ namespace Game
         public static void InputEndProc() { throw new NotImplementedException("#6"); }
         public static void MenuOptionBackup() { throw new NotImplementedException("#6"); }
         #endregion
-
-        #region 道場・ペア (#9)
-        public static int GetDojoJosekiName(int nLevel, int nChara, bool bSente, ref string szJosekiFile, ref string szJosekiFile2, ref int nJosekiID, ref int nJosekiID2, ref int nRand, int nPrevRandID) { throw new NotImplementedException("#9"); }
-        public static void OnPairFriendThink_InMyTurn() { throw new NotImplementedException("#9"); }
-        #endregion
     }
 }

@@ -25,12 +25,12 @@ public class GameSettingWnd : KeyEventHandler
 	/// </summary>
 	public WND_LIST m_wndSelect;
 	public GameObject m_btnStart;
-	public GameObject m_btnSelect;
-	public GameObject m_btnB;
-	public GameObject dispTitle;
-	public GameObject focusInfoRoot;
-	public GameObject focusInfoObj;
 	public GameObject fadeBlack;
+	private GameObject m_btnSelect;
+	private GameObject m_btnB;
+	private GameObject dispTitle;
+	private GameObject focusInfoRoot;
+	private GameObject focusInfoObj;
 
 	private bool isEnableKey;
 
@@ -41,7 +41,6 @@ public class GameSettingWnd : KeyEventHandler
 		Instance = this;
 		m_btnB = transform.Find("btnB").gameObject;
 		m_btnSelect = transform.Find("btnSelect").gameObject;
-		m_btnStart = transform.Find("btnStart").gameObject;
 		dispTitle = transform.Find("DispTitle").gameObject;
 		focusInfoRoot = transform.Find("FocusInfo").gameObject;
 		focusInfoObj = transform.Find("FocusInfo/FocusInfoText").gameObject;
@@ -324,6 +323,8 @@ public class GameSettingWnd : KeyEventHandler
 			}
 			else if (GameMenuTab.ME.g_nMainMenuSelect == 0)
 			{
+				// A new game: the rule tabs read the saved rule sets, not the rules last in play.
+				Global.g_userInfo.SetGameMode(Global.GAME_MODE.GAME_MODE_NEW);
 				ChangeWnd(WND_LIST.WND_SELOPP);
 			}
 			else

@@ -65,7 +65,6 @@ namespace Game
             m_nTurn = (int)MM_GetTurn_1P2P();
             GameRes.g_GameRes.UpdatePlayerFocus(m_nTurn);
             SetKifuPos(nPos);
-            SetStartCursorPos();
         }
         #endregion
 

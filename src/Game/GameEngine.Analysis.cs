@@ -62,9 +62,8 @@ namespace Game
             int nPos = ShogiDXLib.DoSS_GetCurrentPos(0);
             DeleteKifuList(nPos);
             InitDrawHintMoves();
-            m_nTurn = (int)MM_GetTurn_1P2P();
-            GameRes.g_GameRes.UpdatePlayerFocus(m_nTurn);
             SetKifuPos(nPos);
+            ChangeTurn();
         }
         #endregion
 

@@ -1452,6 +1452,10 @@ public class ControlButton_Root : KeyEventHandler
         ShogiDXLib.DoSS_GetStatus(ref curStatus);
 
         GameRes.g_GameRes.EnableKey(false);
+        // The move list (m_MoveArray) holds only the start and the result during play; it is
+        // rebuilt from the record unless it already matches, so values from an analysis stay.
+        if (GameEngine.m_nRealCount != GameEngine.m_sKifuStrings.Count)
+            GameEngine.ShowKifuToList();
         GameRes.g_GameRes.analysis_Root.SetActive(true);
         AnalyticsButton.Instance.isEnableKey = true;
         AnalyticsButton.Instance.ShowButtonForPlaying();

@@ -925,7 +925,7 @@ public class GameRes : KeyEventHandler, MessageControlEvent
 				containerObjs[i].transform.GetChild(3).gameObject.GetComponent<UILabel>().text = GameEngine.m_MoveArray[curNum].szProp;
 				containerObjs[i].transform.GetChild(4).gameObject.GetComponent<UILabel>().text = GameEngine.m_MoveArray[curNum].szBranch;
 				// The very first entry of the record never gets a side icon, and neither does a
-				// row whose move text is empty once '\0' characters are stripped.
+				// row whose move text is empty once '\0' characters are stripped, nor the result.
 				if(i == 0 && startIdx == 0){
 					goIcon.GetComponent<UITexture>().enabled = false;
 				}
@@ -936,7 +936,7 @@ public class GameRes : KeyEventHandler, MessageControlEvent
 					{
 						move_String  = GameEngine.m_MoveArray[curNum].szMoves.Replace("\0", string.Empty);
 					}
-					if(move_String.Equals(""))
+					if(move_String.Equals("") || GameEngine.m_MoveArray[curNum].szWho == "")
 					{
 						goIcon.GetComponent<UITexture>().enabled = false;
 					}

@@ -50,6 +50,7 @@ public class FilesTests
         Assert.Equal(7, GameEngine.m_stopData.m_rule.n1PHaveTime);
         Assert.Equal(3, GameEngine.m_pKifuData.chTeai);
         Assert.Equal(0x55, GameEngine.m_pKifuData.moveData[1].data[1]);
+        save.LoadAllUserData();
         Assert.Equal(0, GameEngine.IsPauseData(2));
     }
 }

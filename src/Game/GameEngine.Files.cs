@@ -71,7 +71,7 @@ namespace Game
         }
 
         /// <summary>
-        /// 中断データを m_stopData に戻し、中断データは破棄する
+        /// 中断データを m_stopData に戻し、中断データは破棄して保存する
         /// </summary>
         public static int ImportPauseData(int nKind)
         {
@@ -85,6 +85,7 @@ namespace Game
                 field.SetValue(m_stopData.m_kifuData, field.GetValue(pause.m_kifuData));
             m_pKifuData = m_stopData.m_kifuData;
             ErasePauseData(nKind);
+            ShogiSaveData.g_shogiSaveData.SaveSysData();
             return ret;
         }
 

@@ -925,7 +925,7 @@ public class GameRes : KeyEventHandler, MessageControlEvent
 				containerObjs[i].transform.GetChild(3).gameObject.GetComponent<UILabel>().text = GameEngine.m_MoveArray[curNum].szProp;
 				containerObjs[i].transform.GetChild(4).gameObject.GetComponent<UILabel>().text = GameEngine.m_MoveArray[curNum].szBranch;
 				// The very first entry of the record never gets a side icon, and neither does a
-				// row whose move text is empty once '\0' characters are stripped.
+				// row whose move text is empty once '\0' characters are stripped, nor the result.
 				if(i == 0 && startIdx == 0){
 					goIcon.GetComponent<UITexture>().enabled = false;
 				}
@@ -936,7 +936,7 @@ public class GameRes : KeyEventHandler, MessageControlEvent
 					{
 						move_String  = GameEngine.m_MoveArray[curNum].szMoves.Replace("\0", string.Empty);
 					}
-					if(move_String.Equals(""))
+					if(move_String.Equals("") || GameEngine.m_MoveArray[curNum].szWho == "")
 					{
 						goIcon.GetComponent<UITexture>().enabled = false;
 					}
@@ -1315,15 +1315,15 @@ public class GameRes : KeyEventHandler, MessageControlEvent
 			}
 			break;
 		case 1002://board mode or setting mode replay
-			// Button 0 only gives keys back. Button 1 leaves for opponent selection with
-			// isContinueGame set and hides the board after 0.5 s. Button 2 restarts the game from
-			// the current position.
+			// Yes (0) leaves for opponent selection with isContinueGame set and hides the board
+			// after 0.5 s. No (1) restarts the game from the current position. Cancel (2) only
+			// gives keys back.
 			switch(btnIndex)
 			{
-			case 0:
+			case 2:
 				EnableKey(true);
 				break;
-			case 1:
+			case 0:
 			{
 				GameEngine.KillTimer(GameEngine.TimeReplay.REPLAY_GAME_MODE);
 				GameMenuObj.GetComponent<GameSettingWnd>().m_wndSelect = GameSettingWnd.WND_LIST.WND_SELOPP;
@@ -1334,7 +1334,7 @@ public class GameRes : KeyEventHandler, MessageControlEvent
 				StartCoroutine(HideGameBoard(0.5f));
 				break;
 			}
-			case 2:
+			case 1:
 			{
 				GameEngine.ResetMoveItemPtr(GameExtern.ShogiDXLib.DoSS_GetCurrentPos(0));
 				controlButton_Root.SetActive(false);

@@ -1,4 +1,3 @@
-using System.Threading;
 using GameExtern;
 
 namespace Game
@@ -26,7 +25,7 @@ namespace Game
         }
 
         /// <summary>
-        /// 人の手番をパスしてペアの相方 (m_nPairFirend_Level) に指させる
+        /// 人の手番をパスしてペアの相方に指させる
         /// </summary>
         public static void OnPairFriendThink_InMyTurn()
         {
@@ -35,27 +34,43 @@ namespace Game
                 return;
             }
             Pair_SetFace_Pass();
-            ControlButton_Root.Instance.DeactivateButtons();
+            Pair_StartThink(m_nPairFirend_Level);
+        }
 
+        /// <summary>
+        /// ペア対局の手番: 相方と相手の二人 (COM1, COM2) はそれぞれの棋力で思考を始めて true、人の手番は false
+        /// </summary>
+        static bool Pair_ChangeTurn()
+        {
+            switch (MM_GetPairTurn())
+            {
+                case MM_PAIR_TURN.ID_PAIR_TURN_FRIEND:
+                    Pair_StartThink(m_nPairFirend_Level);
+                    return true;
+                case MM_PAIR_TURN.ID_PAIR_TURN_COMl:
+                    Pair_StartThink(m_nPairCom1_Level);
+                    return true;
+                case MM_PAIR_TURN.ID_PAIR_TURN_COM2:
+                    Pair_StartThink(m_nPairCom2_Level);
+                    return true;
+            }
+            return false;
+        }
+
+        static void Pair_StartThink(int nLevel)
+        {
             PLAY_SETTING settings = new PLAY_SETTING();
             ShogiDXLib.DoSS_GetPlayInfo(settings);
             if (ShogiDXLib.DoSS_GetTurn() == SS_UP)
             {
-                settings.nUpLevel = m_nPairFirend_Level;
+                settings.nUpLevel = nLevel;
             }
             else
             {
-                settings.nDownLevel = m_nPairFirend_Level;
+                settings.nDownLevel = nLevel;
             }
             ShogiDXLib.DoSS_SetPlayInfo(settings, 0);
-
-            lock (m_lockThink)
-            {
-                m_thinkType = THINK_TYPE.THINK_NORM;
-            }
-            PostMessage(EngineUserMessage.WM_STARTTHINK, 0, 0);
-            _thread = new Thread(OnThreadFunc);
-            _thread.Start();
+            StartComThink();
         }
     }
 }

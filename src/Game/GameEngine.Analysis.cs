@@ -91,7 +91,7 @@ namespace Game
         }
 
         /// <summary>
-        /// g_nKifuCurNumber 手目の形勢と好手・悪手を棋譜一覧に書き、次の手へ進める
+        /// g_nKifuCurNumber 手目の形勢 (先手から見た値) と好手・悪手を棋譜一覧に書き、次の手へ進める
         /// </summary>
         public static void OnRecvSituation(int nParam)
         {
@@ -115,6 +115,7 @@ namespace Game
                     nProp = 2;
                 }
             }
+            szProp = (szProp.Length == 0) ? nParam.ToString() : szProp + " " + nParam;
             UpdateMoveString(nPos, szProp, nProp, m_MoveArray[nPos].szBranch, nParam.ToString(), nParam);
             m_moveKaiSeki.nValue = nParam;
 

@@ -73,6 +73,7 @@ namespace Game
         /// </summary>
         public static void OnThreadFunc()
         {
+            Thread.CurrentThread.IsBackground = true;
             while (IsKaisekiState())
             {
                 if (m_eEngineUserMsg != EngineUserMessage.WM_STARTTHINK)

@@ -1,0 +1,181 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+namespace Host
+{
+	// Runs the scenes and answers the typed commands: key, wait, click, show, quit.
+	public class Runner
+	{
+		const float AfterCommand = 0.2f;	// simulated seconds run after each command so the game reacts
+		readonly TextWriter output;
+		readonly string dataPath;
+
+		public Runner(string dataPath, TextWriter output)
+		{
+			this.dataPath = dataPath;
+			this.output = output;
+		}
+
+		public bool Ended => U.HasQuit;
+
+		// Loads the loading scene and runs until the title shows (SceneLoad itself loads "Main").
+		public void Start()
+		{
+			U.Init(dataPath, output);
+			U.RegisterScene("Load", () => Scenes.Build(Scenes.Load));
+			U.RegisterScene("Main", () => Scenes.Build(Scenes.Main));
+			U.LoadScene("Load");
+			var until = DateTime.Now.AddSeconds(60);
+			while (U.SceneName != "Main" && DateTime.Now < until)
+				U.Run(0.1f);
+			if (U.SceneName != "Main")
+				output.WriteLine("the Main scene did not load");
+			U.Run(2f);
+		}
+
+		public void Run(string line)
+		{
+			string[] w = line.Trim().Split(new[] { ' ', '\t' }, 2, StringSplitOptions.RemoveEmptyEntries);
+			if (w.Length == 0 || w[0].StartsWith("#"))
+				return;
+			output.WriteLine("> " + line.Trim());
+			string arg = w.Length > 1 ? w[1].Trim() : null;
+			switch (w[0])
+			{
+			case "key":
+				if (arg == null || !Key(arg.ToUpperInvariant()))
+				{
+					output.WriteLine("unknown key: " + arg + " (A B X Y L R UP DOWN LEFT RIGHT)");
+					return;
+				}
+				break;
+			case "wait":
+				if (!float.TryParse(arg, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float s) || s < 0)
+				{
+					output.WriteLine("wait needs a number of seconds");
+					return;
+				}
+				U.Run(s);
+				break;
+			case "click":
+				if (arg == null || !Click(arg))
+				{
+					output.WriteLine("no active object to click: " + arg);
+					return;
+				}
+				break;
+			case "show":
+				Show(arg);
+				return;
+			case "quit":
+				if (arg != null)
+					goto default;
+				U.Quit();
+				break;
+			default:
+				output.WriteLine("unknown command: " + line.Trim() + " (key, wait, click, show, quit)");
+				return;
+			}
+			if (!U.HasQuit)
+				U.Run(AfterCommand);
+		}
+
+		// The pad buttons of the command and InputManager.SystemPad, which KeyEventHandler reads.
+		static readonly Dictionary<string, string> Pads = new Dictionary<string, string> {
+			{ "A", "A_Up" }, { "B", "B_Down" }, { "X", "X_Left" }, { "Y", "Y_Right" }, { "L", "L_Up" }, { "R", "R_Up" },
+			{ "UP", "Up_Up" }, { "DOWN", "Down_Up" }, { "LEFT", "Left_Up" }, { "RIGHT", "Right_Up" } };
+
+		bool Key(string name)
+		{
+			if (!Pads.TryGetValue(name, out string pad))
+				return false;
+			Type im = Scenes.GameType("InputManager");
+			object inst = im.GetField("Instance", BindingFlags.Public | BindingFlags.Static).GetValue(null);
+			object config = im.GetField("padConfig").GetValue(inst);
+			var keys = (Array)config.GetType().GetField("Pad").GetValue(config);
+			U.Press((KeyCode)keys.GetValue((int)Enum.Parse(im.GetNestedType("SystemPad"), pad)));
+			return true;
+		}
+
+		// What NGUI delivers for a click on that object: the UIEventListener press, then the
+		// UIButton onClick, which the scene wires to the nearest window forwarder above the button.
+		bool Click(string name)
+		{
+			GameObject go = Scenes.Active().FirstOrDefault(o => o.name == name || Scenes.PathOf(o).EndsWith("/" + name));
+			if (go == null)
+				return false;
+			var listener = go.GetComponent<UIEventListener>();
+			if (listener != null && listener.onPress != null)
+			{
+				listener.onPress(go, true);
+				listener.onPress(go, false);
+			}
+			if (listener != null && listener.onClick != null)
+				listener.onClick(go);
+			foreach (var c in go.GetComponents<MonoBehaviour>())
+			{
+				MethodInfo m = c.GetType().GetMethod("OnClickButton", Type.EmptyTypes);
+				if (m != null)
+				{
+					m.Invoke(c, null);
+					return true;
+				}
+			}
+			for (Transform t = go.transform; t != null; t = t.parent)
+			{
+				foreach (var c in t.GetComponents<MonoBehaviour>())
+					foreach (string n in new[] { "PressedButton", "PressedButtons", "PressedMenuBtn" })
+					{
+						MethodInfo m = c.GetType().GetMethod(n, new[] { typeof(GameObject) });
+						if (m != null)
+						{
+							m.Invoke(c, new object[] { go });
+							return true;
+						}
+					}
+				foreach (var c in t.GetComponents<MonoBehaviour>())
+				{
+					MethodInfo m = c.GetType().GetMethod("OnCommand", new[] { typeof(string) });
+					if (m != null)
+					{
+						m.Invoke(c, new object[] { go.name });
+						return true;
+					}
+				}
+			}
+			return true;
+		}
+
+		// The stand-in's rendering: the active objects under NAME, with their label texts and
+		// texture names.
+		void Show(string name)
+		{
+			var all = Scenes.Active().ToList();
+			GameObject root = name == null ? null : all.FirstOrDefault(o => o.name == name || Scenes.PathOf(o).EndsWith("/" + name));
+			if (name != null && root == null)
+			{
+				output.WriteLine("no active object: " + name);
+				return;
+			}
+			string prefix = root == null ? "" : Scenes.PathOf(root);
+			foreach (var go in all)
+			{
+				string path = Scenes.PathOf(go);
+				if (root != null && path != prefix && !path.StartsWith(prefix + "/"))
+					continue;
+				string line = path;
+				var label = go.GetComponent<UILabel>();
+				if (label != null && !string.IsNullOrEmpty(label.text))
+					line += " \"" + label.text.Replace("\n", "\\n") + "\"";
+				var tex = go.GetComponent<UITexture>();
+				if (tex != null && tex.mainTexture != null)
+					line += " [" + tex.mainTexture.name + "]";
+				output.WriteLine(line);
+			}
+		}
+	}
+}

@@ -1,0 +1,135 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Text.RegularExpressions;
+using UnityEngine;
+
+namespace Host
+{
+	// Builds a scene from a table: one line per object, "path: Component field=target,target ...".
+	// A path is created with its parents; a field= after a component sets that component's field:
+	// targets are object paths (a component-typed field takes that component of the object), @name
+	// (Resources.Load) or numbers; {1..7} repeats a target. The stand-in supplies the rest blank.
+	public static partial class Scenes
+	{
+		static readonly List<GameObject> roots = new List<GameObject>();
+		static readonly Assembly game = typeof(KEYS).Assembly;
+
+		public static Type GameType(string name) =>
+			game.GetType(name) ?? throw new ArgumentException("no type " + name);
+
+		public static void Build(string[] table)
+		{
+			roots.Clear();
+			var fields = new List<(Component c, string field, string value)>();
+			foreach (string line in table)
+			{
+				int colon = line.IndexOf(':');
+				GameObject go = Obj(line.Substring(0, colon).Trim());
+				Component cur = null;
+				foreach (string tok in line.Substring(colon + 1).Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
+				{
+					int eq = tok.IndexOf('=');
+					if (eq > 0)
+						fields.Add((cur, tok.Substring(0, eq), tok.Substring(eq + 1)));
+					else
+						cur = go.GetComponent(GameType(tok)) ?? go.AddComponent(GameType(tok));
+				}
+			}
+			foreach (var (c, name, value) in fields)
+				Set(c, name, value);
+			foreach (var r in roots)
+				r.SetActive(true);
+		}
+
+		static void Set(Component c, string name, string value)
+		{
+			FieldInfo f = c.GetType().GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
+			var targets = value.Split(',').SelectMany(Expand).ToList();
+			Type t = f.FieldType;
+			if (t.IsArray)
+			{
+				Array a = Array.CreateInstance(t.GetElementType(), targets.Count);
+				for (int i = 0; i < targets.Count; i++)
+					a.SetValue(Value(t.GetElementType(), targets[i]), i);
+				f.SetValue(c, a);
+			}
+			else
+				f.SetValue(c, Value(t, targets[0]));
+		}
+
+		static object Value(Type t, string target)
+		{
+			if (t == typeof(int))
+				return int.Parse(target);
+			if (target.StartsWith("@"))
+				return Resources.Load(target.Substring(1));
+			GameObject go = Obj(target);
+			if (t == typeof(GameObject))
+				return go;
+			if (t == typeof(Transform))
+				return go.transform;
+			return go.GetComponent(t);
+		}
+
+		static IEnumerable<string> Expand(string s)
+		{
+			Match m = Regex.Match(s, @"\{(\d+)\.\.(\d+)\}");
+			if (!m.Success)
+				return new[] { s };
+			int a = int.Parse(m.Groups[1].Value), b = int.Parse(m.Groups[2].Value);
+			return Enumerable.Range(a, b - a + 1).SelectMany(i => Expand(s.Substring(0, m.Index) + i + s.Substring(m.Index + m.Length)));
+		}
+
+		// The object at that path (root/child/...), created inactive-rooted with its parents if absent.
+		static GameObject Obj(string path)
+		{
+			string[] parts = path.Split('/');
+			GameObject go = roots.FirstOrDefault(r => r.name == parts[0]);
+			if (go == null)
+			{
+				go = new GameObject(parts[0]);
+				go.SetActive(false);
+				roots.Add(go);
+			}
+			foreach (string p in parts.Skip(1))
+			{
+				Transform child = null;
+				for (int i = 0; i < go.transform.childCount && child == null; i++)
+					if (go.transform.GetChild(i).name == p)
+						child = go.transform.GetChild(i);
+				if (child == null)
+				{
+					var n = new GameObject(p);
+					n.transform.parent = go.transform;
+					child = n.transform;
+				}
+				go = child.gameObject;
+			}
+			return go;
+		}
+
+		// Every active object of the scene, depth first.
+		public static IEnumerable<GameObject> Active()
+		{
+			var stack = new Stack<Transform>(roots.Where(r => r != null && r.activeSelf).Select(r => r.transform).Reverse());
+			while (stack.Count > 0)
+			{
+				Transform t = stack.Pop();
+				yield return t.gameObject;
+				for (int i = t.childCount - 1; i >= 0; i--)
+					if (t.GetChild(i).gameObject.activeSelf)
+						stack.Push(t.GetChild(i));
+			}
+		}
+
+		public static string PathOf(GameObject go)
+		{
+			string p = go.name;
+			for (Transform t = go.transform.parent; t != null; t = t.parent)
+				p = t.name + "/" + p;
+			return p;
+		}
+	}
+}

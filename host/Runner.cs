@@ -10,9 +10,11 @@ namespace Host
 	// Runs the scenes and answers the typed commands: key, wait, click, show, quit.
 	public class Runner
 	{
-		const float AfterCommand = 0.2f;	// simulated seconds run after each command so the game reacts
+		const float AfterCommand = 0.2f;	// simulated seconds run after each command, so the game reacts
 		readonly TextWriter output;
 		readonly string dataPath;
+		string scene;
+		bool quitSent;
 
 		public Runner(string dataPath, TextWriter output)
 		{
@@ -20,21 +22,22 @@ namespace Host
 			this.output = output;
 		}
 
-		public bool Ended => U.HasQuit;
+		// True once a quit went through without the game cancelling it.
+		public bool Ended => quitSent && PlayerLoop.QuitRequested;
 
-		// Loads the loading scene and runs until the title shows (SceneLoad itself loads "Main").
+		// Loads the loading scene and runs until the title shows (SceneLoad itself loads "Main"
+		// once the engine has loaded on its thread, which takes real time).
 		public void Start()
 		{
-			U.Init(dataPath, output);
-			U.RegisterScene("Load", () => Scenes.Build(Scenes.Load));
-			U.RegisterScene("Main", () => Scenes.Build(Scenes.Main));
-			U.LoadScene("Load");
+			PlayerLoop.DataPath = dataPath;
+			PlayerLoop.SceneLoader = name => Scenes.Build(scene = name);
+			PlayerLoop.LoadScene("Load");
 			var until = DateTime.Now.AddSeconds(60);
-			while (U.SceneName != "Main" && DateTime.Now < until)
-				U.Run(0.1f);
-			if (U.SceneName != "Main")
+			while (scene != "Main" && DateTime.Now < until)
+				PlayerLoop.RunSeconds(0.1f);
+			if (scene != "Main")
 				output.WriteLine("the Main scene did not load");
-			U.Run(2f);
+			PlayerLoop.RunSeconds(1f);
 		}
 
 		public void Run(string line)
@@ -59,7 +62,7 @@ namespace Host
 					output.WriteLine("wait needs a number of seconds");
 					return;
 				}
-				U.Run(s);
+				PlayerLoop.RunSeconds(s);
 				break;
 			case "click":
 				if (arg == null || !Click(arg))
@@ -74,14 +77,15 @@ namespace Host
 			case "quit":
 				if (arg != null)
 					goto default;
-				U.Quit();
+				quitSent = true;
+				Application.Quit();
 				break;
 			default:
 				output.WriteLine("unknown command: " + line.Trim() + " (key, wait, click, show, quit)");
 				return;
 			}
-			if (!U.HasQuit)
-				U.Run(AfterCommand);
+			if (!Ended)
+				PlayerLoop.RunSeconds(AfterCommand);
 		}
 
 		// The pad buttons of the command and InputManager.SystemPad, which KeyEventHandler reads.
@@ -97,7 +101,7 @@ namespace Host
 			object inst = im.GetField("Instance", BindingFlags.Public | BindingFlags.Static).GetValue(null);
 			object config = im.GetField("padConfig").GetValue(inst);
 			var keys = (Array)config.GetType().GetField("Pad").GetValue(config);
-			U.Press((KeyCode)keys.GetValue((int)Enum.Parse(im.GetNestedType("SystemPad"), pad)));
+			PlayerLoop.Press((KeyCode)keys.GetValue((int)Enum.Parse(im.GetNestedType("SystemPad"), pad)));
 			return true;
 		}
 
@@ -108,7 +112,9 @@ namespace Host
 			GameObject go = Scenes.Active().FirstOrDefault(o => o.name == name || Scenes.PathOf(o).EndsWith("/" + name));
 			if (go == null)
 				return false;
-			var listener = go.GetComponent<UIEventListener>();
+			PlayerLoop.Click(Vector3.zero);
+			PlayerLoop.Step();
+			var listener = Scenes.Own<UIEventListener>(go).FirstOrDefault();
 			if (listener != null && listener.onPress != null)
 			{
 				listener.onPress(go, true);
@@ -116,7 +122,7 @@ namespace Host
 			}
 			if (listener != null && listener.onClick != null)
 				listener.onClick(go);
-			foreach (var c in go.GetComponents<MonoBehaviour>())
+			foreach (var c in Scenes.Own<MonoBehaviour>(go))
 			{
 				MethodInfo m = c.GetType().GetMethod("OnClickButton", Type.EmptyTypes);
 				if (m != null)
@@ -127,7 +133,7 @@ namespace Host
 			}
 			for (Transform t = go.transform; t != null; t = t.parent)
 			{
-				foreach (var c in t.GetComponents<MonoBehaviour>())
+				foreach (var c in Scenes.Own<MonoBehaviour>(t.gameObject))
 					foreach (string n in new[] { "PressedButton", "PressedButtons", "PressedMenuBtn" })
 					{
 						MethodInfo m = c.GetType().GetMethod(n, new[] { typeof(GameObject) });
@@ -137,7 +143,7 @@ namespace Host
 							return true;
 						}
 					}
-				foreach (var c in t.GetComponents<MonoBehaviour>())
+				foreach (var c in Scenes.Own<MonoBehaviour>(t.gameObject))
 				{
 					MethodInfo m = c.GetType().GetMethod("OnCommand", new[] { typeof(string) });
 					if (m != null)
@@ -168,10 +174,10 @@ namespace Host
 				if (root != null && path != prefix && !path.StartsWith(prefix + "/"))
 					continue;
 				string line = path;
-				var label = go.GetComponent<UILabel>();
+				var label = Scenes.Own<UILabel>(go).FirstOrDefault();
 				if (label != null && !string.IsNullOrEmpty(label.text))
 					line += " \"" + label.text.Replace("\n", "\\n") + "\"";
-				var tex = go.GetComponent<UITexture>();
+				var tex = Scenes.Own<UITexture>(go).FirstOrDefault();
 				if (tex != null && tex.mainTexture != null)
 					line += " [" + tex.mainTexture.name + "]";
 				output.WriteLine(line);

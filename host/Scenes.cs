@@ -8,9 +8,10 @@ using UnityEngine;
 namespace Host
 {
 	// Builds a scene from a table: one line per object, "path: Component field=target,target ...".
-	// A path is created with its parents; a field= after a component sets that component's field:
-	// targets are object paths (a component-typed field takes that component of the object), @name
-	// (Resources.Load) or numbers; {1..7} repeats a target. The stand-in supplies the rest blank.
+	// A path is created with its parents (a leading ! makes it inactive, * a prefab); a field= after a
+	// component sets that component's field: targets are object paths (a component-typed field
+	// takes that component of the object), @name (Resources.Load) or numbers; {1..7} repeats a
+	// path or target, ~ is the line's path. The stand-in supplies the rest blank.
 	public static partial class Scenes
 	{
 		static readonly List<GameObject> roots = new List<GameObject>();
@@ -19,28 +20,40 @@ namespace Host
 		public static Type GameType(string name) =>
 			game.GetType(name) ?? throw new ArgumentException("no type " + name);
 
-		public static void Build(string[] table)
+		public static void Build(string name)
 		{
+			string[] table = name == "Load" ? Load : name == "Main" ? Main : null;
+			if (table == null)
+			{
+				Debug.LogError("no scene " + name);
+				return;
+			}
 			roots.Clear();
 			var fields = new List<(Component c, string field, string value)>();
 			foreach (string line in table)
 			{
 				int colon = line.IndexOf(':');
-				GameObject go = Obj(line.Substring(0, colon).Trim());
-				Component cur = null;
-				foreach (string tok in line.Substring(colon + 1).Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
+				foreach (string mark in Expand(line.Substring(0, colon).Trim()))
 				{
-					int eq = tok.IndexOf('=');
-					if (eq > 0)
-						fields.Add((cur, tok.Substring(0, eq), tok.Substring(eq + 1)));
-					else
-						cur = go.GetComponent(GameType(tok)) ?? go.AddComponent(GameType(tok));
+					string path = mark.TrimStart('!', '*');
+					GameObject go = Obj(path);
+					if (mark[0] == '!')
+						go.SetActive(false);
+					if (mark[0] == '*')
+						PlayerLoop.Prefab(go);
+					Component cur = null;
+					foreach (string tok in line.Substring(colon + 1).Replace("~", path).Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
+					{
+						int eq = tok.IndexOf('=');
+						if (eq > 0)
+							fields.Add((cur, tok.Substring(0, eq), tok.Substring(eq + 1)));
+						else
+							cur = go.GetComponent(GameType(tok)) ?? go.AddComponent(GameType(tok));
+					}
 				}
 			}
 			foreach (var (c, name, value) in fields)
 				Set(c, name, value);
-			foreach (var r in roots)
-				r.SetActive(true);
 		}
 
 		static void Set(Component c, string name, string value)
@@ -63,6 +76,8 @@ namespace Host
 		{
 			if (t == typeof(int))
 				return int.Parse(target);
+			if (t.IsEnum)
+				return Enum.ToObject(t, int.Parse(target));
 			if (target.StartsWith("@"))
 				return Resources.Load(target.Substring(1));
 			GameObject go = Obj(target);
@@ -82,17 +97,13 @@ namespace Host
 			return Enumerable.Range(a, b - a + 1).SelectMany(i => Expand(s.Substring(0, m.Index) + i + s.Substring(m.Index + m.Length)));
 		}
 
-		// The object at that path (root/child/...), created inactive-rooted with its parents if absent.
+		// The object at that path (root/child/...), created with its parents if absent.
 		static GameObject Obj(string path)
 		{
 			string[] parts = path.Split('/');
 			GameObject go = roots.FirstOrDefault(r => r.name == parts[0]);
 			if (go == null)
-			{
-				go = new GameObject(parts[0]);
-				go.SetActive(false);
-				roots.Add(go);
-			}
+				roots.Add(go = new GameObject(parts[0]));
 			foreach (string p in parts.Skip(1))
 			{
 				Transform child = null;
@@ -111,18 +122,12 @@ namespace Host
 		}
 
 		// Every active object of the scene, depth first.
-		public static IEnumerable<GameObject> Active()
-		{
-			var stack = new Stack<Transform>(roots.Where(r => r != null && r.activeSelf).Select(r => r.transform).Reverse());
-			while (stack.Count > 0)
-			{
-				Transform t = stack.Pop();
-				yield return t.gameObject;
-				for (int i = t.childCount - 1; i >= 0; i--)
-					if (t.GetChild(i).gameObject.activeSelf)
-						stack.Push(t.GetChild(i));
-			}
-		}
+		public static IEnumerable<GameObject> Active() =>
+			roots.Where(r => r != null).SelectMany(r => r.transform.GetComponentsInChildren<Transform>()).Select(t => t.gameObject);
+
+		// The components on that object alone (GetComponent would supply blank NGUI ones).
+		public static IEnumerable<T> Own<T>(GameObject go) =>
+			go.transform.GetComponentsInChildren<T>().Where(c => ((Component)(object)c).gameObject == go);
 
 		public static string PathOf(GameObject go)
 		{

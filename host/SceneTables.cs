@@ -1,0 +1,108 @@
+namespace Host
+{
+	// The two scenes: which project MonoBehaviours sit on which objects, their cross references,
+	// the names the code switches on and the lengths of the serialized arrays ("~" is the line's
+	// own path). Everything else the stand-in supplies blank.
+	public static partial class Scenes
+	{
+		public static readonly string[] Load = {
+			"SceneLoad: SceneLoad logoPanelObj=~/LogoPanel loadingPanelObj=~/LoadingPanel rotateRoot=~/LoadingPanel/Rotate",
+			"!SceneLoad/LogoPanel:",
+			"!SceneLoad/LoadingPanel:",
+			"InputManager: InputManager",
+		};
+
+		const string W = "UIRoot/";
+
+		public static readonly string[] Main = {
+			"ShogiWndMgr: ShogiWndMgr loadingObj=UIRoot/Loading startObj=UIRoot/StartPanel mainMenuObj=UIRoot/MainMenu gameMenuObj=UIRoot/GameSettingWnd ratingObj=UIRoot/RatingWnd dojoObj=UIRoot/DojoSettingWnd pairObj=UIRoot/PairSettingWnd schoolObj=UIRoot/SchoolMenuWnd kakoisenpoObj=UIRoot/KakoiSenpoMenuWnd tumeObj=UIRoot/TumeWnd tesujiObj=UIRoot/TesujiWnd settingObj=UIRoot/SettingWnd creditObj=UIRoot/CreditWnd gameBoard=UIRoot/GameRes quizObj=UIRoot/QuizWnd helpObj=UIRoot/HelpWnd",
+			"SoundManager: SoundManager",
+			"ShogiYomiage: ShogiYomiage",
+			"ShogiSaveData: ShogiSaveData",
+			"MainGlobal: MainGlobal touchEffectObj=TouchEffect",
+			"TouchEffectPanel:",
+			"*TouchEffect:",
+			"*SaveItem:",
+			"*LoadItem:",
+			W + "Loading: Loading",
+			W + "StartPanel: StartPanelController fromStartBtn=~/FromStartBtn continueBtn=~/ContinueBtn helpBtn=~/HelpBtn StartPanelButtons",
+			W + "MainMenu: MainMenuPanelController menuBtnRoot=~/MenuBtnRoot focusTextures=@UI/OP1/OP1_focusText_{1..7} MainMenuPanelButtons",
+			W + "MainMenu/MenuBtnRoot/MenuBtn_{1..7}:",
+			W + "Message: MessageControl btn_root=~/msgWnd_BG/BtnRoot_{0..2} btns0=~/msgWnd_BG/BtnRoot_0/Btn0_Yes,~/msgWnd_BG/BtnRoot_0/Btn0_No btns1=~/msgWnd_BG/BtnRoot_1/Btn1_OK btns2=~/msgWnd_BG/BtnRoot_2/Btn2_Yes,~/msgWnd_BG/BtnRoot_2/Btn2_No,~/msgWnd_BG/BtnRoot_2/Btn2_Cancel",
+			W + "Message/msgWnd_BG/BtnRoot_0/Btn0_Yes: MessageControlClick btnIndex=0",
+			W + "Message/msgWnd_BG/BtnRoot_0/Btn0_No: MessageControlClick btnIndex=1",
+			W + "Message/msgWnd_BG/BtnRoot_1/Btn1_OK: MessageControlClick btnIndex=0",
+			W + "Message/msgWnd_BG/BtnRoot_2/Btn2_Yes: MessageControlClick btnIndex=0",
+			W + "Message/msgWnd_BG/BtnRoot_2/Btn2_No: MessageControlClick btnIndex=1",
+			W + "Message/msgWnd_BG/BtnRoot_2/Btn2_Cancel: MessageControlClick btnIndex=2",
+			// Game settings (4) and its tabs, which GameRes finds by name.
+			W + "GameSettingWnd: GameSettingWnd m_btnStart=~/btnStart GameSettingWndButton",
+			W + "GameSettingWnd/GameMenuTab: GameMenuTab",
+			W + "GameSettingWnd/SelOppTab: SelOppTab",
+			W + "GameSettingWnd/RuleSetTabPVC: RuleSetTabPVC pageRootObj=~/Root{0..2} itemObj=~/Root0/SetParam_{1..3},~/Root1/SetParam_{4..6},~/Root2/SetParam_{7..9} pageIndexerObj=~/PageIdx_{1..3}",
+			W + "GameSettingWnd/RuleSetTabPVP: RuleSetTabPVP pageRootObj=~/Root{0..2} itemObj=~/Root0/SetParam_{1..3},~/Root1/SetParam_{4..6},~/Root2/SetParam_{7..9} pageIndexerObj=~/PageIdx_{1..3}",
+			// Dojo (6).
+			W + "DojoSettingWnd: DojoSettingWnd m_btnB=~/btnB m_btnStart=~/btnStart m_btnFormat=~/btnFormat m_btnSelect=~/btnSelect dojoMenuTab=~/DojoMenuTab dojoCharTab=~/DojoCharTab dojoRuleTab=~/DojoRuleTab dispTitles=~/DispTitle/DispTitleText_{1..4} DojoSettingButtons",
+			W + "DojoSettingWnd/DojoMenuTab: DojoMenuTab menuBtnRoot=~/MenuBtn m_btnMenu=~/MenuBtn/MenuBtn_easy,~/MenuBtn/MenuBtn_normal dojoRuleTab=UIRoot/DojoSettingWnd/DojoRuleTab DojoMenuTabButtons",
+			W + "DojoSettingWnd/DojoCharTab: DojoCharTab m_aBtnMenu_Easy=~/easyRoot/chSnAlice_Easy,~/easyRoot/chSnKoto_Easy,~/easyRoot/chSnJk_Easy,~/easyRoot/chSnAlf_Easy,~/easyRoot/chSnOl_Easy,~/easyRoot/chSnOji_Easy,~/easyRoot/chSnGi_Easy,~/easyRoot/Focus m_aBtnMenu_Normal=~/normalRoot/chSnKoto_Normal,~/normalRoot/chSnJk_Normal,~/normalRoot/chSnAlf_Normal,~/normalRoot/chSnOl_Normal,~/normalRoot/chSnOji_Normal,~/normalRoot/chSnGi_Normal,~/normalRoot/chSnKamen_Normal,~/normalRoot/chSnFuji_Normal,~/normalRoot/Focus easyRoot=~/easyRoot normalRoot=~/normalRoot DojoCharTabButtons",
+			W + "DojoSettingWnd/DojoRuleTab: DojoRuleTab pageRootObj=~/Root{0..2} itemObj=~/Root0/SetParam_{1..3},~/Root1/SetParam_{4..6},~/Root2/SetParam_{7..9} pageIndexerObj=~/PageIdx_{1..3}",
+			// Rating (7).
+			W + "RatingWnd: RatingWnd m_btnB=~/btnB m_btnStart=~/btnStart m_btnFormat=~/btnFormat m_btnSelect=~/btnSelect kiryogukTab=~/KiryogukTab seisekiTab=~/SeisekiTab focusInfoObj=~/FocusInfo/FocusInfoText_{1..2} focusInfo_Root=~/FocusInfo RatingWndButton",
+			W + "RatingWnd/KiryogukTab: KiryogukTab",
+			W + "RatingWnd/SeisekiTab: SeisekiTab m_windowRoot=~/WindowRoot{1..4}",
+			// Pair (14).
+			W + "PairSettingWnd: PairSettingWnd m_btnB=~/btnB m_btnStart=~/btnStart m_btnStory=~/btnStory pairCharTab=~/PairCharTab dispTitles=~/DispTitle/DispTitleText_{1..2} PairSettingButtons",
+			W + "PairSettingWnd/PairCharTab: PairCharTab pairButton=~/chSn0{1..7}_Pair,~/Focus PairCharTabButtons",
+			// Classroom (8), castles and openings (11), quiz (10), tsume (12), tesuji (13).
+			W + "SchoolMenuWnd: SchoolMenuWnd m_btnMenus=~/MenuRoot/MenuBtn_{1..3} menuRoot=~/MenuRoot m_btnPageUp=~/PageArrowU m_btnPageDown=~/PageArrowD m_btnB=~/btnB SchoolMenuButtons",
+			W + "SchoolMenuWnd/MenuRoot/MenuBtn_{1..3}: SchoolMenuItem",
+			W + "KakoiSenpoMenuWnd: KakoiSenpoMenuWnd m_btnMenus=~/MenuRoot/MenuBtn_{1..5} menuRoot=~/MenuRoot m_btnPageUp=~/PageArrowU m_btnPageDown=~/PageArrowD m_btnB=~/btnB m_btnForward=~/ForwardArrowU m_btnNext=~/NextArrowD m_btnNextSample=~/btnNextSample KakoiSenpoMenuButtons",
+			W + "KakoiSenpoMenuWnd/MenuRoot/MenuBtn_{1..5}: KakoiSenpoMenuItem",
+			W + "QuizWnd: QuizWnd m_btnQuiz=~/QuizBtnRoot/QuizBtn_{1..3} m_btnQuizRoot=~/QuizBtnRoot m_btnBack=~/btnBack m_btnNext=~/btnNext QuizButtons",
+			W + "QuizWnd/QuizBtnRoot/QuizBtn_{1..3}: QuizItem",
+			W + "TumeWnd: TumeWnd TumeButtons",
+			W + "TesujiWnd: TesujiWnd m_btnTRs=~/TumeItemRoot/TR_btn{1..15} m_btnPageUp=~/TumeItemRoot/PageArrowU m_btnPageDown=~/TumeItemRoot/PageArrowD m_btnB=~/btnB",
+			W + "TesujiWnd/TumeItemRoot/TR_btn{1..15}: TumeItem",
+			// Settings (9), credits (15), help (16), save (21) and load (22) of kifu.
+			W + "SettingWnd: SettingWnd optionTab=~/OptionTab SettingWndButton",
+			W + "SettingWnd/OptionTab: OptionTab pageRootObj=~/Root{0..5} itemObj=~/Root0/SetParam_{1..4},~/Root1/SetParam_{5..8},~/Root2/SetParam_{9..12},~/Root3/SetParam_{13..16},~/Root4/SetParam_{17..20},~/Root5/SetParam_{21..24} pageIndexerObj=~/PageIdx_{1..6}",
+			W + "CreditWnd: CreditWnd CreditWndButton",
+			W + "HelpWnd: HelpWnd HelpWndButton",
+			W + "SavePanel: SavePanelManager saveItem=SaveItem m_btnB=~/btnB m_btnSelect=~/btnSelect",
+			W + "OpenPanel: OpenPanelManager loadItem=LoadItem m_btnB=~/btnB m_btnSelect=~/btnSelect",
+			// The game board (19) and the panels on it.
+			W + "GameRes: GameRes loadingObj=UIRoot/Loading GameMenuObj=UIRoot/GameSettingWnd settingObj=UIRoot/SettingWnd messageObj=UIRoot/Message board_Root=~/Board_Root cpuStatus_Root=~/CpuStatus_Root playerInfo_Root=~/PlayerInfo_Root playerInfoRoots=~/PlayerInfo_Root/playerInfo_{1..2} kifuRoot=~/PlayerInfo_Root/kifu_{1..2} boardNum=~/Board_Root/boardNum_{1..2} analysis_Root=~/Analysis_Root analysisRoot=~/Analysis_Root controlButton_Root=~/ControlButton_Root controlButtonRoot=~/ControlButton_Root menu_Root=~/Menu_Root menuRoot=~/Menu_Root menuButtons=~/Menu_Root/MenuBtn_Resume,~/Menu_Root/MenuBtn_Surrender,~/Menu_Root/MenuBtn_SaveKifu,~/Menu_Root/MenuBtn_Setting,~/Menu_Root/MenuBtn_RotateBoard,~/Menu_Root/MenuBtn_Exit dMenu_Root=~/DMenu_Root pMenu_Root=~/PMenu_Root pMenuWin_Root=~/PMenuWin_Root cr_Root=~/CR_Root tr_Root=~/TR_Root ts_Root=~/TS_Root event_Root=~/Event_Root ninteijo_Root=~/Ninteijo_Root autoGameMode_log=~/AutoLog/log_{1..6} pGameMesStart=GameMesStart pGameMesWin=GameMesWin pGameMesLose=GameMesLose pGameMesDrow=GameMesDrow pGameMesOute=GameMesOute pGameMesOuteP=GameMesOuteP pKakoiSenpoAnim=KakoiSenpoAnim",
+			W + "GameRes/Board_Root/Ver_red:",
+			W + "GameRes/Board_Root/Ver_blue:",
+			W + "GameRes/Board_Root/board/b_{1..9}{1..9}: KomaBoard KomaType=0",
+			W + "GameRes/Board_Root/UpdaiRoot/b_1{1..7}: KomaBoard KomaType=1",
+			W + "GameRes/Board_Root/DowndaiRoot/b_0{1..7}: KomaBoard KomaType=2",
+			W + "GameRes/CpuStatus_Root/CpuThinkStatus: ShowCpuStatus",
+			W + "GameRes/CpuStatus_Root/CpuThinkStatus/CPUprogressImg_1: RotateObj",
+			W + "GameRes/PlayerInfo_Root: PlayerInfoRootControl playerInfo_1=~/playerInfo_1 playerInfo_2=~/playerInfo_2",
+			W + "GameRes/PlayerInfo_Root/playerInfo_{1..2}: PlayerInfoView",
+			W + "GameRes/Analysis_Root: AnalyticsButton analysisButtons=~/btn_close,~/btn_analysis,~/btn_next,~/btn_before,~/btn_{5..6}",
+			W + "GameRes/Analysis_Root/AnalysisGraph: AnalysisGraph dotPrefab=GraphDot linePrefab=GraphLine",
+			W + "GameRes/Analysis_Root/Progress/Rotate: RotateObj",
+			W + "GameRes/ControlButton_Root: ControlButton_Root",
+			W + "GameRes/Menu_Root: Menu_Root menuBtns=~/MenuBtn_Resume,~/MenuBtn_Surrender,~/MenuBtn_SaveKifu,~/MenuBtn_Setting,~/MenuBtn_RotateBoard,~/MenuBtn_Exit dojoObj=UIRoot/DojoSettingWnd pairObj=UIRoot/PairSettingWnd ratingObj=UIRoot/RatingWnd",
+			W + "GameRes/DMenu_Root: DMenu_Root dojoObj=UIRoot/DojoSettingWnd saveKifuBtn=~/DMenuBtn_SaveKifu restartBtn=~/DMenuBtn_Restart selectCharacterBtn=~/DMenuBtn_SelectCharacter exitBtn=~/DMenuBtn_Exit",
+			W + "GameRes/PMenu_Root: PMenu_Root pairObj=UIRoot/PairSettingWnd saveKifuBtn=~/PMenuBtn_SaveKifu restartBtn=~/PMenuBtn_Restart selectCharacterBtn=~/PMenuBtn_SelectCharacter exitBtn=~/PMenuBtn_Exit",
+			W + "GameRes/PMenuWin_Root: PMenuWin_Root pairObj=UIRoot/PairSettingWnd saveKifuBtn=~/PMenuWinBtn_SaveKifu storyBtn=~/PMenuWinBtn_Story",
+			W + "GameRes/CR_Root: CR_Root",
+			W + "GameRes/TR_Root: TR_Root",
+			W + "GameRes/TS_Root: TS_Root",
+			W + "GameRes/Event_Root: Event_Root",
+			W + "GameRes/Ninteijo_Root: NinteijoWnd",
+			"*GameMesStart: GameMesStartPrefab",
+			"*GameMesWin: GameMesWinPrefab",
+			"*GameMesLose: GameMesLosePrefab",
+			"*GameMesDrow: GameMesDrowPrefab",
+			"*GameMesOute: GameMesOute",
+			"*GameMesOuteP: GameMesOuteP",
+			"*KakoiSenpoAnim: GameKakoiSenpeAnim",
+			"*GraphDot: WMG_Node",
+			"*GraphLine: WMG_Link",
+		};
+	}
+}

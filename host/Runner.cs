@@ -120,8 +120,6 @@ namespace Host
 				listener.onPress(go, true);
 				listener.onPress(go, false);
 			}
-			if (listener != null && listener.onClick != null)
-				listener.onClick(go);
 			foreach (var c in Scenes.Own<MonoBehaviour>(go))
 			{
 				MethodInfo m = c.GetType().GetMethod("OnClickButton", Type.EmptyTypes);
@@ -156,8 +154,8 @@ namespace Host
 			return true;
 		}
 
-		// The stand-in's rendering: the active objects under NAME, with their label texts and
-		// texture names.
+		// The stand-in's rendering: the visible objects under NAME (active, and no panel or widget
+		// on the way at alpha 0), indented, with their label texts and texture names.
 		void Show(string name)
 		{
 			var all = Scenes.Active().ToList();
@@ -167,21 +165,37 @@ namespace Host
 				output.WriteLine("no active object: " + name);
 				return;
 			}
-			string prefix = root == null ? "" : Scenes.PathOf(root);
+			var hidden = new HashSet<Transform>();
 			foreach (var go in all)
 			{
-				string path = Scenes.PathOf(go);
-				if (root != null && path != prefix && !path.StartsWith(prefix + "/"))
+				Transform p = go.transform.parent;
+				if (p != null && hidden.Contains(p) || Scenes.Own<UIRect>(go).Any(r => r.alpha == 0))
+				{
+					hidden.Add(go.transform);
 					continue;
-				string line = path;
+				}
+				int depth = Depth(go.transform, root?.transform);
+				if (depth < 0)
+					continue;
+				string line = new string(' ', 2 * depth) + go.name;
 				var label = Scenes.Own<UILabel>(go).FirstOrDefault();
-				if (label != null && !string.IsNullOrEmpty(label.text))
+				if (label != null && label.text != "")
 					line += " \"" + label.text.Replace("\n", "\\n") + "\"";
 				var tex = Scenes.Own<UITexture>(go).FirstOrDefault();
 				if (tex != null && tex.mainTexture != null)
 					line += " [" + tex.mainTexture.name + "]";
 				output.WriteLine(line);
 			}
+		}
+
+		// Levels below root (below the scene when root is null), -1 outside it.
+		static int Depth(Transform t, Transform root)
+		{
+			int d = root == null ? -1 : 0;
+			for (; t != root; t = t.parent, d++)
+				if (t == null)
+					return -1;
+			return d;
 		}
 	}
 }

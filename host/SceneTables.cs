@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using System.Linq;
+
 namespace Host
 {
 	// The two scenes: which project MonoBehaviours sit on which objects, their cross references,
@@ -14,10 +17,25 @@ namespace Host
 
 		const string W = "UIRoot/";
 
-		public static readonly string[] Main = {
+		// A settings tab: pages Root0.. of SetParam_1.. items (per page), page indexers and arrows.
+		static string[] Tab(string path, string type, int pages, int per)
+		{
+			var lines = new List<string> {
+				path + ": " + type + " leftArrow=~/PageArrowL rightArrow=~/PageArrowR pageRootObj=~/Root{0.." + (pages - 1) + "} pageIndexerObj=~/PageIdx_{1.." + pages + "} itemObj="
+					+ string.Join(",", Enumerable.Range(0, pages).Select(k => "~/Root" + k + "/SetParam_{" + (k * per + 1) + ".." + (k * per + per) + "}")),
+				path + "/Root{0.." + (pages - 1) + "}: SetParamRootAction",
+				path + "/PageIdx_{1.." + pages + "}: PageIndexerController",
+				path + "/PageArrowL: BigArrowButton",
+				path + "/PageArrowR: BigArrowButton" };
+			for (int k = 0; k < pages; k++)
+				lines.Add(path + "/Root" + k + "/SetParam_{" + (k * per + 1) + ".." + (k * per + per) + "}: IndivSetItemAction div=" + per);
+			return lines.ToArray();
+		}
+
+		public static readonly string[] Main = new[] {
 			"ShogiWndMgr: ShogiWndMgr loadingObj=UIRoot/Loading startObj=UIRoot/StartPanel mainMenuObj=UIRoot/MainMenu gameMenuObj=UIRoot/GameSettingWnd ratingObj=UIRoot/RatingWnd dojoObj=UIRoot/DojoSettingWnd pairObj=UIRoot/PairSettingWnd schoolObj=UIRoot/SchoolMenuWnd kakoisenpoObj=UIRoot/KakoiSenpoMenuWnd tumeObj=UIRoot/TumeWnd tesujiObj=UIRoot/TesujiWnd settingObj=UIRoot/SettingWnd creditObj=UIRoot/CreditWnd gameBoard=UIRoot/GameRes quizObj=UIRoot/QuizWnd helpObj=UIRoot/HelpWnd",
 			"SoundManager: SoundManager",
-			"ShogiYomiage: ShogiYomiage",
+			"ShogiYomiage: ShogiYomiage m_SoundIDs=",
 			"ShogiSaveData: ShogiSaveData",
 			"MainGlobal: MainGlobal touchEffectObj=TouchEffect",
 			"TouchEffectPanel:",
@@ -28,7 +46,7 @@ namespace Host
 			W + "StartPanel: StartPanelController fromStartBtn=~/FromStartBtn continueBtn=~/ContinueBtn helpBtn=~/HelpBtn StartPanelButtons",
 			W + "MainMenu: MainMenuPanelController menuBtnRoot=~/MenuBtnRoot focusTextures=@UI/OP1/OP1_focusText_{1..7} MainMenuPanelButtons",
 			W + "MainMenu/MenuBtnRoot/MenuBtn_{1..7}:",
-			W + "Message: MessageControl btn_root=~/msgWnd_BG/BtnRoot_{0..2} btns0=~/msgWnd_BG/BtnRoot_0/Btn0_Yes,~/msgWnd_BG/BtnRoot_0/Btn0_No btns1=~/msgWnd_BG/BtnRoot_1/Btn1_OK btns2=~/msgWnd_BG/BtnRoot_2/Btn2_Yes,~/msgWnd_BG/BtnRoot_2/Btn2_No,~/msgWnd_BG/BtnRoot_2/Btn2_Cancel",
+			W + "Message: UIPanel mAlpha=0 MessageControl msgBG=~/msgWnd_BG btn_root=~/msgWnd_BG/BtnRoot_{0..2} btns0=~/msgWnd_BG/BtnRoot_0/Btn0_Yes,~/msgWnd_BG/BtnRoot_0/Btn0_No btns1=~/msgWnd_BG/BtnRoot_1/Btn1_OK btns2=~/msgWnd_BG/BtnRoot_2/Btn2_Yes,~/msgWnd_BG/BtnRoot_2/Btn2_No,~/msgWnd_BG/BtnRoot_2/Btn2_Cancel",
 			W + "Message/msgWnd_BG/BtnRoot_0/Btn0_Yes: MessageControlClick btnIndex=0",
 			W + "Message/msgWnd_BG/BtnRoot_0/Btn0_No: MessageControlClick btnIndex=1",
 			W + "Message/msgWnd_BG/BtnRoot_1/Btn1_OK: MessageControlClick btnIndex=0",
@@ -39,13 +57,10 @@ namespace Host
 			W + "GameSettingWnd: GameSettingWnd m_btnStart=~/btnStart GameSettingWndButton",
 			W + "GameSettingWnd/GameMenuTab: GameMenuTab",
 			W + "GameSettingWnd/SelOppTab: SelOppTab",
-			W + "GameSettingWnd/RuleSetTabPVC: RuleSetTabPVC pageRootObj=~/Root{0..2} itemObj=~/Root0/SetParam_{1..3},~/Root1/SetParam_{4..6},~/Root2/SetParam_{7..9} pageIndexerObj=~/PageIdx_{1..3}",
-			W + "GameSettingWnd/RuleSetTabPVP: RuleSetTabPVP pageRootObj=~/Root{0..2} itemObj=~/Root0/SetParam_{1..3},~/Root1/SetParam_{4..6},~/Root2/SetParam_{7..9} pageIndexerObj=~/PageIdx_{1..3}",
 			// Dojo (6).
 			W + "DojoSettingWnd: DojoSettingWnd m_btnB=~/btnB m_btnStart=~/btnStart m_btnFormat=~/btnFormat m_btnSelect=~/btnSelect dojoMenuTab=~/DojoMenuTab dojoCharTab=~/DojoCharTab dojoRuleTab=~/DojoRuleTab dispTitles=~/DispTitle/DispTitleText_{1..4} DojoSettingButtons",
 			W + "DojoSettingWnd/DojoMenuTab: DojoMenuTab menuBtnRoot=~/MenuBtn m_btnMenu=~/MenuBtn/MenuBtn_easy,~/MenuBtn/MenuBtn_normal dojoRuleTab=UIRoot/DojoSettingWnd/DojoRuleTab DojoMenuTabButtons",
 			W + "DojoSettingWnd/DojoCharTab: DojoCharTab m_aBtnMenu_Easy=~/easyRoot/chSnAlice_Easy,~/easyRoot/chSnKoto_Easy,~/easyRoot/chSnJk_Easy,~/easyRoot/chSnAlf_Easy,~/easyRoot/chSnOl_Easy,~/easyRoot/chSnOji_Easy,~/easyRoot/chSnGi_Easy,~/easyRoot/Focus m_aBtnMenu_Normal=~/normalRoot/chSnKoto_Normal,~/normalRoot/chSnJk_Normal,~/normalRoot/chSnAlf_Normal,~/normalRoot/chSnOl_Normal,~/normalRoot/chSnOji_Normal,~/normalRoot/chSnGi_Normal,~/normalRoot/chSnKamen_Normal,~/normalRoot/chSnFuji_Normal,~/normalRoot/Focus easyRoot=~/easyRoot normalRoot=~/normalRoot DojoCharTabButtons",
-			W + "DojoSettingWnd/DojoRuleTab: DojoRuleTab pageRootObj=~/Root{0..2} itemObj=~/Root0/SetParam_{1..3},~/Root1/SetParam_{4..6},~/Root2/SetParam_{7..9} pageIndexerObj=~/PageIdx_{1..3}",
 			// Rating (7).
 			W + "RatingWnd: RatingWnd m_btnB=~/btnB m_btnStart=~/btnStart m_btnFormat=~/btnFormat m_btnSelect=~/btnSelect kiryogukTab=~/KiryogukTab seisekiTab=~/SeisekiTab focusInfoObj=~/FocusInfo/FocusInfoText_{1..2} focusInfo_Root=~/FocusInfo RatingWndButton",
 			W + "RatingWnd/KiryogukTab: KiryogukTab",
@@ -64,14 +79,23 @@ namespace Host
 			W + "TesujiWnd: TesujiWnd m_btnTRs=~/TumeItemRoot/TR_btn{1..15} m_btnPageUp=~/TumeItemRoot/PageArrowU m_btnPageDown=~/TumeItemRoot/PageArrowD m_btnB=~/btnB",
 			W + "TesujiWnd/TumeItemRoot/TR_btn{1..15}: TumeItem",
 			// Settings (9), credits (15), help (16), save (21) and load (22) of kifu.
-			W + "SettingWnd: SettingWnd optionTab=~/OptionTab SettingWndButton",
-			W + "SettingWnd/OptionTab: OptionTab pageRootObj=~/Root{0..5} itemObj=~/Root0/SetParam_{1..4},~/Root1/SetParam_{5..8},~/Root2/SetParam_{9..12},~/Root3/SetParam_{13..16},~/Root4/SetParam_{17..20},~/Root5/SetParam_{21..24} pageIndexerObj=~/PageIdx_{1..6}",
+			W + "SettingWnd: UIPanel mAlpha=0 SettingWnd m_btnB=~/btnB m_btnSelect=~/btnSelect m_btnFormat=~/btnFormat optionTab=~/OptionTab SettingWndButton",
 			W + "CreditWnd: CreditWnd CreditWndButton",
 			W + "HelpWnd: HelpWnd HelpWndButton",
 			W + "SavePanel: SavePanelManager saveItem=SaveItem m_btnB=~/btnB m_btnSelect=~/btnSelect",
 			W + "OpenPanel: OpenPanelManager loadItem=LoadItem m_btnB=~/btnB m_btnSelect=~/btnSelect",
 			// The game board (19) and the panels on it.
-			W + "GameRes: GameRes loadingObj=UIRoot/Loading GameMenuObj=UIRoot/GameSettingWnd settingObj=UIRoot/SettingWnd messageObj=UIRoot/Message board_Root=~/Board_Root cpuStatus_Root=~/CpuStatus_Root playerInfo_Root=~/PlayerInfo_Root playerInfoRoots=~/PlayerInfo_Root/playerInfo_{1..2} kifuRoot=~/PlayerInfo_Root/kifu_{1..2} boardNum=~/Board_Root/boardNum_{1..2} analysis_Root=~/Analysis_Root analysisRoot=~/Analysis_Root controlButton_Root=~/ControlButton_Root controlButtonRoot=~/ControlButton_Root menu_Root=~/Menu_Root menuRoot=~/Menu_Root menuButtons=~/Menu_Root/MenuBtn_Resume,~/Menu_Root/MenuBtn_Surrender,~/Menu_Root/MenuBtn_SaveKifu,~/Menu_Root/MenuBtn_Setting,~/Menu_Root/MenuBtn_RotateBoard,~/Menu_Root/MenuBtn_Exit dMenu_Root=~/DMenu_Root pMenu_Root=~/PMenu_Root pMenuWin_Root=~/PMenuWin_Root cr_Root=~/CR_Root tr_Root=~/TR_Root ts_Root=~/TS_Root event_Root=~/Event_Root ninteijo_Root=~/Ninteijo_Root autoGameMode_log=~/AutoLog/log_{1..6} pGameMesStart=GameMesStart pGameMesWin=GameMesWin pGameMesLose=GameMesLose pGameMesDrow=GameMesDrow pGameMesOute=GameMesOute pGameMesOuteP=GameMesOuteP pKakoiSenpoAnim=KakoiSenpoAnim",
+			"!" + W + "GameRes/Board_Root:",
+			W + "GameRes: UIPanel mAlpha=0 GameRes boardBG=~/BoardBG modeTitleBG=~/ModeTitleBG gameMes_Root=~/GameMes_Root gameMesRoot=~/GameMes_Root loadingObj=UIRoot/Loading GameMenuObj=UIRoot/GameSettingWnd settingObj=UIRoot/SettingWnd messageObj=UIRoot/Message board_Root=~/Board_Root cpuStatus_Root=~/CpuStatus_Root playerInfo_Root=~/PlayerInfo_Root playerInfoRoots=~/PlayerInfo_Root/playerInfo_{1..2} kifuRoot=~/PlayerInfo_Root/kifu_{1..2} boardNum=~/Board_Root/boardNum_{1..2} analysis_Root=~/Analysis_Root analysisRoot=~/Analysis_Root controlButton_Root=~/ControlButton_Root controlButtonRoot=~/ControlButton_Root menu_Root=~/Menu_Root menuRoot=~/Menu_Root menuButtons=~/Menu_Root/MenuBtn_Resume,~/Menu_Root/MenuBtn_Surrender,~/Menu_Root/MenuBtn_SaveKifu,~/Menu_Root/MenuBtn_Setting,~/Menu_Root/MenuBtn_RotateBoard,~/Menu_Root/MenuBtn_Exit dMenu_Root=~/DMenu_Root pMenu_Root=~/PMenu_Root pMenuWin_Root=~/PMenuWin_Root cr_Root=~/CR_Root tr_Root=~/TR_Root ts_Root=~/TS_Root event_Root=~/Event_Root ninteijo_Root=~/Ninteijo_Root autoGameMode_log=~/AutoLog/log_{1..6} pGameMesStart=GameMesStart pGameMesWin=GameMesWin pGameMesLose=GameMesLose pGameMesDrow=GameMesDrow pGameMesOute=GameMesOute pGameMesOuteP=GameMesOuteP pKakoiSenpoAnim=KakoiSenpoAnim",
+			"!" + W + "GameRes/BoardBG:",
+			"!" + W + "GameRes/ModeTitleBG:",
+			"!" + W + "GameRes/GameMes_Root:",
+			"!" + W + "GameRes/CpuStatus_Root:",
+			"!" + W + "GameRes/Menu_Root:",
+			"!" + W + "GameRes/DMenu_Root:",
+			"!" + W + "GameRes/PMenu_Root:",
+			"!" + W + "GameRes/PMenuWin_Root:",
+			"!" + W + "GameRes/Analysis_Root:",
 			W + "GameRes/Board_Root/Ver_red:",
 			W + "GameRes/Board_Root/Ver_blue:",
 			W + "GameRes/Board_Root/board/b_{1..9}{1..9}: KomaBoard KomaType=0",
@@ -103,6 +127,7 @@ namespace Host
 			"*KakoiSenpoAnim: GameKakoiSenpeAnim",
 			"*GraphDot: WMG_Node",
 			"*GraphLine: WMG_Link",
-		};
+		}.Concat(Tab(W + "GameSettingWnd/RuleSetTabPVC", "RuleSetTabPVC", 3, 3)).Concat(Tab(W + "GameSettingWnd/RuleSetTabPVP", "RuleSetTabPVP", 3, 3))
+			.Concat(Tab(W + "DojoSettingWnd/DojoRuleTab", "DojoRuleTab", 3, 3)).Concat(Tab(W + "SettingWnd/OptionTab", "OptionTab", 6, 4)).ToArray();
 	}
 }

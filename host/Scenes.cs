@@ -11,7 +11,7 @@ namespace Host
 	// A path is created with its parents (a leading ! makes it inactive, * a prefab); a field= after a
 	// component sets that component's field: targets are object paths (a component-typed field
 	// takes that component of the object), @name (Resources.Load) or numbers; {1..7} repeats a
-	// path or target, ~ is the line's path. The stand-in supplies the rest blank.
+	// path or target, ~ is the line's path, an empty value an empty list. The stand-in supplies the rest blank.
 	public static partial class Scenes
 	{
 		static readonly List<GameObject> roots = new List<GameObject>();
@@ -52,16 +52,18 @@ namespace Host
 					}
 				}
 			}
-			foreach (var (c, name, value) in fields)
-				Set(c, name, value);
+			foreach (var (c, field, value) in fields)
+				Set(c, field, value);
 		}
 
 		static void Set(Component c, string name, string value)
 		{
 			FieldInfo f = c.GetType().GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
-			var targets = value.Split(',').SelectMany(Expand).ToList();
+			var targets = value.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).SelectMany(Expand).ToList();
 			Type t = f.FieldType;
-			if (t.IsArray)
+			if (targets.Count == 0)
+				f.SetValue(c, Activator.CreateInstance(t, 0));
+			else if (t.IsArray)
 			{
 				Array a = Array.CreateInstance(t.GetElementType(), targets.Count);
 				for (int i = 0; i < targets.Count; i++)
@@ -76,6 +78,8 @@ namespace Host
 		{
 			if (t == typeof(int))
 				return int.Parse(target);
+			if (t == typeof(float))
+				return float.Parse(target, System.Globalization.CultureInfo.InvariantCulture);
 			if (t.IsEnum)
 				return Enum.ToObject(t, int.Parse(target));
 			if (target.StartsWith("@"))

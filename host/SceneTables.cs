@@ -80,6 +80,7 @@ namespace Host
 			W + "TesujiWnd/TumeItemRoot/TR_btn{1..15}: TumeItem",
 			// Settings (9), credits (15), help (16), save (21) and load (22) of kifu.
 			W + "SettingWnd: UIPanel mAlpha=0 SettingWnd m_btnB=~/btnB m_btnSelect=~/btnSelect m_btnFormat=~/btnFormat optionTab=~/OptionTab SettingWndButton",
+			W + "SettingWnd/FocusInfo/FocusInfoText: UITexture mTexture=@UI/OP1/OP1_FocusElementText_01",
 			W + "CreditWnd: CreditWnd CreditWndButton",
 			W + "HelpWnd: HelpWnd HelpWndButton",
 			W + "SavePanel: SavePanelManager saveItem=SaveItem m_btnB=~/btnB m_btnSelect=~/btnSelect",

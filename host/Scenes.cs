@@ -58,7 +58,9 @@ namespace Host
 
 		static void Set(Component c, string name, string value)
 		{
-			FieldInfo f = c.GetType().GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
+			FieldInfo f = null;
+			for (Type b = c.GetType(); f == null; b = b.BaseType)
+				f = b.GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly);
 			var targets = value.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).SelectMany(Expand).ToList();
 			Type t = f.FieldType;
 			if (targets.Count == 0)

@@ -47,6 +47,7 @@ namespace Host
 			W + "MainMenu: MainMenuPanelController menuBtnRoot=~/MenuBtnRoot focusTextures=@UI/OP1/OP1_focusText_{1..7} MainMenuPanelButtons",
 			W + "MainMenu/MenuBtnRoot/MenuBtn_{1..7}:",
 			W + "Message: UIPanel mAlpha=0 MessageControl msgBG=~/msgWnd_BG btn_root=~/msgWnd_BG/BtnRoot_{0..2} btns0=~/msgWnd_BG/BtnRoot_0/Btn0_Yes,~/msgWnd_BG/BtnRoot_0/Btn0_No btns1=~/msgWnd_BG/BtnRoot_1/Btn1_OK btns2=~/msgWnd_BG/BtnRoot_2/Btn2_Yes,~/msgWnd_BG/BtnRoot_2/Btn2_No,~/msgWnd_BG/BtnRoot_2/Btn2_Cancel",
+			W + "Message/msgWnd_BG/BtnRoot_{0..2}: UIWidget",
 			W + "Message/msgWnd_BG/BtnRoot_0/Btn0_Yes: MessageControlClick btnIndex=0",
 			W + "Message/msgWnd_BG/BtnRoot_0/Btn0_No: MessageControlClick btnIndex=1",
 			W + "Message/msgWnd_BG/BtnRoot_1/Btn1_OK: MessageControlClick btnIndex=0",

@@ -244,6 +244,7 @@ namespace Game
                 SetFace(0, true, true, true, false);
             }
             m_bMustPlayTitleBgm = 0;
+            SS_SetStatus(2, -1, 1);
             GameEngine.PlayBGM_ByState(true);
 
             ChangeTurn();
@@ -407,7 +408,7 @@ namespace Game
         }
         public static void FuriKomaProc()
         {
-            GameEngine.FurikomaProc();
+            GameRes.g_GameRes.StartCoroutine(FuriKomaEnd(GameEngine.FurikomaProc()));
         }
         public static MM_SENTE FurikomaProc()
         {

@@ -17,6 +17,8 @@
 //   Press(key)                      the key is down during the next frame only
 //   Click(screenPos)                mouse button 0 goes down at screenPos during the next frame
 //   QuitRequested                   Application.Quit ran and no OnApplicationQuit called CancelQuit
+//   Roots(); Components(go)         the live root objects; go's components as they are (no blanks supplied)
+//   Send(go, method, args)          calls method on every component of go that has it (NGUI's OnClick and such)
 // Blank scene objects: on a scene object (made in a scene build, a copy of one, or a blank), Transform.Find and
 // GetChild create missing children blank, and GetComponent of a [BlankInScene] type (NGUI widgets, tweens, sliders,
 // BoxCollider, AudioSource, Camera) adds a blank one. Project MonoBehaviours are never supplied.
@@ -74,6 +76,17 @@ namespace UnityEngine
 
         public static void Prefab(GameObject go) { go.asset = true; }
 
+        public static List<GameObject> Roots() => objects.Where(g => g.transform.parent == null).ToList();
+        public static List<Component> Components(GameObject go) => go.Live.ToList();
+        public static void Send(GameObject go, string method, params object[] args)
+        {
+            foreach (Component c in go.Live.ToList())
+            {
+                MethodInfo m = FindMethod(c.GetType(), method, args.Length == 1);
+                if (m != null) Call(c, m, m.GetParameters().Length == 0 ? null : args);
+            }
+        }
+
         public static void Press(KeyCode key) { Input.pending.Add(key); }
         public static void Click(Vector3 screenPos) { Input.pendingClick = screenPos; }
 
@@ -97,8 +110,8 @@ namespace UnityEngine
                     if (Message(b, "Start") is IEnumerator e) b.StartCoroutine(e);
                 }
             }
-            foreach (MonoBehaviour b in list) if (b.started && Live(b)) Message(b, "FixedUpdate");
-            foreach (MonoBehaviour b in list) if (b.started && Live(b)) Message(b, "Update");
+            foreach (MonoBehaviour b in list) if (b.fixedUpdate != null && b.started && Live(b)) Run(b.fixedUpdate);
+            foreach (MonoBehaviour b in list) if (b.update != null && b.started && Live(b)) Run(b.update);
 
             foreach (Pending p in invokes.Where(p => p.at <= now + 1e-6 && p.frame < Time.frameCount).ToList())
             {
@@ -137,6 +150,8 @@ namespace UnityEngine
         {
             if (!(c is MonoBehaviour b)) return;
             behaviours.Add(b);
+            b.update = Callback(b, "Update");
+            b.fixedUpdate = Callback(b, "FixedUpdate");
             if (hold == 0 && b.gameObject.activeInHierarchy) Wake(b);
         }
 
@@ -273,6 +288,18 @@ namespace UnityEngine
                 found = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
                     .FirstOrDefault(m => m.Name == name && (m.GetParameters().Length == 0 || oneParam && m.GetParameters().Length == 1));
             return methods[(type, name, oneParam)] = found;
+        }
+
+        static Action Callback(MonoBehaviour b, string name)
+        {
+            MethodInfo m = FindMethod(b.GetType(), name, false);
+            return m == null || m.ReturnType != typeof(void) || m.GetParameters().Length > 0 ? null : (Action)Delegate.CreateDelegate(typeof(Action), b, m);
+        }
+
+        static void Run(Action callback)
+        {
+            try { callback(); }
+            catch (Exception ex) { Debug.LogException(ex); }
         }
 
         static object Message(MonoBehaviour b, string name)

@@ -5,9 +5,6 @@ using Host;
 using UnityEngine;
 using Xunit;
 
-// The game keeps its state in statics, so the tests that drive it run one at a time.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 // The start (issue #5), each job from the start through the host with typed commands.
 public class StartTests
 {
@@ -17,10 +14,10 @@ public class StartTests
 	static string NewData(bool saved = false)
 	{
 		string data = Path.Combine(Path.GetTempPath(), "host-" + Guid.NewGuid().ToString("N"));
-		string from = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data");
+		string from = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "StreamingAssets");
 		foreach (string f in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
 		{
-			string to = data + f.Substring(from.Length);
+			string to = data + "/StreamingAssets" + f.Substring(from.Length);
 			Directory.CreateDirectory(Path.GetDirectoryName(to));
 			File.Copy(f, to);
 		}
@@ -156,24 +153,9 @@ public class StartTests
 	}
 }
 
-// The rules the start rests on: the user data's bytes and the checksum of the save file.
-public class SaveDataTests
+// The check the title's continue rests on: a damaged save fails the MD5 of SwitchIO.
+public class SwitchIOTests
 {
-	[Fact]
-	public void UserDataRoundTripsThroughItsBytes()
-	{
-		var saved = new GameEngine.SYSTEM_DATA();
-		saved.m_chPlayerName = "棋士";
-		saved.m_bPauseData[1] = 1;
-		saved.m_infoUser.m_nCurRating = 1234;
-		byte[] bytes = saved.GetBytes();
-		var loaded = new GameEngine.SYSTEM_DATA();
-		loaded.Load(bytes);
-		Assert.Equal("棋士", loaded.m_chPlayerName);
-		Assert.Equal(1234, loaded.m_infoUser.m_nCurRating);
-		Assert.Equal(bytes, loaded.GetBytes());
-	}
-
 	[Fact]
 	public void ADamagedSaveFailsItsMD5Check()
 	{

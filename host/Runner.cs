@@ -10,7 +10,7 @@ namespace Host
 	// Runs the scenes and answers the typed commands: key, wait, click, show, quit.
 	public class Runner
 	{
-		const float AfterCommand = 2f;	// simulated seconds run after each command: the game's fades and dialog delays end within it
+		const float AfterCommand = 3f;	// simulated seconds run after each command: the game's fades and dialog delays end within it
 		readonly TextWriter output;
 		readonly string dataPath;
 		string scene;

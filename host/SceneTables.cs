@@ -58,6 +58,7 @@ namespace Host
 			W + "GameSettingWnd: GameSettingWnd m_btnStart=~/btnStart GameSettingWndButton",
 			W + "GameSettingWnd/GameMenuTab: GameMenuTab",
 			W + "GameSettingWnd/SelOppTab: SelOppTab",
+			W + "GameSettingWnd/RuleSetTab: RuleSetTab",
 			// Dojo (6).
 			W + "DojoSettingWnd: DojoSettingWnd m_btnB=~/btnB m_btnStart=~/btnStart m_btnFormat=~/btnFormat m_btnSelect=~/btnSelect dojoMenuTab=~/DojoMenuTab dojoCharTab=~/DojoCharTab dojoRuleTab=~/DojoRuleTab dispTitles=~/DispTitle/DispTitleText_{1..4} DojoSettingButtons",
 			W + "DojoSettingWnd/DojoMenuTab: DojoMenuTab menuBtnRoot=~/MenuBtn m_btnMenu=~/MenuBtn/MenuBtn_easy,~/MenuBtn/MenuBtn_normal dojoRuleTab=UIRoot/DojoSettingWnd/DojoRuleTab DojoMenuTabButtons",
@@ -86,9 +87,10 @@ namespace Host
 			W + "HelpWnd: HelpWnd HelpWndButton",
 			W + "SavePanel: SavePanelManager saveItem=SaveItem m_btnB=~/btnB m_btnSelect=~/btnSelect",
 			W + "OpenPanel: OpenPanelManager loadItem=LoadItem m_btnB=~/btnB m_btnSelect=~/btnSelect",
+			W + "{Save,Open}Panel/{btnB,btnSelect}: AnimationSolver",
 			// The game board (19) and the panels on it.
 			"!" + W + "GameRes/Board_Root:",
-			W + "GameRes: UIPanel mAlpha=0 GameRes boardBG=~/BoardBG modeTitleBG=~/ModeTitleBG gameMes_Root=~/GameMes_Root gameMesRoot=~/GameMes_Root loadingObj=UIRoot/Loading GameMenuObj=UIRoot/GameSettingWnd settingObj=UIRoot/SettingWnd messageObj=UIRoot/Message board_Root=~/Board_Root cpuStatus_Root=~/CpuStatus_Root playerInfo_Root=~/PlayerInfo_Root playerInfoRoots=~/PlayerInfo_Root/playerInfo_{1..2} kifuRoot=~/PlayerInfo_Root/kifu_{1..2} boardNum=~/Board_Root/boardNum_{1..2} analysis_Root=~/Analysis_Root analysisRoot=~/Analysis_Root controlButton_Root=~/ControlButton_Root controlButtonRoot=~/ControlButton_Root menu_Root=~/Menu_Root menuRoot=~/Menu_Root menuButtons=~/Menu_Root/MenuBtn_Resume,~/Menu_Root/MenuBtn_Surrender,~/Menu_Root/MenuBtn_SaveKifu,~/Menu_Root/MenuBtn_Setting,~/Menu_Root/MenuBtn_RotateBoard,~/Menu_Root/MenuBtn_Exit dMenu_Root=~/DMenu_Root pMenu_Root=~/PMenu_Root pMenuWin_Root=~/PMenuWin_Root cr_Root=~/CR_Root tr_Root=~/TR_Root ts_Root=~/TS_Root event_Root=~/Event_Root ninteijo_Root=~/Ninteijo_Root autoGameMode_log=~/AutoLog/log_{1..6} pGameMesStart=GameMesStart pGameMesWin=GameMesWin pGameMesLose=GameMesLose pGameMesDrow=GameMesDrow pGameMesOute=GameMesOute pGameMesOuteP=GameMesOuteP pKakoiSenpoAnim=KakoiSenpoAnim",
+			W + "GameRes: UIPanel mAlpha=0 GameRes boardBG=~/BoardBG modeTitleBG=~/ModeTitleBG gameMes_Root=~/GameMes_Root gameMesRoot=~/GameMes_Root loadingObj=UIRoot/Loading GameMenuObj=UIRoot/GameSettingWnd settingObj=UIRoot/SettingWnd messageObj=UIRoot/Message board_Root=~/Board_Root cpuStatus_Root=~/CpuStatus_Root playerInfo_Root=~/PlayerInfo_Root playerInfoRoots=~/PlayerInfo_Root/playerInfo_{1..2} kifuRoot=~/PlayerInfo_Root/kifu_{1..2} analysis_Root=~/Analysis_Root analysisRoot=~/Analysis_Root controlButton_Root=~/ControlButton_Root controlButtonRoot=~/ControlButton_Root menu_Root=~/Menu_Root menuRoot=~/Menu_Root menuButtons=~/Menu_Root/MenuBtn_Resume,~/Menu_Root/MenuBtn_Surrender,~/Menu_Root/MenuBtn_SaveKifu,~/Menu_Root/MenuBtn_Setting,~/Menu_Root/MenuBtn_RotateBoard,~/Menu_Root/MenuBtn_Exit dMenu_Root=~/DMenu_Root pMenu_Root=~/PMenu_Root pMenuWin_Root=~/PMenuWin_Root cr_Root=~/CR_Root tr_Root=~/TR_Root ts_Root=~/TS_Root event_Root=~/Event_Root ninteijo_Root=~/Ninteijo_Root autoGameMode_log=#6 boardNum=#2 cancelKomaObj=#3 upDaiNum=#8 downDaiNum=#8 upDai_pos=#8 downDai_pos=#8 imgpKikiMark=@UI/I1/I1_kikiMark_{0..6} pGameMesStart=GameMesStart pGameMesWin=GameMesWin pGameMesLose=GameMesLose pGameMesDrow=GameMesDrow pGameMesOute=GameMesOute pGameMesOuteP=GameMesOuteP pKakoiSenpoAnim=KakoiSenpoAnim",
 			"!" + W + "GameRes/BoardBG:",
 			"!" + W + "GameRes/ModeTitleBG:",
 			"!" + W + "GameRes/GameMes_Root:",
@@ -110,7 +112,19 @@ namespace Host
 			W + "GameRes/Analysis_Root: AnalyticsButton analysisButtons=~/btn_close,~/btn_analysis,~/btn_next,~/btn_before,~/btn_{5..6}",
 			W + "GameRes/Analysis_Root/AnalysisGraph: AnalysisGraph dotPrefab=GraphDot linePrefab=GraphLine",
 			W + "GameRes/Analysis_Root/Progress/Rotate: RotateObj",
-			W + "GameRes/ControlButton_Root: ControlButton_Root",
+			W + "GameRes/ControlButton_Root: ControlButton_Root " +
+				"btn_VSCPU=~/btn_VSCPU vsCpuBtns=~/btn_VSCPU/btn_showAnalysis,~/btn_VSCPU/btn_menu,~/btn_VSCPU/btn_hint,~/btn_VSCPU/btn_mata " +
+				"btn_VS2P=~/btn_VS2P vs2PBtns=~/btn_VS2P/btn_menu,~/btn_VS2P/btn_hint,~/btn_VS2P/btn_mata " +
+				"btn_VSCPU_Rating=~/btn_VSCPU_Rating vsCpuRatingBtns=~/btn_VSCPU_Rating/btn_menu " +
+				"btn_VSPAIR=~/btn_VSPAIR vsPairBtns=~/btn_VSPAIR/btn_menu,~/btn_VSPAIR/btn_pass " +
+				"btn_Replay=~/btn_Replay vsReplayBtns=~/btn_Replay/btn_showAnalysis,~/btn_Replay/btn_menu,~/btn_Replay/btn_pauseReplay,~/btn_Replay/btn_startReplay,~/btn_Replay/btn_moveNext,~/btn_Replay/btn_movePrev,~/btn_Replay/btn_moveLast,~/btn_Replay/btn_moveFirst " +
+				"btn_Input=~/btn_Input vsInputBtns=~/btn_Input/btn_menu,~/btn_Input/btn_movePrev " +
+				"btn_Select=~/btn_Select vsSelectBtns=~/btn_Select/btn_back,~/btn_Select/btn_select " +
+				"btn_Select_02=~/btn_Select_02 vsSelect2Btns=~/btn_Select_02/btn_back,~/btn_Select_02/btn_select " +
+				"btn_Dojo=~/btn_Dojo vsDojoBtns=~/btn_Dojo/btn_menu,~/btn_Dojo/btn_tip,~/btn_Dojo/btn_mata " +
+				"btn_Tume=~/btn_Tume vsTumeBtns=~/btn_Tume/btn_select,~/btn_Tume/btn_next,~/btn_Tume/btn_mata " +
+				"btn_Tesuji=~/btn_Tesuji vsTesujiBtns=~/btn_Tesuji/btn_select,~/btn_Tesuji/btn_next,~/btn_Tesuji/btn_mata " +
+				"btn_Room=~/btn_Room vsRoomBtns=~/btn_Room/btn_exit,~/btn_Room/btn_prev,~/btn_Room/btn_next",
 			W + "GameRes/Menu_Root: Menu_Root menuBtns=~/MenuBtn_Resume,~/MenuBtn_Surrender,~/MenuBtn_SaveKifu,~/MenuBtn_Setting,~/MenuBtn_RotateBoard,~/MenuBtn_Exit dojoObj=UIRoot/DojoSettingWnd pairObj=UIRoot/PairSettingWnd ratingObj=UIRoot/RatingWnd",
 			W + "GameRes/DMenu_Root: DMenu_Root dojoObj=UIRoot/DojoSettingWnd saveKifuBtn=~/DMenuBtn_SaveKifu restartBtn=~/DMenuBtn_Restart selectCharacterBtn=~/DMenuBtn_SelectCharacter exitBtn=~/DMenuBtn_Exit",
 			W + "GameRes/PMenu_Root: PMenu_Root pairObj=UIRoot/PairSettingWnd saveKifuBtn=~/PMenuBtn_SaveKifu restartBtn=~/PMenuBtn_Restart selectCharacterBtn=~/PMenuBtn_SelectCharacter exitBtn=~/PMenuBtn_Exit",
@@ -120,12 +134,12 @@ namespace Host
 			W + "GameRes/TS_Root: TS_Root",
 			W + "GameRes/Event_Root: Event_Root",
 			W + "GameRes/Ninteijo_Root: NinteijoWnd",
-			"*GameMesStart: GameMesStartPrefab",
+			"*GameMesStart: GameMesStartPrefab startTextures=#4",
 			"*GameMesWin: GameMesWinPrefab",
-			"*GameMesLose: GameMesLosePrefab",
-			"*GameMesDrow: GameMesDrowPrefab",
-			"*GameMesOute: GameMesOute",
-			"*GameMesOuteP: GameMesOuteP",
+			"*GameMesLose: GameMesLosePrefab loseTextures=#2",
+			"*GameMesDrow: GameMesDrowPrefab drowTextures=#4",
+			"*GameMesOute: GameMesOute light_eff=#3",
+			"*GameMesOuteP: GameMesOuteP light_eff=#3",
 			"*KakoiSenpoAnim: GameKakoiSenpeAnim",
 			"*GraphDot: WMG_Node",
 			"*GraphLine: WMG_Link",

@@ -11,7 +11,8 @@ namespace Host
 	// A path is created with its parents (a leading ! makes it inactive, * a prefab); a field= after a
 	// component sets that component's field: targets are object paths (a component-typed field
 	// takes that component of the object), @name (Resources.Load) or numbers; {1..7} repeats a
-	// path or target, ~ is the line's path, an empty value an empty list. The stand-in supplies the rest blank.
+	// path or target ({a,b} a path), ~ is the line's path, an empty value an empty list, #n an array of n blanks.
+	// The stand-in supplies the rest blank.
 	public static partial class Scenes
 	{
 		static readonly List<GameObject> roots = new List<GameObject>();
@@ -61,6 +62,11 @@ namespace Host
 			FieldInfo f = null;
 			for (Type b = c.GetType(); f == null; b = b.BaseType)
 				f = b.GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly);
+			if (value.StartsWith("#"))
+			{
+				PlayerLoop.ArrayLengths[f.DeclaringType.Name + "." + name] = int.Parse(value.Substring(1));
+				return;
+			}
 			var targets = value.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).SelectMany(Expand).ToList();
 			Type t = f.FieldType;
 			if (targets.Count == 0)
@@ -96,11 +102,12 @@ namespace Host
 
 		static IEnumerable<string> Expand(string s)
 		{
-			Match m = Regex.Match(s, @"\{(\d+)\.\.(\d+)\}");
+			Match m = Regex.Match(s, @"\{(?:(\d+)\.\.(\d+)|([^{}]*))\}");
 			if (!m.Success)
 				return new[] { s };
-			int a = int.Parse(m.Groups[1].Value), b = int.Parse(m.Groups[2].Value);
-			return Enumerable.Range(a, b - a + 1).SelectMany(i => Expand(s.Substring(0, m.Index) + i + s.Substring(m.Index + m.Length)));
+			IEnumerable<string> parts = m.Groups[3].Success ? m.Groups[3].Value.Split(',')
+				: Enumerable.Range(int.Parse(m.Groups[1].Value), int.Parse(m.Groups[2].Value) - int.Parse(m.Groups[1].Value) + 1).Select(i => i.ToString());
+			return parts.SelectMany(p => Expand(s.Substring(0, m.Index) + p + s.Substring(m.Index + m.Length)));
 		}
 
 		// The object at that path (root/child/...), created with its parents if absent.

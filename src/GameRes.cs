@@ -1114,13 +1114,13 @@ public class GameRes : KeyEventHandler, MessageControlEvent
 	}
 	
 	/// <summary>
-	/// nSenpoID is 1-based, so 1 to 6 maps to the 0 to 5 animation range.
+	/// nSenpoID is 1-based (SS_GetKakoiAnimIndex / SS_GetSenpoAnimIndex, 1 to 15), so it maps to rows 0 to 14.
 	/// </summary>
 	public void ShowKakoiSenpoAnim(int nSenpoID)
 	{
 		EnableKey(false);
 		GameObject goKakoiMes = NGUITools.AddChild(gameMesRoot, pKakoiSenpoAnim);
-		goKakoiMes.GetComponent<GameKakoiSenpeAnim>().m_nAnimID = nSenpoID-1;//0~5
+		goKakoiMes.GetComponent<GameKakoiSenpeAnim>().m_nAnimID = nSenpoID-1;//0~14
 		goKakoiMes.transform.localPosition = new Vector3(1f, 1f, 1f);
 	}
 	

@@ -118,24 +118,25 @@ namespace Game
         }
 
         /// <summary>
-        /// 人の指し手 pMove (表示の向き、まだ指していない) で囲いか戦法が新しくできたら履歴に付けて保存し、
-        /// 設定が有効ならその演出を出す。演出の終わりに GameKakoiSenpeAnim が ProcHumanMove2 で指し手を続けるので、
-        /// 演出を出した時は true
+        /// 人が指したばかりの手 pMove (表示の向き、SS_PlayMove が駒を埋めたもの) で囲いか戦法が新しくできたら
+        /// 履歴に付けて保存し、設定が有効ならその演出を出す。演出の終わりに GameKakoiSenpeAnim が
+        /// ProcHumanMove2 で続けるので、演出を出した時は true
         /// </summary>
         public static bool ShowKakoiSenpo(MOVE pMove)
         {
-            int[] nBefore = new int[256];
-            GameExtern.ShogiDXLib.DoSS_GetBoardStatus(nBefore);
-            int[] nAfter = (int[])nBefore.Clone();
-            int nSrc = pMove.nSrcPos, nDst = pMove.nDstPos, nKind = pMove.nSrcKind;
+            int[] nAfter = new int[256];
+            GameExtern.ShogiDXLib.DoSS_GetBoardStatus(nAfter);
+            int[] nBefore = (int[])nAfter.Clone();
+            int nSrc = pMove.nSrcPos, nDst = pMove.nDstPos, nKind = pMove.nSrcKind, nCap = pMove.nDstKind;
             if (GameExtern.ShogiDXLib.DoSS_IsRotated() != 0)
             {
                 nDst = 170 - nDst;
                 if (nSrc > 0 && nSrc < 255) nSrc = 170 - nSrc;
                 nKind ^= MASK_GOTE;
+                if (nCap != 0) nCap ^= MASK_GOTE;
             }
-            if (nSrc > 0 && nSrc < 255) nAfter[nSrc] = 0;
-            nAfter[nDst] = nKind + pMove.nNaru;
+            if (nSrc > 0 && nSrc < 255) nBefore[nSrc] = nKind;
+            nBefore[nDst] = nCap;
             int nSide = (nKind >= MASK_GOTE) ? SS_UP : SS_DOWN;
 
             Global.KAKOI_TYPE kakoi = SS_GetKakoiType(nAfter, nSide) & ~SS_GetKakoiType(nBefore, nSide);

@@ -48,6 +48,7 @@ public class CR_Root : KeyEventHandler
 	IEnumerator ChangeLockState()
 	{
 		yield return new WaitForSeconds(0.5f);
+		ControlButton_Root.Instance.ActivateButtons();
 		isEnableKey = true;
 	}
 

@@ -70,6 +70,8 @@ namespace Game
             if (ShogiDXLib.DoSS_GetStatus(ref nPlayMode) != (int)SS_STATUS.IN_GAME || !CheckBoard())
                 return;
             UpdateBoard(DRAW_TYPE.ALL_BOARD);
+            if (Global.IsPairMode() && Pair_ChangeTurn())
+                return;
             if (MM_GetCurrentPlayer() == MM_PLAYER.MM_PLAYER_COM)
             {
                 StartComThink();

@@ -1,0 +1,146 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Text.RegularExpressions;
+using UnityEngine;
+
+namespace Host
+{
+	// Builds a scene from a table: one line per object, "path: Component field=target,target ...".
+	// A path is created with its parents (a leading ! makes it inactive, * a prefab); a field= after a
+	// component sets that component's field: targets are object paths (a component-typed field
+	// takes that component of the object), @name (Resources.Load) or numbers; {1..7} repeats a
+	// path or target, ~ is the line's path, an empty value an empty list. The stand-in supplies the rest blank.
+	public static partial class Scenes
+	{
+		static readonly List<GameObject> roots = new List<GameObject>();
+		static readonly Assembly game = typeof(KEYS).Assembly;
+
+		public static Type GameType(string name) =>
+			game.GetType(name) ?? throw new ArgumentException("no type " + name);
+
+		public static void Build(string name)
+		{
+			string[] table = name == "Load" ? Load : name == "Main" ? Main : null;
+			if (table == null)
+			{
+				Debug.LogError("no scene " + name);
+				return;
+			}
+			roots.Clear();
+			var fields = new List<(Component c, string field, string value)>();
+			foreach (string line in table)
+			{
+				int colon = line.IndexOf(':');
+				foreach (string mark in Expand(line.Substring(0, colon).Trim()))
+				{
+					string path = mark.TrimStart('!', '*');
+					GameObject go = Obj(path);
+					if (mark[0] == '!')
+						go.SetActive(false);
+					if (mark[0] == '*')
+						PlayerLoop.Prefab(go);
+					Component cur = null;
+					foreach (string tok in line.Substring(colon + 1).Replace("~", path).Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
+					{
+						int eq = tok.IndexOf('=');
+						if (eq > 0)
+							fields.Add((cur, tok.Substring(0, eq), tok.Substring(eq + 1)));
+						else
+							cur = go.GetComponent(GameType(tok)) ?? go.AddComponent(GameType(tok));
+					}
+				}
+			}
+			foreach (var (c, field, value) in fields)
+				Set(c, field, value);
+		}
+
+		static void Set(Component c, string name, string value)
+		{
+			FieldInfo f = null;
+			for (Type b = c.GetType(); f == null; b = b.BaseType)
+				f = b.GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly);
+			var targets = value.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).SelectMany(Expand).ToList();
+			Type t = f.FieldType;
+			if (targets.Count == 0)
+				f.SetValue(c, Activator.CreateInstance(t, 0));
+			else if (t.IsArray)
+			{
+				Array a = Array.CreateInstance(t.GetElementType(), targets.Count);
+				for (int i = 0; i < targets.Count; i++)
+					a.SetValue(Value(t.GetElementType(), targets[i]), i);
+				f.SetValue(c, a);
+			}
+			else
+				f.SetValue(c, Value(t, targets[0]));
+		}
+
+		static object Value(Type t, string target)
+		{
+			if (t == typeof(int))
+				return int.Parse(target);
+			if (t == typeof(float))
+				return float.Parse(target, System.Globalization.CultureInfo.InvariantCulture);
+			if (t.IsEnum)
+				return Enum.ToObject(t, int.Parse(target));
+			if (target.StartsWith("@"))
+				return Resources.Load(target.Substring(1));
+			GameObject go = Obj(target);
+			if (t == typeof(GameObject))
+				return go;
+			if (t == typeof(Transform))
+				return go.transform;
+			return go.GetComponent(t);
+		}
+
+		static IEnumerable<string> Expand(string s)
+		{
+			Match m = Regex.Match(s, @"\{(\d+)\.\.(\d+)\}");
+			if (!m.Success)
+				return new[] { s };
+			int a = int.Parse(m.Groups[1].Value), b = int.Parse(m.Groups[2].Value);
+			return Enumerable.Range(a, b - a + 1).SelectMany(i => Expand(s.Substring(0, m.Index) + i + s.Substring(m.Index + m.Length)));
+		}
+
+		// The object at that path (root/child/...), created with its parents if absent.
+		static GameObject Obj(string path)
+		{
+			string[] parts = path.Split('/');
+			GameObject go = roots.FirstOrDefault(r => r.name == parts[0]);
+			if (go == null)
+				roots.Add(go = new GameObject(parts[0]));
+			foreach (string p in parts.Skip(1))
+			{
+				Transform child = null;
+				for (int i = 0; i < go.transform.childCount && child == null; i++)
+					if (go.transform.GetChild(i).name == p)
+						child = go.transform.GetChild(i);
+				if (child == null)
+				{
+					var n = new GameObject(p);
+					n.transform.parent = go.transform;
+					child = n.transform;
+				}
+				go = child.gameObject;
+			}
+			return go;
+		}
+
+		// Every active object of the scene, depth first.
+		public static IEnumerable<GameObject> Active() =>
+			roots.Where(r => r != null).SelectMany(r => r.transform.GetComponentsInChildren<Transform>()).Select(t => t.gameObject);
+
+		// The components on that object alone (GetComponent would supply blank NGUI ones).
+		public static IEnumerable<T> Own<T>(GameObject go) =>
+			go.transform.GetComponentsInChildren<T>().Where(c => ((Component)(object)c).gameObject == go);
+
+		public static string PathOf(GameObject go)
+		{
+			string p = go.name;
+			for (Transform t = go.transform.parent; t != null; t = t.parent)
+				p = t.name + "/" + p;
+			return p;
+		}
+	}
+}

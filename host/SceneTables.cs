@@ -38,7 +38,6 @@ namespace Host
 			"ShogiYomiage: ShogiYomiage m_SoundIDs=",
 			"ShogiSaveData: ShogiSaveData",
 			"MainGlobal: MainGlobal touchEffectObj=TouchEffect",
-			"TouchEffectPanel:",
 			"*TouchEffect:",
 			"*SaveItem:",
 			"*LoadItem:",

@@ -23,9 +23,8 @@ public class MainGlobal : MonoBehaviour
 		if (uiCamera == null)
 			uiCamera = NGUITools.FindCameraForLayer(5);
 
-        // Replaces any inspector value. If no object named TouchEffectPanel exists, this becomes
-        // null and every click effect throws.
-        touchEffectRoot = GameObject.Find("TouchEffectPanel");
+        // An object named TouchEffectPanel replaces the inspector value.
+        touchEffectRoot = GameObject.Find("TouchEffectPanel") ?? touchEffectRoot;
 		
 	}
 

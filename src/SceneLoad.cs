@@ -37,13 +37,12 @@ public class SceneLoad : MonoBehaviour {
         yield return new WaitForSeconds( time );
         logoPanelObj.SetActive( false );
         loadingPanelObj.SetActive( true );
-        m_EngineLoadThread = new Thread( EngineLoadFunc );
+        m_EngineLoadThread = new Thread( () => { try { EngineLoadFunc(); } catch ( System.Exception e ) { Debug.LogException( e ); Interlocked.Exchange( ref m_nLockEngineLoadThreadStatus, 0 ); } } );
         // The flag is raised before Start, so the wait loop cannot see 0 before the thread has
         // run.
         Interlocked.Exchange( ref m_nLockEngineLoadThreadStatus, 1 );	// 小生値は書き込みのみなのでLockではなくアトミック
         m_EngineLoadThread.Start();
-        // The flag is cleared only at the end of EngineLoadFunc; if that throws, this loop never
-        // ends.
+        // The flag is cleared at the end of EngineLoadFunc, or when it throws (logged above).
         while ( Interlocked.Read( ref m_nLockEngineLoadThreadStatus ) != 0 ) {
             yield return null;
         }

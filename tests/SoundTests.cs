@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Text;
 using Game;
@@ -13,6 +15,37 @@ using Xunit;
 public class SoundTests
 {
     static SoundTests() { ShogiDXLib.DoConstructEngine(); }
+
+    // Runs the start command (Host.Program) on a data folder with the commands typed in; returns the clips started.
+    static string[] Sounds(string data, params string[] commands)
+    {
+        TextWriter console = Console.Out;
+        TextReader input = Console.In;
+        var output = new StringWriter();
+        Console.SetOut(output);
+        Console.SetIn(new StringReader(string.Join("\n", commands)));
+        try { Host.Program.Main(new[] { data }); }
+        finally { Console.SetOut(console); Console.SetIn(input); }
+        return output.ToString().Split('\n').Where(l => l.StartsWith("[sound] ")).Select(l => l.Substring(8).Trim()).ToArray();
+    }
+
+    // A data folder with a save in it, so that the title's continue opens the main menu.
+    static string Saved()
+    {
+        string data = Path.Combine(Path.GetTempPath(), "sound-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(data);
+        Sounds(data, "key A", "key A");
+        return data;
+    }
+
+    [Fact]
+    public void MenusPlayTheirMusicAndEffectsAndTheVolumeOptionSetsTheSource()
+    {
+        string[] sounds = Sounds(Saved(), "key RIGHT", "key A", "click MenuBtn_7", "key L", "key LEFT", "key B");
+        Assert.Equal(new[] { "shogi_dx2_op", "WSD_SE_SYOGI_CURSOR", "WSD_SE_SYOGI_SET", "WSD_SE_SYOGI_SET", "shogi_dx2_setting",
+            "WSD_SE_SYOGI_CURSOR", "WSD_SE_SYOGI_CURSOR", "WSD_SE_SYOGI_CANCEL", "shogi_dx2_op" }, sounds);
+        Assert.Equal(0.9f, SoundManager.Me.bgmAudioSource.volume, 3);
+    }
 
     static string Text(int n)
     {

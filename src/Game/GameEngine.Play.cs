@@ -141,6 +141,8 @@ namespace Game
         /// </summary>
         public static void ProcHumanMove()
         {
+            if (TR_Root.Instance.gameObject.activeSelf) { TR_Root.Instance.ProcHumanMove(null); return; }
+            if (TS_Root.Instance.gameObject.activeSelf) { TS_Root.Instance.ProcHumanMove(null); return; }
             int nPlayMode = 0;
             int nStatus = ShogiDXLib.DoSS_GetStatus(ref nPlayMode);
             MOVE move;
@@ -202,7 +204,8 @@ namespace Game
 
         public static void ProcHumanMove1(MOVE pMove)
         {
-            ProcHumanMove2(pMove);
+            if (!ShowKakoiSenpo(pMove))
+                ProcHumanMove2(pMove);
         }
 
         public static void ProcHumanMove2(MOVE pMove)

@@ -17,10 +17,10 @@ public class DMenu_Root : KeyEventHandler
    
 
     // Use this for initialization
-    void Start()
+    void Awake()
     {
         // Every other method calls GetComponent<AnimationSolver>() with no null check, so each
-        // object must have one before any of them runs.
+        // object must have one before any of them runs: Awake, since ShowWindow follows SetActive at once.
         if (transform.GetComponent<AnimationSolver>() == null)
             this.gameObject.AddComponent<AnimationSolver>();
         if (saveKifuBtn.GetComponent<AnimationSolver>() == null)

@@ -22,7 +22,7 @@ public class PMenuWin_Root : KeyEventHandler
 	/// AnimationSolver is added where missing, because focus changes and fades fetch it with
 	/// GetComponent.
 	/// </summary>
-	void Start () {
+	void Awake () {
 		if(transform.GetComponent<AnimationSolver>() == null) {
 			gameObject.AddComponent<AnimationSolver>();
 		}

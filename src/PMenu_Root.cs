@@ -18,7 +18,7 @@ public class PMenu_Root : KeyEventHandler
 
 	private int selectedIdx = 0;
 
-	void Start () {
+	void Awake () {
 		if(transform.GetComponent<AnimationSolver>() == null) {
 			gameObject.AddComponent<AnimationSolver>();
 		}

@@ -105,71 +105,79 @@ namespace Host
 			return true;
 		}
 
-		// What NGUI delivers for a click on that object: the UIEventListener press, then the
-		// UIButton onClick, which the scene wires to the nearest window forwarder above the button.
+		// What NGUI delivers for a click on that object: the mouse button, the UIEventListener
+		// press, then the UIButton onClick, which the scene wires to the forwarder nearest above the
+		// button (or its own OnClickButton). What they throw is printed, as the loop does.
+		static readonly string[] Forwarders = { "PressedButton", "PressedButtons", "PressedMenuBtn", "SelectSetParm", "On_ClickPageIndex" };
+
 		bool Click(string name)
 		{
-			GameObject go = Scenes.Active().FirstOrDefault(o => o.name == name || Scenes.PathOf(o).EndsWith("/" + name));
+			var comps = Scenes.Components();
+			GameObject go = Find(comps, name);
 			if (go == null)
 				return false;
 			PlayerLoop.Click(Vector3.zero);
 			PlayerLoop.Step();
-			var listener = Scenes.Own<UIEventListener>(go).FirstOrDefault();
-			if (listener != null && listener.onPress != null)
+			try
 			{
-				listener.onPress(go, true);
-				listener.onPress(go, false);
-			}
-			foreach (var c in Scenes.Own<MonoBehaviour>(go))
-			{
-				MethodInfo m = c.GetType().GetMethod("OnClickButton", Type.EmptyTypes);
-				if (m != null)
-				{
-					m.Invoke(c, null);
+				var listener = comps[go].OfType<UIEventListener>().FirstOrDefault();
+				listener?.onPress?.Invoke(go, true);
+				listener?.onPress?.Invoke(go, false);
+				if (Call(comps[go], "OnClickButton", null))
 					return true;
-				}
-			}
-			for (Transform t = go.transform; t != null; t = t.parent)
-			{
-				foreach (var c in Scenes.Own<MonoBehaviour>(t.gameObject))
-					foreach (string n in new[] { "PressedButton", "PressedButtons", "PressedMenuBtn" })
-					{
-						MethodInfo m = c.GetType().GetMethod(n, new[] { typeof(GameObject) });
-						if (m != null)
-						{
-							m.Invoke(c, new object[] { go });
-							return true;
-						}
-					}
-				foreach (var c in Scenes.Own<MonoBehaviour>(t.gameObject))
-				{
-					MethodInfo m = c.GetType().GetMethod("OnCommand", new[] { typeof(string) });
-					if (m != null)
-					{
-						m.Invoke(c, new object[] { go.name });
+				for (Transform t = go.transform; t != null; t = t.parent)
+					if (Forwarders.Any(n => Call(comps[t.gameObject], n, go)) || Call(comps[t.gameObject], "OnCommand", go.name))
 						return true;
-					}
-				}
+			}
+			catch (TargetInvocationException e)
+			{
+				Debug.LogException(e.InnerException);
+			}
+			catch (Exception e)
+			{
+				Debug.LogException(e);
 			}
 			return true;
 		}
+
+		// Calls the method of that name taking the argument's type (none when null) on the first
+		// project component that has it.
+		static bool Call(IEnumerable<Component> comps, string method, object arg)
+		{
+			Type[] types = arg == null ? Type.EmptyTypes : new[] { arg.GetType() };
+			foreach (var c in comps.OfType<MonoBehaviour>())
+			{
+				MethodInfo m = c.GetType().GetMethod(method, types);
+				if (m != null)
+				{
+					m.Invoke(c, arg == null ? null : new[] { arg });
+					return true;
+				}
+			}
+			return false;
+		}
+
+		// An active object by name or by the end of its path.
+		static GameObject Find(ILookup<GameObject, Component> comps, string name) =>
+			comps.Select(g => g.Key).FirstOrDefault(o => o.name == name || Scenes.PathOf(o).EndsWith("/" + name));
 
 		// The stand-in's rendering: the visible objects under NAME (active, and no panel or widget
 		// on the way at alpha 0), indented, with their label texts and texture names.
 		void Show(string name)
 		{
-			var all = Scenes.Active().ToList();
-			GameObject root = name == null ? null : all.FirstOrDefault(o => o.name == name || Scenes.PathOf(o).EndsWith("/" + name));
+			var comps = Scenes.Components();
+			GameObject root = name == null ? null : Find(comps, name);
 			if (name != null && root == null)
 			{
 				output.WriteLine("no active object: " + name);
 				return;
 			}
 			var hidden = new HashSet<Transform>();
-			foreach (var go in all)
+			foreach (var g in comps)
 			{
+				GameObject go = g.Key;
 				Transform p = go.transform.parent;
-				if (p != null && hidden.Contains(p) || Scenes.Own<UIRect>(go).Any(r => r.alpha == 0))
+				if (p != null && hidden.Contains(p) || g.OfType<UIRect>().Any(r => r.alpha == 0))
 				{
 					hidden.Add(go.transform);
 					continue;
@@ -178,10 +186,10 @@ namespace Host
 				if (depth < 0)
 					continue;
 				string line = new string(' ', 2 * depth) + go.name;
-				var label = Scenes.Own<UILabel>(go).FirstOrDefault();
+				var label = g.OfType<UILabel>().FirstOrDefault();
 				if (label != null && label.text != "")
 					line += " \"" + label.text.Replace("\n", "\\n") + "\"";
-				var tex = Scenes.Own<UITexture>(go).FirstOrDefault();
+				var tex = g.OfType<UITexture>().FirstOrDefault();
 				if (tex != null && tex.mainTexture != null)
 					line += " [" + tex.mainTexture.name + "]";
 				output.WriteLine(line);

@@ -134,13 +134,10 @@ namespace Host
 			return go;
 		}
 
-		// Every active object of the scene, depth first.
-		public static IEnumerable<GameObject> Active() =>
-			roots.Where(r => r != null).SelectMany(r => r.transform.GetComponentsInChildren<Transform>()).Select(t => t.gameObject);
-
-		// The components on that object alone (GetComponent would supply blank NGUI ones).
-		public static IEnumerable<T> Own<T>(GameObject go) =>
-			go.transform.GetComponentsInChildren<T>().Where(c => ((Component)(object)c).gameObject == go);
+		// The components of every active object of the scene, by object, depth first (GetComponent
+		// would supply blank NGUI ones).
+		public static ILookup<GameObject, Component> Components() =>
+			roots.Where(r => r != null).SelectMany(r => r.transform.GetComponentsInChildren<Component>()).ToLookup(c => c.gameObject);
 
 		public static string PathOf(GameObject go)
 		{

@@ -6,9 +6,22 @@ using UnityEngine;
 using Xunit;
 
 // The start (issue #5), each job from the start through the host with typed commands.
-public class StartTests
+public class StartTests : IDisposable
 {
+	readonly StringWriter output = new StringWriter();
+	readonly TextWriter console = Console.Out;
 	Runner runner;
+
+	// The game prints on the console: it is read for the whole test.
+	public StartTests()
+	{
+		Console.SetOut(output);
+	}
+
+	public void Dispose()
+	{
+		Console.SetOut(console);
+	}
 
 	// A data folder with what ships (StreamingAssets), and a save when wanted.
 	static string NewData(bool saved = false)
@@ -22,27 +35,18 @@ public class StartTests
 			File.Copy(f, to);
 		}
 		if (saved)
-			new StartTests().Play(data, "key A", "key A");
+			using (var t = new StartTests())
+				t.Play(data, "key A", "key A");
 		return data;
 	}
 
 	// Starts the game on that data folder, types the commands and returns what it printed.
 	string Play(string data, params string[] commands)
 	{
-		var output = new StringWriter();
-		TextWriter console = Console.Out;
-		Console.SetOut(output);
-		try
-		{
-			runner = new Runner(data, output);
-			runner.Start();
-			foreach (string c in commands)
-				runner.Run(c);
-		}
-		finally
-		{
-			Console.SetOut(console);
-		}
+		runner = new Runner(data, output);
+		runner.Start();
+		foreach (string c in commands)
+			runner.Run(c);
 		return output.ToString();
 	}
 
@@ -105,6 +109,17 @@ public class StartTests
 			GameObject window = new[] { m.gameMenuObj, m.ratingObj, m.pairObj, m.dojoObj, m.schoolObj, m.creditObj, m.settingObj }[i - 1];
 			Assert.True(window.activeInHierarchy && !m.mainMenuObj.activeSelf, "MenuBtn_" + i);
 		}
+	}
+
+	[Fact]
+	public void GameSettingsLeadToTheLoadTheBoardAndTheSaveWindows()
+	{
+		Play(NewData(saved: true), "key RIGHT", "key A", "click MenuBtn_1", "key DOWN", "key A");
+		Assert.True(OpenPanelManager.Instance.gameObject.activeSelf);
+		foreach (string c in new[] { "key B", "key UP", "key A", "key A", "key A", "wait 3", "key Y", "click MenuBtn_SaveKifu" })
+			runner.Run(c);
+		Assert.True(GameRes.g_GameRes.board_Root.activeSelf);
+		Assert.True(SavePanelManager.Instance.gameObject.activeSelf);
 	}
 
 	[Fact]

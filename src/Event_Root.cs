@@ -1297,9 +1297,13 @@ public class Event_Root : KeyEventHandler {
     void SetKeyLock() {
     }
 
+    /// <summary>
+    /// Deactivates rather than fading out, so the panel is opaque again when the next scene
+    /// activates it.
+    /// </summary>
     IEnumerator HidePanel(float delay) {
         yield return new WaitForSeconds(delay);
-        transform.GetComponent<UIWidget>().alpha = 0;
+        gameObject.SetActive(false);
     }
 
     /// <summary>

@@ -8,8 +8,14 @@ using Xunit;
 // Runs the game from the start on a fresh data folder and types the commands (issue #9 jobs).
 static class DojoHost
 {
+	// A data folder with what ships, and the records as a fresh start has them.
 	public static string NewData()
 	{
+		GameEngine.m_sysData.Reset();
+		Global.g_optionSetInfo.Reset();
+		Global.g_ruleSetInfo.Reset();
+		Global.g_userInfo.Reset();
+		Global.g_ratingInfo.Reset();
 		string data = Path.Combine(Path.GetTempPath(), "dojo-" + Guid.NewGuid().ToString("N"));
 		string from = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "StreamingAssets");
 		foreach (string f in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
@@ -52,10 +58,41 @@ static class DojoHost
 
 	// Title, start anew (a new save), then that main menu button.
 	public static string[] Menu(string button) => new[] { "key A", "key A", "wait 2", "click " + button };
+
+	// The character's words sit in a window of their own, which the talk hides and shows; the
+	// host's scene does not list those windows yet, so they are made here.
+	public static void TalkWindows()
+	{
+		foreach (GameObject text in new[] { GameRes.g_GameRes.dojoT_chrText, GameRes.g_GameRes.pairT_chrText })
+			if (text.transform.parent == GameRes.g_GameRes.transform)
+				text.transform.parent = new GameObject(text.name + "Window") { transform = { parent = GameRes.g_GameRes.transform } }.transform;
+	}
+
+	// The in-game menu: surrender, yes; then the loss message is closed.
+	public static readonly string[] Resign = { "key Y", "key DOWN", "key A", "key LEFT", "key A", "wait 3", "key A", "wait 2" };
+
+	// The engine is one for the process: a game played from the gote side leaves it rotated.
+	public static void Unrotate()
+	{
+		if (GameExtern.ShogiDXLib.DoSS_IsRotated() != 0)
+			GameExtern.ShogiDXLib.DoSS_RotateBoard();
+	}
+
+	// Runs until the engine's record holds n moves (the CPU thinks in real time).
+	public static void UntilMoves(int n)
+	{
+		for (int i = 0; i < 100 && GameExtern.ShogiDXLib.DoSS_GetKifuSize(0) < n; i++)
+		{
+			System.Threading.Thread.Sleep(50);
+			Play(null, "wait 0.1");
+		}
+	}
 }
 
-public class DojoTests
+public class DojoTests : System.IDisposable
 {
+	public void Dispose() => DojoHost.Unrotate();
+
 	// Character 3 of the easy hall stays locked until a pair win opens it.
 	[Fact]
 	public void LockedCharacterStaysLockedUntilThePairRecordOpensIt()
@@ -70,5 +107,26 @@ public class DojoTests
 		output = DojoHost.Play(null, "key A", "show DojoSettingWnd");
 		Assert.Contains("DojoRuleTab", output);
 		Assert.Equal(3, Global.g_userInfo.GetDojoChara());
+	}
+
+	// Easy hall, first character: a resigned game is a loss in the record, saved; the menu after
+	// it changes the character, and the next game starts from there.
+	[Fact]
+	public void LossIsRecordedAndTheMenuLeadsToTheNextCharacter()
+	{
+		DojoHost.Play(DojoHost.NewData(), DojoHost.Menu("MenuBtn_4"));
+		DojoHost.TalkWindows();
+		DojoHost.Play(null, "key A", "key A", "key A", "wait 6");
+		Assert.Contains("WSD_LOSE", DojoHost.Play(null, DojoHost.Resign));
+		Assert.True(GameRes.g_GameRes.dMenu_Root.activeSelf);
+		Global.g_userInfo.Reset();
+		Assert.True(ShogiSaveData.g_shogiSaveData.CheckAllUserData());
+		ShogiSaveData.g_shogiSaveData.LoadAllUserData();
+		Assert.Equal(1, Global.g_userInfo.GetDojoLose(0));
+
+		Assert.Contains("DojoCharTab", DojoHost.Play(null, "key DOWN", "key DOWN", "key A", "wait 2", "show DojoSettingWnd"));
+		string output = DojoHost.Play(null, "key RIGHT", "key A", "key A", "wait 6");
+		Assert.Contains("WSD_START", output);
+		Assert.Equal(3, Global.g_playRule.nCpuLevel);
 	}
 }

@@ -1,0 +1,60 @@
+using Game;
+using GameExtern;
+using UnityEngine;
+using Xunit;
+
+public class PairTests : System.IDisposable
+{
+	public void Dispose() => DojoHost.Unrotate();
+
+	// Runs until the human's turn comes (the CPU and the partner think in real time).
+	static void UntilHumanTurn()
+	{
+		for (int i = 0; i < 100 && (GameEngine.m_bThinking != 0 || GameEngine.MM_GetPairTurn() != GameEngine.MM_PAIR_TURN.ID_PAIR_TURN_HUMAN); i++)
+		{
+			System.Threading.Thread.Sleep(50);
+			DojoHost.Play(null, "wait 0.1");
+		}
+	}
+
+	// The first partner: the story goes line by line with A and X skips it; the game shares the
+	// human's turns with the partner and X hands one over; a loss is recorded and opens the pair menu.
+	[Fact]
+	public void StoryThenSharedTurnsThenLossOpensThePairMenu()
+	{
+		DojoHost.Play(DojoHost.NewData(), DojoHost.Menu("MenuBtn_3"));
+		DojoHost.TalkWindows();
+		Assert.Contains("msgText \"はじめまして。", DojoHost.Play(null, "key A", "show Event_Root"));
+		Assert.Contains("msgText \"いらっしゃいませー。", DojoHost.Play(null, "key A", "key A", "show Event_Root"));
+		DojoHost.Play(null, "key X", "wait 8");
+		Assert.True(Global.IsPairMode());
+		UntilHumanTurn();
+
+		int nMoves = ShogiDXLib.DoSS_GetKifuSize(0);
+		DojoHost.Play(null, "key X");
+		Assert.Equal(GameEngine.IDS_PAIR_PASS, GameRes.g_GameRes.pairT_chrText.GetComponent<UILabel>().text);
+		DojoHost.UntilMoves(nMoves + 1);
+		Assert.True(ShogiDXLib.DoSS_GetKifuSize(0) > nMoves);
+
+		UntilHumanTurn();
+		DojoHost.Play(null, DojoHost.Resign);
+		Assert.True(GameRes.g_GameRes.pMenu_Root.activeSelf);
+		Assert.Equal(1, Global.g_userInfo.GetPairLose(0));
+	}
+
+	// A first win against the partner opens the next one and the story goes on after it.
+	[Fact]
+	public void WinOpensTheNextPartnerAndTheStoryGoesOn()
+	{
+		DojoHost.Play(DojoHost.NewData(), DojoHost.Menu("MenuBtn_3"));
+		DojoHost.TalkWindows();
+		DojoHost.Play(null, "key A", "key X", "wait 8");
+		UntilHumanTurn();
+		GameEngine.GameEnd(0, 0, -3);
+		DojoHost.Play(null, "wait 3", "key A", "wait 2");
+		Assert.True(GameRes.g_GameRes.pMenuWin_Root.activeSelf);
+		Assert.Contains("msgText \"おめでとう！", DojoHost.Play(null, "key DOWN", "key A", "wait 2", "show Event_Root"));
+		Assert.Contains("chSn03_Pair [E2_chSn03]", DojoHost.Play(null, "key X", "wait 4", "show PairCharTab"));
+		Assert.Equal(2, Global.g_userInfo.GetPairLocked());
+	}
+}

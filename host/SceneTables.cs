@@ -54,10 +54,18 @@ namespace Host
 			W + "Message/msgWnd_BG/BtnRoot_2/Btn2_Yes: MessageControlClick btnIndex=0",
 			W + "Message/msgWnd_BG/BtnRoot_2/Btn2_No: MessageControlClick btnIndex=1",
 			W + "Message/msgWnd_BG/BtnRoot_2/Btn2_Cancel: MessageControlClick btnIndex=2",
-			// Game settings (4) and its tabs, which GameRes finds by name.
-			W + "GameSettingWnd: GameSettingWnd m_btnStart=~/btnStart GameSettingWndButton",
-			W + "GameSettingWnd/GameMenuTab: GameMenuTab",
-			W + "GameSettingWnd/SelOppTab: SelOppTab",
+			// Game settings (4) and its tabs, which GameRes finds by name; children 1-3 are hidden
+			// when a kifu loads (GameEngine.3.cs InitForLoadKifu).
+			W + "GameSettingWnd/FadeBlack:",
+			W + "GameSettingWnd/DispTitle:",
+			W + "GameSettingWnd/FocusInfo:",
+			W + "GameSettingWnd/btnB:",
+			W + "GameSettingWnd: GameSettingWnd m_btnStart=~/btnStart fadeBlack=~/FadeBlack GameSettingWndButton",
+			W + "GameSettingWnd/GameMenuTab: GameMenuTab menuBtnRoot=~/MenuBtnRoot",
+			W + "GameSettingWnd/GameMenuTab/MenuBtnRoot/MenuBtn_{1..3}:",
+			W + "GameSettingWnd/SelOppTab: SelOppTab selBtnRoot=~/SelBtnRoot",
+			W + "GameSettingWnd/SelOppTab/SelBtnRoot/SelBtn_{1..3}:",
+			W + "GameSettingWnd/RuleSetTab: RuleSetTab",
 			// Dojo (6).
 			W + "DojoSettingWnd: DojoSettingWnd m_btnB=~/btnB m_btnStart=~/btnStart m_btnFormat=~/btnFormat m_btnSelect=~/btnSelect dojoMenuTab=~/DojoMenuTab dojoCharTab=~/DojoCharTab dojoRuleTab=~/DojoRuleTab dispTitles=~/DispTitle/DispTitleText_{1..4} DojoSettingButtons",
 			W + "DojoSettingWnd/DojoMenuTab: DojoMenuTab menuBtnRoot=~/MenuBtn m_btnMenu=~/MenuBtn/MenuBtn_easy,~/MenuBtn/MenuBtn_normal dojoRuleTab=UIRoot/DojoSettingWnd/DojoRuleTab DojoMenuTabButtons",

@@ -1,0 +1,34 @@
+using System;
+using System.IO;
+using Game;
+using Host;
+using Xunit;
+
+// The game settings window (issue #6, window 4) through the host, from the main menu.
+public class GameSettingTests
+{
+	[Fact]
+	public void RulesChosenInTheSettingsWindowReachTheEngine()
+	{
+		string data = Path.Combine(Path.GetTempPath(), "settings-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(data);
+		var runner = new Runner(data, TextWriter.Null);
+		runner.Start();
+		// Start anew, main menu entry 1, then B back to the main menu.
+		foreach (string c in new[] { "key A", "key A", "wait 3", "key A", "wait 2", "key B", "wait 2" })
+			runner.Run(c);
+		Assert.True(ShogiWndMgr.Instance.mainMenuObj.activeSelf);
+		Assert.False(ShogiWndMgr.Instance.gameMenuObj.activeSelf);
+		// Entry 1, a new game against the CPU: level 1 to 2, first player random to the player, start.
+		foreach (string c in new[] { "key A", "wait 2", "key A", "key A", "key RIGHT", "key DOWN", "key RIGHT", "key A" })
+			runner.Run(c);
+		Assert.Equal(Global.GAME_MODE.MODE_CPU_NEW, Global.g_userInfo.GetGameMode());
+		Assert.Same(Global.g_ruleSetInfo.ruleSet_cpu, Global.g_playRule);
+		Assert.Equal(new[] { 1, 0 }, new[] { Global.g_playRule.nCpuLevel, Global.g_playRule.nFirstPlayer });
+		// The engine: the player below moves first, the CPU above at level 2 (rule level + 1).
+		var setting = new GameEngine.PLAY_SETTING();
+		GameExtern.ShogiDXLib.DoSS_GetPlayInfo(setting);
+		Assert.Equal(new[] { 0, 1, 2 }, new[] { setting.nDownPlayer, setting.nUpPlayer, setting.nUpLevel });
+		Assert.True(ShogiWndMgr.Instance.gameBoard.activeInHierarchy);
+	}
+}

@@ -78,6 +78,16 @@ static class DojoHost
 			GameExtern.ShogiDXLib.DoSS_RotateBoard();
 	}
 
+	// Runs until the human's turn comes (the CPU and the pair partner think in real time).
+	public static void UntilHumanTurn()
+	{
+		for (int i = 0; i < 100 && (GameEngine.m_bThinking != 0 || Global.IsPairMode() && GameEngine.MM_GetPairTurn() != GameEngine.MM_PAIR_TURN.ID_PAIR_TURN_HUMAN); i++)
+		{
+			System.Threading.Thread.Sleep(50);
+			Play(null, "wait 0.1");
+		}
+	}
+
 	// Runs until the engine's record holds n moves (the CPU thinks in real time).
 	public static void UntilMoves(int n)
 	{
@@ -117,6 +127,7 @@ public class DojoTests : System.IDisposable
 		DojoHost.Play(DojoHost.NewData(), DojoHost.Menu("MenuBtn_4"));
 		DojoHost.TalkWindows();
 		DojoHost.Play(null, "key A", "key A", "key A", "wait 6");
+		DojoHost.UntilHumanTurn();
 		Assert.Contains("WSD_LOSE", DojoHost.Play(null, DojoHost.Resign));
 		Assert.True(GameRes.g_GameRes.dMenu_Root.activeSelf);
 		Global.g_userInfo.Reset();

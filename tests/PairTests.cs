@@ -7,16 +7,6 @@ public class PairTests : System.IDisposable
 {
 	public void Dispose() => DojoHost.Unrotate();
 
-	// Runs until the human's turn comes (the CPU and the partner think in real time).
-	static void UntilHumanTurn()
-	{
-		for (int i = 0; i < 100 && (GameEngine.m_bThinking != 0 || GameEngine.MM_GetPairTurn() != GameEngine.MM_PAIR_TURN.ID_PAIR_TURN_HUMAN); i++)
-		{
-			System.Threading.Thread.Sleep(50);
-			DojoHost.Play(null, "wait 0.1");
-		}
-	}
-
 	// The first partner: the story goes line by line with A and X skips it; the game shares the
 	// human's turns with the partner and X hands one over; a loss is recorded and opens the pair menu.
 	[Fact]
@@ -28,7 +18,7 @@ public class PairTests : System.IDisposable
 		Assert.Contains("msgText \"いらっしゃいませー。", DojoHost.Play(null, "key A", "key A", "show Event_Root"));
 		DojoHost.Play(null, "key X", "wait 8");
 		Assert.True(Global.IsPairMode());
-		UntilHumanTurn();
+		DojoHost.UntilHumanTurn();
 
 		int nMoves = ShogiDXLib.DoSS_GetKifuSize(0);
 		DojoHost.Play(null, "key X");
@@ -36,7 +26,7 @@ public class PairTests : System.IDisposable
 		DojoHost.UntilMoves(nMoves + 1);
 		Assert.True(ShogiDXLib.DoSS_GetKifuSize(0) > nMoves);
 
-		UntilHumanTurn();
+		DojoHost.UntilHumanTurn();
 		DojoHost.Play(null, DojoHost.Resign);
 		Assert.True(GameRes.g_GameRes.pMenu_Root.activeSelf);
 		Assert.Equal(1, Global.g_userInfo.GetPairLose(0));
@@ -49,7 +39,7 @@ public class PairTests : System.IDisposable
 		DojoHost.Play(DojoHost.NewData(), DojoHost.Menu("MenuBtn_3"));
 		DojoHost.TalkWindows();
 		DojoHost.Play(null, "key A", "key X", "wait 8");
-		UntilHumanTurn();
+		DojoHost.UntilHumanTurn();
 		GameEngine.GameEnd(0, 0, -3);
 		DojoHost.Play(null, "wait 3", "key A", "wait 2");
 		Assert.True(GameRes.g_GameRes.pMenuWin_Root.activeSelf);

@@ -43,6 +43,7 @@ public class RatingTests : System.IDisposable
 		DojoHost.Play(DojoHost.NewData(), DojoHost.Menu("MenuBtn_2"));
 		DojoHost.Play(null, "key A", "key A", "wait 6");
 		int nCpuLevel = Global.g_playRule.nCpuLevel;
+		DojoHost.UntilHumanTurn();
 		DojoHost.Play(null, DojoHost.Resign);
 		Assert.Contains("ポイント下がり", DojoHost.Play(null, "show msgText"));
 		int nRating = Global.g_userInfo.GetCurRating();

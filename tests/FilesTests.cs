@@ -1,5 +1,8 @@
+using System;
 using System.IO;
+using System.Linq;
 using System.Runtime.Serialization.Formatters.Binary;
+using System.Threading;
 using Game;
 using GameExtern;
 using UnityEngine;
@@ -10,17 +13,10 @@ using Xunit;
 /// </summary>
 public class FilesTests
 {
-    static ShogiSaveData NewSave()
-    {
-        Directory.CreateDirectory(Application.dataPath);
-        ShogiSaveData.g_shogiSaveData = new GameObject("save").AddComponent<ShogiSaveData>();
-        return ShogiSaveData.g_shogiSaveData;
-    }
-
     static int Pos => ShogiDXLib.DoSS_GetCurrentPos(0);
 
     // A two-player game (sente first) with two moves, from the main menu.
-    static void TwoMoves(string data)
+    internal static void TwoMoves(string data)
     {
         DojoHost.Play(data, "key A", "key A", "wait 2");
         Global.g_ruleSetInfo.ruleSet_2p.nFirstPlayer = 0;
@@ -52,6 +48,17 @@ public class FilesTests
     }
 
     [Fact]
+    public void AfterARatedGameTheKifuIsSavedAndBGoesBackToTheRatingWindow()
+    {
+        string data = DojoHost.NewData();
+        DojoHost.Play(data, "key A", "key A", "wait 2", "click MenuBtn_2", "wait 2", "key A", "key A", "wait 6");
+        GameEngine.OnGameEnd_Rating(0);
+        DojoHost.Play(null, "wait 1", "key A", "wait 1", "key LEFT", "key A", "wait 3", "key A", "key B", "wait 3");
+        Assert.True(File.Exists(data + "/SaveKifu/Kifu001.dat"));
+        Assert.True(ShogiWndMgr.Instance.ratingObj.activeSelf);
+    }
+
+    [Fact]
     public void ADamagedOrForeignKifuIsRefusedWithItsMessage()
     {
         // A kifu of another make: it does not carry the game's checksum.
@@ -72,10 +79,52 @@ public class FilesTests
         }
     }
 
+    // The CPU thinks on its own thread in real time: frames run until the record holds that many moves.
+    static void CpuAnswers(int moves)
+    {
+        for (var until = DateTime.Now.AddSeconds(20); DateTime.Now < until && (Pos < moves || GameEngine.m_eEngineUserMsg != GameEngine.EngineUserMessage.WM_NONE); Thread.Sleep(20))
+            DojoHost.Play(null, "wait 0.1");
+    }
+
+    static string Record() => string.Join(",", Enumerable.Range(1, ShogiDXLib.DoSS_GetKifuSize(0)).Select(i =>
+    {
+        var move = new GameEngine.MOVE();
+        ShogiDXLib.DoSS_GetKifuMove(move, i, 0, 0);
+        return move.nSrcPos + ">" + move.nDstPos + " " + move.nTime + "s";
+    }));
+
+    [Fact]
+    public void ASuspendedRatingGameResumesFromTheMainMenuAndIsThenDropped()
+    {
+        string data = DojoHost.NewData();
+        DojoHost.Play(data, "key A", "key A", "wait 2", "click MenuBtn_2", "wait 2", "key A", "key A", "wait 6");
+        CpuAnswers(0);
+        int first = Pos;
+        DojoHost.Play(null, "click b_73", "click b_63", "wait 1");
+        CpuAnswers(first + 2);
+        string record = Record();
+        TimeSpan cpuClock = GameEngine.m_mUpPlayer.m_ElapsedTime;
+        string asked = DojoHost.Play(null, "key Y", "click MenuBtn_SaveKifu", "show msgText", "key LEFT", "key A", "wait 3");
+        Assert.Contains("対局を中断します。", asked);
+        Assert.Equal(1, GameEngine.IsPauseData(0));
+
+        ShogiDXLib.DoSS_InitMoveKifu(GameEngine.SS_INIT_KIFU, -1);
+        DojoHost.Play(data, "key RIGHT", "key A", "wait 2", "click MenuBtn_2", "key LEFT", "key A", "wait 6");
+        Assert.Equal(Global.GAME_MODE.GAME_MODE_RATING_CONT, Global.g_userInfo.GetGameMode());
+        Assert.Equal(first + 2, Pos);
+        Assert.Equal(record, Record());
+        Assert.Equal(cpuClock, GameEngine.m_mUpPlayer.m_ElapsedTime);
+        // Dropped, also on disk.
+        Assert.True(ShogiSaveData.g_shogiSaveData.CheckAllUserData());
+        ShogiSaveData.g_shogiSaveData.LoadAllUserData();
+        Assert.Equal(0, GameEngine.IsPauseData(0));
+    }
+
     [Fact]
     public void RewritingALongerFileLeavesNoOldBytes()
     {
-        ShogiSaveData save = NewSave();
+        Directory.CreateDirectory(Application.dataPath);
+        ShogiSaveData save = ShogiSaveData.g_shogiSaveData = new GameObject("save").AddComponent<ShogiSaveData>();
         string path = Application.dataPath + "/UserSaveKifu.dat";
         File.Delete(path);
         save.SaveSysData();
@@ -84,30 +133,5 @@ public class FilesTests
         File.WriteAllBytes(path, new byte[fresh.Length * 2]);
         save.SaveSysData();
         Assert.Equal(fresh, File.ReadAllBytes(path));
-    }
-
-    [Fact]
-    public void ASuspendedGameComesBackAfterARestartAndIsThenDropped()
-    {
-        ShogiSaveData save = NewSave();
-        var kifu = new GameEngine.KIFU_DATA { nMoves = 2, chTeai = 3 };
-        kifu.moveData[1].data[1] = 0x55;
-        GameEngine.ErasePauseData(0);
-        GameEngine.m_sysData.m_kifuPause[2] = new GameEngine.GAME_PAUSE_DATA { m_rule = new Global.StRuleSetInfo { n1PHaveTime = 7 },
-            m_gameMode = Global.GAME_MODE.GAME_MODE_DOJO_NEW, m_kifuData = kifu };
-        GameEngine.m_sysData.m_bPauseData[2] = 1;
-        save.SaveAllUserData();
-
-        GameEngine.m_sysData.Reset();
-        Assert.True(save.CheckAllUserData());
-        save.LoadAllUserData();
-        Assert.Equal(1, GameEngine.ImportPauseData(2));
-
-        Assert.Equal(Global.GAME_MODE.GAME_MODE_DOJO_NEW, GameEngine.m_stopData.m_gameMode);
-        Assert.Equal(7, GameEngine.m_stopData.m_rule.n1PHaveTime);
-        Assert.Equal(3, GameEngine.m_pKifuData.chTeai);
-        Assert.Equal(0x55, GameEngine.m_pKifuData.moveData[1].data[1]);
-        save.LoadAllUserData();
-        Assert.Equal(0, GameEngine.IsPauseData(2));
     }
 }

@@ -71,9 +71,14 @@ static class DojoHost
 	// The in-game menu: surrender, yes; then the loss message is closed.
 	public static readonly string[] Resign = { "key Y", "key DOWN", "key A", "key LEFT", "key A", "wait 3", "key A", "wait 2" };
 
-	// The engine is one for the process: a game played from the gote side leaves it rotated.
-	public static void Unrotate()
+	// The engine is one for the process: a game left behind stops thinking, and one played from
+	// the gote side no longer leaves it rotated.
+	public static void Done()
 	{
+		lock (GameEngine.m_lockThink)
+			GameEngine.m_thinkType = GameEngine.THINK_TYPE.THINK_NONE;
+		GameExtern.ShogiDXLib.DoSS_StopThink(1, 0);
+		GameEngine._thread?.Join();
 		if (GameExtern.ShogiDXLib.DoSS_IsRotated() != 0)
 			GameExtern.ShogiDXLib.DoSS_RotateBoard();
 	}
@@ -101,7 +106,7 @@ static class DojoHost
 
 public class DojoTests : System.IDisposable
 {
-	public void Dispose() => DojoHost.Unrotate();
+	public void Dispose() => DojoHost.Done();
 
 	// Character 3 of the easy hall stays locked until a pair win opens it.
 	[Fact]

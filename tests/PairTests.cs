@@ -5,7 +5,7 @@ using Xunit;
 
 public class PairTests : System.IDisposable
 {
-	public void Dispose() => DojoHost.Unrotate();
+	public void Dispose() => DojoHost.Done();
 
 	// The first partner: the story goes line by line with A and X skips it; the game shares the
 	// human's turns with the partner and X hands one over; a loss is recorded and opens the pair menu.

@@ -5,7 +5,7 @@ using Xunit;
 
 public class RatingTests : System.IDisposable
 {
-	public void Dispose() => DojoHost.Unrotate();
+	public void Dispose() => DojoHost.Done();
 
 	// A win against an equal level: 15 points, a rise from 10級 to 9級 (100 points), saved; the
 	// result, then the certificate, then the offer to save the kifu.

@@ -1,0 +1,128 @@
+using System;
+using System.IO;
+using System.Linq;
+using Game;
+using Host;
+using UnityEngine;
+using Xunit;
+
+// Tsume, tesuji, the classroom with its quiz, and castles and strategies (issue #10), from the start
+// through the host with typed commands.
+public class ProblemsTests : IDisposable
+{
+	Runner runner;
+	string data;
+	readonly StringWriter log = new StringWriter();
+
+	// The first lesson (which opens the others) from the start: title, main menu, classroom.
+	static readonly string[] FirstLesson = { "key A", "wait 1", "key A", "wait 2", "click MenuBtn_5", "wait 2", "click MenuBtn_1", "wait 3",
+		"click btn_next", "click btn_next", "click btn_next", "click btn_next", "click btn_next", "wait 3" };
+
+	// Statics outlive a runner; these start as in a fresh program.
+	public ProblemsTests()
+	{
+		Global.SetSchoolItemNo(0);
+		Global.g_userInfo.Reset();
+		GameEngine.m_boardOption = new GameEngine.BOARD_OPTION();
+	}
+
+	// The rules a game here chose are not left to the tests after it.
+	public void Dispose() { Global.g_ruleSetInfo.Reset(); }
+
+	string Play(params string[] commands)
+	{
+		int from0 = log.GetStringBuilder().Length;
+		TextWriter console = Console.Out;
+		Console.SetOut(log);
+		if (data == null)
+		{
+			data = Path.Combine(Path.GetTempPath(), "problems-" + Guid.NewGuid().ToString("N"));
+			string from = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data");
+			foreach (string f in Directory.GetFiles(from + "/StreamingAssets", "*", SearchOption.AllDirectories))
+			{
+				Directory.CreateDirectory(Path.GetDirectoryName(data + f.Substring(from.Length)));
+				File.Copy(f, data + f.Substring(from.Length));
+			}
+		}
+		if (runner == null)
+		{
+			runner = new Runner(data, log);
+			runner.Start();
+		}
+		try
+		{
+			foreach (string c in commands)
+				runner.Run(c);
+		}
+		finally
+		{
+			Console.SetOut(console);
+		}
+		return log.ToString().Substring(from0);
+	}
+
+	static string Label(MonoBehaviour root) => root.transform.Find("Mswin/text").GetComponent<UILabel>().text;
+
+	[Fact]
+	public void TsumeWrongThenSolvedWithTheEngineAnsweringAndTheFlagSaved()
+	{
+		Play(FirstLesson);
+		// Lesson 9 (page 3, slot 3) ends in the tsume menu; problem 9 is a mate in 3.
+		Play("click PageArrowD", "click PageArrowD", "click MenuBtn_3", "wait 3", "click btn_next", "click btn_next", "click btn_next", "click btn_next", "wait 3",
+			"click TR_btn9", "wait 3", "click DowndaiRoot/b_05", "click b_55", "wait 1");
+		Assert.Contains("不正解", Label(TR_Root.Instance));
+		// Back, then ▲2四飛打, the engine's △1三玉, ▲2二金打 mate.
+		string output = Play("click btn_mata", "wait 1", "click DowndaiRoot/b_07", "click b_24", "wait 1", "click DowndaiRoot/b_05", "click b_22", "wait 1");
+		Assert.Contains("正解です", Label(TR_Root.Instance));
+		Assert.Contains("SaveSysData result : True", output);
+		Assert.Equal(1, Global.g_userInfo.GetTumeFlag(8));
+		output = Play("click btn_select", "wait 3", "show TR_btn9");
+		Assert.Contains("TR_btn9 [TR1_btn_01]", output);
+		// The program again on the same data: continue reads the flag back.
+		runner = null;
+		Global.g_userInfo.Reset();
+		Play("key RIGHT", "key A", "wait 2");
+		Assert.Equal(1, Global.g_userInfo.GetTumeFlag(8));
+	}
+
+	[Fact]
+	public void TesujiPagesThroughAllAndJudgesTheAnswer()
+	{
+		Play(FirstLesson);
+		// The tenth classroom entry opens the tesuji menu.
+		string output = Play("click PageArrowD", "click PageArrowD", "click PageArrowD", "click MenuBtn_1", "wait 3", "key R", "key R", "show TR_btn14");
+		Assert.Contains("\"24\"", output);
+		Play("click TR_btn10", "wait 3", "click b_43", "click b_23", "wait 1");
+		Assert.Equal("手筋 第20問（3手）", Label(TS_Root.Instance));
+		Play("click DowndaiRoot/b_04", "click b_26", "wait 1");
+		Assert.Equal("正解です！", Label(TS_Root.Instance));
+		Assert.Equal(1, Global.g_userInfo.GetTesujiFlag(19));
+	}
+
+	[Fact]
+	public void LessonsOpenAfterTheFirstAndEndInTheirQuiz()
+	{
+		Play("key A", "wait 1", "key A", "wait 2", "click MenuBtn_5", "wait 2");
+		Assert.False(ShogiWndMgr.Instance.schoolObj.transform.Find("MenuRoot/MenuBtn_2").GetComponent<BoxCollider>().enabled);
+		Play(FirstLesson.Skip(6).ToArray());
+		Assert.Equal(1, Global.g_userInfo.GetRoom1Flag());
+		Assert.True(ShogiWndMgr.Instance.schoolObj.transform.Find("MenuRoot/MenuBtn_2").GetComponent<BoxCollider>().enabled);
+		string output = Play("click MenuBtn_2", "wait 3", "show CR_Root", "click btn_next", "click btn_next", "click btn_next", "click btn_next", "click btn_next", "wait 3",
+			"show QuizWnd", "click QuizBtn_1", "wait 2");
+		Assert.Contains("[CR1_text_02_00]", output);
+		Assert.Contains("[CR2_question_0401]", output);
+		Assert.Contains("WSD_SE_OK", output);
+	}
+
+	[Fact]
+	public void ARookToTheFourthFileInAGameShowsItsStrategyAndMarksIt()
+	{
+		// A new game against the CPU with the player moving first (as the game settings tests choose it).
+		Play("key A", "key A", "wait 3", "key A", "wait 2", "key A", "key A", "key RIGHT", "key DOWN", "key RIGHT", "key A", "wait 5");
+		string output = Play("click b_88", "click b_84", "wait 1", "show GameMes_Root");
+		Assert.Contains("animObj5 [Scroll_text_03_01]", output);
+		Assert.Contains("SaveSysData result : True", output);
+		Assert.Equal(1, Global.g_userInfo.GetSenpoHistory(2));
+		Assert.Equal(0, Global.g_userInfo.GetKakoiHistory(0));
+	}
+}

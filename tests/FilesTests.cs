@@ -11,8 +11,10 @@ using Xunit;
 /// <summary>
 /// Kifu files, suspended games and their error paths (issue #8).
 /// </summary>
-public class FilesTests
+public class FilesTests : IDisposable
 {
+    public void Dispose() => DojoHost.Unrotate();
+
     static int Pos => ShogiDXLib.DoSS_GetCurrentPos(0);
 
     // A two-player game (sente first) with two moves, from the main menu.

@@ -71,7 +71,7 @@ public class ProblemsTests : IDisposable
 		Play("click PageArrowD", "click PageArrowD", "click MenuBtn_3", "wait 3", "click btn_next", "click btn_next", "click btn_next", "click btn_next", "wait 3",
 			"click TR_btn9", "wait 3", "click DowndaiRoot/b_05", "click b_55", "wait 1");
 		Assert.Contains("不正解", Label(TR_Root.Instance));
-		// Back, then ▲2四飛打, the engine's △1三玉, ▲2二金打 mate.
+		// Back, then ▲6二飛打, the engine answers △7一玉, ▲8二金打 mates.
 		string output = Play("click btn_mata", "wait 1", "click DowndaiRoot/b_07", "click b_24", "wait 1", "click DowndaiRoot/b_05", "click b_22", "wait 1");
 		Assert.Contains("正解です", Label(TR_Root.Instance));
 		Assert.Contains("SaveSysData result : True", output);

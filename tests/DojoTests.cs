@@ -79,6 +79,11 @@ static class DojoHost
 			GameEngine.m_thinkType = GameEngine.THINK_TYPE.THINK_NONE;
 		GameExtern.ShogiDXLib.DoSS_StopThink(1, 0);
 		GameEngine._thread?.Join();
+		Unrotate();
+	}
+
+	public static void Unrotate()
+	{
 		if (GameExtern.ShogiDXLib.DoSS_IsRotated() != 0)
 			GameExtern.ShogiDXLib.DoSS_RotateBoard();
 	}

@@ -92,6 +92,24 @@ public class PlayTests : IDisposable
 	}
 
 	[Fact]
+	public void AgainstTheCpuAnIllegalTargetIsRefusedAndTheCpuAnswersOnTheBoard()
+	{
+		StartGame(0);
+		Assert.Equal(2, Status);
+		// 2七 to 2五 is no pawn move: refused, the pawn stays.
+		Play("click b_78", "click b_58");
+		Assert.Equal(0, Pos);
+		Play("click b_78", "click b_68");
+		Assert.Equal("▲２六歩", Kifu(1));
+		CpuAnswers(2);
+		Assert.StartsWith("△", Kifu(2));
+		var last = new GameEngine.MOVE();
+		ShogiDXLib.DoSS_GetLastMove(last, 0);
+		Assert.NotEqual(GameRes.g_GameRes.imgTrans, GameEngine.GetXYFromPos(last.nDstPos).GetComponent<UITexture>().mainTexture);
+		Assert.Contains(Kifu(2).Substring(1), Play("show kifu_2"));
+	}
+
+	[Fact]
 	public void TwoPlayersAlternateTurnsAndClocksAndPromotionIsAsked()
 	{
 		StartGame(1);

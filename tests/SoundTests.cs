@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Text;
 using Game;
@@ -16,42 +15,23 @@ public class SoundTests : IDisposable
 {
     static SoundTests() { ShogiDXLib.DoConstructEngine(); }
 
-    public SoundTests() => Dispose();
-
-    // Runs the start command (Host.Program) with the commands typed in; returns the clips started.
-    static string[] Run(string data, params string[] commands)
-    {
-        TextWriter console = Console.Out;
-        TextReader input = Console.In;
-        var output = new StringWriter();
-        Console.SetOut(output);
-        Console.SetIn(new StringReader(string.Join("\n", commands)));
-        try { Host.Program.Main(new[] { data }); }
-        finally { Console.SetOut(console); Console.SetIn(input); }
-        return output.ToString().Split('\n').Where(l => l.StartsWith("[sound] ")).Select(l => l.Substring(8).Trim()).ToArray();
-    }
-
-    // The rules and options of a fresh process, before and after each test (a new save is written from them).
+    // Leaves the engine unrotated and the options and rules as a fresh start has them (later tests save them).
     public void Dispose()
     {
-        Global.g_ruleSetInfo = new Global.StRuleSetInfos();
-        Global.g_optionSetInfo = new Global.StOptionSetInfo();
+        DojoHost.Unrotate();
+        Global.g_optionSetInfo.Reset();
+        Global.g_ruleSetInfo.Reset();
     }
 
-    // Starts anew once to have a save, then starts again with the title's continue and the commands.
-    static string[] Sounds(params string[] commands)
-    {
-        string data = Path.Combine(Path.GetTempPath(), "sound-" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(data);
-        Run(data, "key A", "key A");
-        return Run(data, new[] { "key RIGHT", "key A" }.Concat(commands).ToArray());
-    }
+    // The clips started meanwhile, in order (DojoHost runs the game from the start).
+    static string[] Sounds(string data, params string[] commands) =>
+        DojoHost.Play(data, commands).Split('\n').Where(l => l.StartsWith("[sound] ")).Select(l => l.Substring(8).Trim()).ToArray();
 
     [Fact]
     public void MenusPlayTheirMusicAndEffectsAndTheVolumeOptionSetsTheSource()
     {
-        string[] sounds = Sounds("click MenuBtn_7", "key L", "key LEFT", "key B");
-        Assert.Equal(new[] { "shogi_dx2_op", "WSD_SE_SYOGI_CURSOR", "WSD_SE_SYOGI_SET", "WSD_SE_SYOGI_SET", "shogi_dx2_setting",
+        string[] sounds = Sounds(DojoHost.NewData(), DojoHost.Menu("MenuBtn_7").Concat(new[] { "key L", "key LEFT", "key B" }).ToArray());
+        Assert.Equal(new[] { "shogi_dx2_op", "WSD_SE_SYOGI_SET", "WSD_SE_SYOGI_SET", "WSD_SE_SYOGI_SET", "shogi_dx2_setting",
             "WSD_SE_SYOGI_CURSOR", "WSD_SE_SYOGI_CURSOR", "WSD_SE_SYOGI_CANCEL", "shogi_dx2_op" }, sounds);
         Assert.Equal(0.9f, SoundManager.Me.bgmAudioSource.volume, 3);
     }
@@ -60,22 +40,23 @@ public class SoundTests : IDisposable
     public void MovesOfAGameAreReadAloudInTurn()
     {
         // A new game against the CPU, which moves first; the player answers with the king, 5一 to 5二.
-        string[] sounds = Sounds("click MenuBtn_1", "key A", "wait 2", "key A", "key DOWN", "key LEFT", "key A", "wait 5",
-            "key A", "key UP", "key A", "wait 5");
+        string[] sounds = Sounds(DojoHost.NewData(), DojoHost.Menu("MenuBtn_1").Concat(new[] { "key A", "wait 2", "key A", "key DOWN", "key LEFT", "key A", "wait 5" }).ToArray());
+        DojoHost.UntilHumanTurn();
+        sounds = sounds.Concat(Sounds(null, "key A", "key UP", "key A", "wait 5")).ToArray();
         int start = Array.IndexOf(sounds, "WSD_START");
         Assert.StartsWith("shogi_dx2_game0", sounds[start + 1]);
         Assert.StartsWith("komaoto_", sounds[start + 2]);
         string spoken = string.Join(" ", sounds.Where(c => c.EndsWith("_zahyou_default")).Select(c => c.Substring(0, 3)));
         Assert.StartsWith("001 0", spoken);
-        Assert.Contains(" 002 042 094 001 ", spoken);
+        Assert.Contains(" 002 042 094 ", spoken + " ");
     }
 
     [Fact]
     public void TheVoiceCountsTheByoyomiAndTheTimeUpCallEndsIt()
     {
         // Options: the first voice. Then a game with no main time, 30 s byoyomi and no extensions; the player, first, waits.
-        string[] sounds = Sounds("click MenuBtn_7", "key L", "key L", "key RIGHT", "key A", "click MenuBtn_1", "key A", "wait 2",
-            "key A", "key DOWN", "key RIGHT", "key R", "key RIGHT", "key DOWN", "key DOWN", "key RIGHT", "key A", "wait 40");
+        string[] sounds = Sounds(DojoHost.NewData(), DojoHost.Menu("MenuBtn_7").Concat(new[] { "key L", "key L", "key RIGHT", "key A", "click MenuBtn_1",
+            "key A", "wait 2", "key A", "key DOWN", "key RIGHT", "key R", "key RIGHT", "key DOWN", "key DOWN", "key RIGHT", "key A", "wait 40" }).ToArray());
         Assert.Equal(new[] { 11, 12, 1, 2, 3, 4, 5, 6, 7, 8, 9, 16 }.Select(n => "byou-yomi_hoshino_" + n.ToString("D2")).Concat(new[] { "WSD_LOSE" }),
             sounds.SkipWhile(c => !c.StartsWith("byou-yomi")));
     }

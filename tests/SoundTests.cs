@@ -15,10 +15,10 @@ public class SoundTests : IDisposable
 {
     static SoundTests() { ShogiDXLib.DoConstructEngine(); }
 
-    // Leaves the engine unrotated and the options and rules as a fresh start has them (later tests save them).
+    // Leaves the engine idle and unrotated, and the options and rules as a fresh start has them (later tests save them).
     public void Dispose()
     {
-        DojoHost.Unrotate();
+        DojoHost.Done();
         Global.g_optionSetInfo.Reset();
         Global.g_ruleSetInfo.Reset();
     }

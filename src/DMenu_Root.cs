@@ -20,7 +20,7 @@ public class DMenu_Root : KeyEventHandler
     void Awake()
     {
         // Every other method calls GetComponent<AnimationSolver>() with no null check, so each
-        // object must have one before any of them runs: Awake, since ShowWindow follows SetActive at once.
+        // object must have one before any of them runs: in Awake, as ShowWindow follows SetActive.
         if (transform.GetComponent<AnimationSolver>() == null)
             this.gameObject.AddComponent<AnimationSolver>();
         if (saveKifuBtn.GetComponent<AnimationSolver>() == null)

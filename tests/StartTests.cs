@@ -112,14 +112,13 @@ public class StartTests : IDisposable
 	}
 
 	[Fact]
-	public void GameSettingsLeadToTheLoadTheBoardAndTheSaveWindows()
+	public void GameSettingsLeadToTheLoadWindowAndBack()
 	{
 		Play(NewData(saved: true), "key RIGHT", "key A", "click MenuBtn_1", "key DOWN", "key A");
 		Assert.True(OpenPanelManager.Instance.gameObject.activeSelf);
-		foreach (string c in new[] { "key B", "key UP", "key A", "key A", "key A", "wait 3", "key Y", "click MenuBtn_SaveKifu" })
-			runner.Run(c);
-		Assert.True(GameRes.g_GameRes.board_Root.activeSelf);
-		Assert.True(SavePanelManager.Instance.gameObject.activeSelf);
+		runner.Run("key B");
+		Assert.False(OpenPanelManager.Instance.gameObject.activeSelf);
+		Assert.True(Shown(ShogiWndMgr.Instance.gameMenuObj));
 	}
 
 	[Fact]

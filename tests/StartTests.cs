@@ -12,10 +12,16 @@ public class StartTests : IDisposable
 	readonly TextWriter console = Console.Out;
 	Runner runner;
 
-	// The game prints on the console: it is read for the whole test.
+	// The game prints on the console: it is read for the whole test. The user data starts as in a
+	// new process, whatever other tests left in the statics.
 	public StartTests()
 	{
 		Console.SetOut(output);
+		GameEngine.m_sysData.Reset();
+		Global.g_optionSetInfo.Reset();
+		Global.g_ruleSetInfo.Reset();
+		Global.g_userInfo.Reset();
+		Global.g_ratingInfo.Reset();
 	}
 
 	public void Dispose()

@@ -8,11 +8,11 @@ using UnityEngine;
 namespace Host
 {
 	// Builds a scene from a table: one line per object, "path: Component field=target,target ...".
-	// A path is created with its parents (a leading ! makes it inactive, * a prefab); a field= after a
-	// component sets that component's field: targets are object paths (a component-typed field
-	// takes that component of the object), @name (Resources.Load) or numbers; {1..7} repeats a
-	// path or target ({a,b} a path), ~ is the line's path, an empty value an empty list, #n an array of n blanks.
-	// The stand-in supplies the rest blank.
+	// A path is created with its parents (a leading ! makes it inactive, * a prefab); a field=
+	// after a component sets that component's field: targets are object paths (a component-typed
+	// field takes that component of the object), @name (Resources.Load) or numbers. {1..7} repeats
+	// a path or target, {a,b} a path; ~ is the line's path; an empty value is an empty list, #n an
+	// array of n blanks. The stand-in supplies the rest blank.
 	public static partial class Scenes
 	{
 		static readonly List<GameObject> roots = new List<GameObject>();
@@ -110,28 +110,15 @@ namespace Host
 			return parts.SelectMany(p => Expand(s.Substring(0, m.Index) + p + s.Substring(m.Index + m.Length)));
 		}
 
-		// The object at that path (root/child/...), created with its parents if absent.
+		// The object at that path (root/child/...), created with its parents if absent (Find makes
+		// missing children of scene objects).
 		static GameObject Obj(string path)
 		{
 			string[] parts = path.Split('/');
 			GameObject go = roots.FirstOrDefault(r => r.name == parts[0]);
 			if (go == null)
 				roots.Add(go = new GameObject(parts[0]));
-			foreach (string p in parts.Skip(1))
-			{
-				Transform child = null;
-				for (int i = 0; i < go.transform.childCount && child == null; i++)
-					if (go.transform.GetChild(i).name == p)
-						child = go.transform.GetChild(i);
-				if (child == null)
-				{
-					var n = new GameObject(p);
-					n.transform.parent = go.transform;
-					child = n.transform;
-				}
-				go = child.gameObject;
-			}
-			return go;
+			return parts.Length == 1 ? go : go.transform.Find(string.Join("/", parts.Skip(1))).gameObject;
 		}
 
 		// The components of every active object of the scene, by object, depth first (GetComponent

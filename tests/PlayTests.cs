@@ -16,8 +16,8 @@ public class PlayTests : IDisposable
 	readonly StringWriter output = new StringWriter();
 
 	// From the title through the game settings window (4) to the board: opponent 0 the CPU, 1 a
-	// second player, 2 kifu input; 1P moves first (the CPU tab's focus starts on the level, the 2P tab's on the first player),
-	// then the rule tab's own keys.
+	// second player, 2 kifu input. 1P moves first (the CPU tab's focus starts on the level, the 2P
+	// tab's on the first player), then the rule tab's own keys.
 	void StartGame(int opponent, params string[] rules)
 	{
 		string data = Path.Combine(Path.GetTempPath(), "play-" + Guid.NewGuid().ToString("N"));

@@ -1,0 +1,118 @@
+using System;
+using System.IO;
+using System.Threading;
+using Game;
+using GameExtern;
+using Host;
+using Xunit;
+
+// A game against the CPU from the start through the host (issue #7); the hint, undo, analysis and replay
+// tests share it.
+public abstract class CpuGame : IDisposable
+{
+	protected Runner runner;
+
+	protected static int Pos => ShogiDXLib.DoSS_GetCurrentPos(0);
+
+	// From the title through the game settings to a new game against the CPU; the user moves first or second.
+	protected void Start(bool userFirst = true)
+	{
+		string data = Path.Combine(Path.GetTempPath(), "cpu-" + Guid.NewGuid().ToString("N"));
+		string from = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "StreamingAssets");
+		foreach (string f in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
+		{
+			string to = data + "/StreamingAssets" + f.Substring(from.Length);
+			Directory.CreateDirectory(Path.GetDirectoryName(to));
+			File.Copy(f, to);
+		}
+		runner = new Runner(data, TextWriter.Null);
+		runner.Start();
+		Run("key A", "key A");
+		Global.g_optionSetInfo.nUseRandom = 1;
+		Run("click MenuBtn_1", "key A", "key A", "key DOWN");
+		for (int i = 0; i < 3 && RuleSetTabPVC.Instance.nFirstPlayer != (userFirst ? 0 : 1); i++)
+			Run("key RIGHT");
+		Run("key A", "wait 3");
+		UntilUsersTurn();
+	}
+
+	// The CPU thinks on its own thread in real time: the loop runs until the user is to move.
+	protected void UntilUsersTurn()
+	{
+		for (int i = 0; i < 100 && (ShogiDXLib.DoSS_GetCurrentPlayer() != 0 || GameEngine.m_bThinking != 0); i++)
+		{
+			Thread.Sleep(50);
+			Run("wait 0.1");
+		}
+		Run("wait 1");
+	}
+
+	protected void Run(params string[] commands)
+	{
+		foreach (string c in commands)
+			runner.Run(c);
+	}
+
+	// The user's move, a click on each square (square = row * 16 + column); the CPU answers.
+	protected void Play(int src, int dst)
+	{
+		Run("click b_" + src.ToString("x2"), "click b_" + dst.ToString("x2"));
+		UntilUsersTurn();
+	}
+
+	// Resigns from the game menu and closes the end message: the replay bar follows.
+	protected void Resign() => Run("key Y", "click MenuBtn_Surrender", "wait 1", "click Btn0_Yes", "wait 5", "key A", "wait 3");
+
+	// No CPU thinking left behind, and the rule sets and the board as in a fresh process.
+	public void Dispose()
+	{
+		GameEngine.KillTimer(GameEngine.TimeReplay.None);
+		GameEngine.m_sysData = new GameEngine.SYSTEM_DATA();
+		Global.g_ruleSetInfo = GameEngine.m_sysData.m_InfoRule;
+		if (ShogiDXLib.DoSS_IsRotated() == 1)
+			ShogiDXLib.DoSS_RotateBoard();
+	}
+}
+
+public class AnalysisTests : CpuGame
+{
+	[Fact]
+	public void HintShowsALegalMoveOnTheBoard()
+	{
+		Start();
+		int arrows = GameRes.g_GameRes.arrow_root.transform.childCount;
+		Run("key X");
+		GameEngine.MOVE hint = GameEngine.m_HintMoves[0];
+		ShogiDXLib.DoSS_GetBoard(out int[] board, out int[] up, out int[] down, 0);
+		Assert.InRange(ShogiDXLib.DoSS_CheckMoveable(board, up, down, hint.nSrcPos, hint.nDstPos, hint.nSrcKind), 0, 2);
+		Assert.Equal(arrows + 1, GameRes.g_GameRes.arrow_root.transform.childCount);
+		Assert.True(ControlButton_Root.Instance.isEnableKey);
+	}
+
+	[Fact]
+	public void UndoTakesBackTheAnswerAndTheMoveSoTheUserMovesAgain()
+	{
+		Start();
+		ShogiDXLib.DoSS_GetBoard(out int[] start, out _, out _, 0);
+		Play(0x73, 0x63);
+		Assert.Equal(2, Pos);
+		Run("key B");
+		ShogiDXLib.DoSS_GetBoard(out int[] board, out _, out _, 0);
+		Assert.Equal(start, board);
+		Assert.Equal(0, Pos);
+		Assert.Single(GameEngine.m_sKifuStrings);
+		Play(0x77, 0x67);
+		Assert.Equal(2, Pos);
+		Assert.Contains("３六歩", GameEngine.m_sKifuStrings[1]);
+	}
+
+	[Fact]
+	public void UndoBeforeTheUsersFirstMoveIsRefused()
+	{
+		Start(userFirst: false);
+		Assert.Equal(1, Pos);
+		Run("key B");
+		Assert.Equal(1, Pos);
+		Assert.Equal(2, GameEngine.m_sKifuStrings.Count);
+	}
+}

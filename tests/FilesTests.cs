@@ -54,6 +54,10 @@ public class FilesTests : IDisposable
     {
         string data = DojoHost.NewData();
         DojoHost.Play(data, "key A", "key A", "wait 2", "click MenuBtn_2", "wait 2", "key A", "key A", "wait 6");
+        CpuAnswers(0);
+        // A win against an equal level, with no rise in rank (no certificate before the offer).
+        Global.g_userInfo.SetCurRating(0);
+        Global.g_playRule.nCpuLevel = Global.g_userInfo.GetCurLevel();
         GameEngine.OnGameEnd_Rating(0);
         DojoHost.Play(null, "wait 1", "key A", "wait 1", "key LEFT", "key A", "wait 3", "key A", "key B", "wait 3");
         Assert.True(File.Exists(data + "/SaveKifu/Kifu001.dat"));
@@ -81,10 +85,11 @@ public class FilesTests : IDisposable
         }
     }
 
-    // The CPU thinks on its own thread in real time: frames run until the record holds that many moves.
+    // The CPU thinks on its own thread in real time: frames run until it is done and the record
+    // holds that many moves.
     static void CpuAnswers(int moves)
     {
-        for (var until = DateTime.Now.AddSeconds(20); DateTime.Now < until && (Pos < moves || GameEngine.m_eEngineUserMsg != GameEngine.EngineUserMessage.WM_NONE); Thread.Sleep(20))
+        for (var until = DateTime.Now.AddSeconds(20); DateTime.Now < until && (Pos < moves || GameEngine.m_bThinking != 0 || GameEngine.m_eEngineUserMsg != GameEngine.EngineUserMessage.WM_NONE); Thread.Sleep(20))
             DojoHost.Play(null, "wait 0.1");
     }
 

@@ -62,7 +62,7 @@ namespace Host
 					output.WriteLine("wait needs a number of seconds");
 					return;
 				}
-				PlayerLoop.RunSeconds(s);
+				Run(s);
 				break;
 			case "click":
 				if (arg == null || !Click(arg))
@@ -85,7 +85,20 @@ namespace Host
 				return;
 			}
 			if (!Ended)
-				PlayerLoop.RunSeconds(AfterCommand);
+				Run(AfterCommand);
+		}
+
+		// Runs simulated seconds; a CPU move being thought on the engine's thread takes no simulated
+		// time: each frame waits for it, so the clocks and the output do not depend on the machine.
+		static void Run(float seconds)
+		{
+			for (int n = (int)Math.Ceiling(seconds / PlayerLoop.FrameTime - 1e-4); n > 0; n--)
+			{
+				var think = Game.GameEngine._thread;
+				if (Game.GameEngine.m_thinkType == Game.GameEngine.THINK_TYPE.THINK_NORM && think != null)
+					think.Join(30000);
+				PlayerLoop.Step();
+			}
 		}
 
 		// The pad buttons of the command and InputManager.SystemPad, which KeyEventHandler reads.

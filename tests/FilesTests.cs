@@ -55,7 +55,10 @@ public class FilesTests : IDisposable
         string data = DojoHost.NewData();
         DojoHost.Play(data, "key A", "key A", "wait 2", "click MenuBtn_2", "wait 2", "key A", "key A", "wait 6");
         GameEngine.OnGameEnd_Rating(0);
-        DojoHost.Play(null, "wait 1", "key A", "wait 1", "key LEFT", "key A", "wait 3", "key A", "key B", "wait 3");
+        // The opponent is picked at random: a win that rises a rank shows the certificate first (A closes it).
+        if (DojoHost.Play(null, "wait 1", "show msgText").Contains("昇格"))
+            DojoHost.Play(null, "key A", "wait 1");
+        DojoHost.Play(null, "key A", "wait 1", "key LEFT", "key A", "wait 3", "key A", "key B", "wait 3");
         Assert.True(File.Exists(data + "/SaveKifu/Kifu001.dat"));
         Assert.True(ShogiWndMgr.Instance.ratingObj.activeSelf);
     }

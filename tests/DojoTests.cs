@@ -71,7 +71,17 @@ static class DojoHost
 	// The in-game menu: surrender, yes; then the loss message is closed.
 	public static readonly string[] Resign = { "key Y", "key DOWN", "key A", "key LEFT", "key A", "wait 3", "key A", "wait 2" };
 
-	// The engine is one for the process: a game played from the gote side leaves it rotated.
+	// The engine is one for the process: a game left behind stops thinking, and one played from
+	// the gote side no longer leaves it rotated.
+	public static void Done()
+	{
+		lock (GameEngine.m_lockThink)
+			GameEngine.m_thinkType = GameEngine.THINK_TYPE.THINK_NONE;
+		GameExtern.ShogiDXLib.DoSS_StopThink(1, 0);
+		GameEngine._thread?.Join();
+		Unrotate();
+	}
+
 	public static void Unrotate()
 	{
 		if (GameExtern.ShogiDXLib.DoSS_IsRotated() != 0)
@@ -101,7 +111,7 @@ static class DojoHost
 
 public class DojoTests : System.IDisposable
 {
-	public void Dispose() => DojoHost.Unrotate();
+	public void Dispose() => DojoHost.Done();
 
 	// Character 3 of the easy hall stays locked until a pair win opens it.
 	[Fact]

@@ -59,7 +59,10 @@ public class FilesTests : IDisposable
         Global.g_userInfo.SetCurRating(0);
         Global.g_playRule.nCpuLevel = Global.g_userInfo.GetCurLevel();
         GameEngine.OnGameEnd_Rating(0);
-        DojoHost.Play(null, "wait 1", "key A", "wait 1", "key LEFT", "key A", "wait 3", "key A", "key B", "wait 3");
+        // The opponent is picked at random: a win that rises a rank shows the certificate first (A closes it).
+        if (DojoHost.Play(null, "wait 1", "show msgText").Contains("昇格"))
+            DojoHost.Play(null, "key A", "wait 1");
+        DojoHost.Play(null, "key A", "wait 1", "key LEFT", "key A", "wait 3", "key A", "key B", "wait 3");
         Assert.True(File.Exists(data + "/SaveKifu/Kifu001.dat"));
         Assert.True(ShogiWndMgr.Instance.ratingObj.activeSelf);
     }

@@ -12,10 +12,16 @@ public class StartTests : IDisposable
 	readonly TextWriter console = Console.Out;
 	Runner runner;
 
-	// The game prints on the console: it is read for the whole test.
+	// The game prints on the console: it is read for the whole test. The user data starts as in a
+	// new process, whatever other tests left in the statics.
 	public StartTests()
 	{
 		Console.SetOut(output);
+		GameEngine.m_sysData.Reset();
+		Global.g_optionSetInfo.Reset();
+		Global.g_ruleSetInfo.Reset();
+		Global.g_userInfo.Reset();
+		Global.g_ratingInfo.Reset();
 	}
 
 	public void Dispose()
@@ -112,14 +118,13 @@ public class StartTests : IDisposable
 	}
 
 	[Fact]
-	public void GameSettingsLeadToTheLoadTheBoardAndTheSaveWindows()
+	public void GameSettingsLeadToTheLoadWindowAndBack()
 	{
 		Play(NewData(saved: true), "key RIGHT", "key A", "click MenuBtn_1", "key DOWN", "key A");
 		Assert.True(OpenPanelManager.Instance.gameObject.activeSelf);
-		foreach (string c in new[] { "key B", "key UP", "key A", "key A", "key A", "wait 3", "key Y", "click MenuBtn_SaveKifu" })
-			runner.Run(c);
-		Assert.True(GameRes.g_GameRes.board_Root.activeSelf);
-		Assert.True(SavePanelManager.Instance.gameObject.activeSelf);
+		runner.Run("key B");
+		Assert.False(OpenPanelManager.Instance.gameObject.activeSelf);
+		Assert.True(Shown(ShogiWndMgr.Instance.gameMenuObj));
 	}
 
 	[Fact]

@@ -13,7 +13,12 @@ using Xunit;
 /// </summary>
 public class FilesTests : IDisposable
 {
-    public void Dispose() => DojoHost.Unrotate();
+    // The engine and the rules in play are one for the process, as after a fresh start.
+    public void Dispose()
+    {
+        DojoHost.Unrotate();
+        Global.g_playRule = new Global.StRuleSetInfo();
+    }
 
     static int Pos => ShogiDXLib.DoSS_GetCurrentPos(0);
 
@@ -59,10 +64,7 @@ public class FilesTests : IDisposable
         Global.g_userInfo.SetCurRating(0);
         Global.g_playRule.nCpuLevel = Global.g_userInfo.GetCurLevel();
         GameEngine.OnGameEnd_Rating(0);
-        // The opponent is picked at random: a win that rises a rank shows the certificate first (A closes it).
-        if (DojoHost.Play(null, "wait 1", "show msgText").Contains("昇格"))
-            DojoHost.Play(null, "key A", "wait 1");
-        DojoHost.Play(null, "key A", "wait 1", "key LEFT", "key A", "wait 3", "key A", "key B", "wait 3");
+        DojoHost.Play(null, "wait 1", "key A", "wait 1", "key LEFT", "key A", "wait 3", "key A", "key B", "wait 3");
         Assert.True(File.Exists(data + "/SaveKifu/Kifu001.dat"));
         Assert.True(ShogiWndMgr.Instance.ratingObj.activeSelf);
     }

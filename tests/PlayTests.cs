@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using Game;
 using GameExtern;
 using Host;
@@ -68,14 +67,6 @@ public class PlayTests : IDisposable
 		return output.ToString().Substring(from);
 	}
 
-	// The CPU thinks on its own thread in real time: frames run until its move is on the board.
-	void CpuAnswers(int moves)
-	{
-		for (var until = DateTime.Now.AddSeconds(20); DateTime.Now < until && (Pos < moves || GameEngine.m_eEngineUserMsg != GameEngine.EngineUserMessage.WM_NONE); Thread.Sleep(20))
-			Play("wait 0.1");
-		Play("wait 1");
-	}
-
 	static int Pos => ShogiDXLib.DoSS_GetCurrentPos(0);
 	static int Status { get { int m = 0; return ShogiDXLib.DoSS_GetStatus(ref m); } }
 	static string Kifu(int n) => GameEngine.m_sKifuStrings[n];
@@ -101,7 +92,7 @@ public class PlayTests : IDisposable
 		Assert.Equal(0, Pos);
 		Play("click b_78", "click b_68");
 		Assert.Equal("▲２六歩", Kifu(1));
-		CpuAnswers(2);
+		Play("wait 1");
 		Assert.StartsWith("△", Kifu(2));
 		var last = new GameEngine.MOVE();
 		ShogiDXLib.DoSS_GetLastMove(last, 0);
@@ -181,7 +172,7 @@ public class PlayTests : IDisposable
 		// Turned, 7七 is drawn where 3三 was.
 		Play("click b_37", "click b_47");
 		Assert.Equal("▲７六歩", Kifu(1));
-		CpuAnswers(2);
+		Play("wait 1");
 		string asked = Play("key Y", "click MenuBtn_Surrender", "show msgText", "key LEFT", "key A");
 		Assert.Contains("投了します", asked);
 		Assert.Equal(GameEngine.IDS_TORYO, Kifu(3));

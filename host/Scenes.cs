@@ -19,7 +19,7 @@ namespace Host
 		static readonly Assembly game = typeof(KEYS).Assembly;
 
 		public static Type GameType(string name) =>
-			game.GetType(name) ?? throw new ArgumentException("no type " + name);
+			game.GetType(name) ?? typeof(GameObject).Assembly.GetType("UnityEngine." + name) ?? throw new ArgumentException("no type " + name);
 
 		public static void Build(string name)
 		{
@@ -60,8 +60,14 @@ namespace Host
 		static void Set(Component c, string name, string value)
 		{
 			FieldInfo f = null;
-			for (Type b = c.GetType(); f == null; b = b.BaseType)
+			for (Type b = c.GetType(); f == null && b != null; b = b.BaseType)
 				f = b.GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly);
+			if (f == null)
+			{
+				PropertyInfo p = c.GetType().GetProperty(name);	// a component's state, such as a collider's enabled
+				p.SetValue(c, Value(p.PropertyType, value));
+				return;
+			}
 			if (value.StartsWith("#"))
 			{
 				PlayerLoop.ArrayLengths[f.DeclaringType.Name + "." + name] = int.Parse(value.Substring(1));
@@ -86,6 +92,8 @@ namespace Host
 		{
 			if (t == typeof(int))
 				return int.Parse(target);
+			if (t == typeof(bool))
+				return bool.Parse(target);
 			if (t == typeof(float))
 				return float.Parse(target, System.Globalization.CultureInfo.InvariantCulture);
 			if (t.IsEnum)

@@ -59,15 +59,6 @@ static class DojoHost
 	// Title, start anew (a new save), then that main menu button.
 	public static string[] Menu(string button) => new[] { "key A", "key A", "wait 2", "click " + button };
 
-	// The character's words sit in a window of their own, which the talk hides and shows; the
-	// host's scene does not list those windows yet, so they are made here.
-	public static void TalkWindows()
-	{
-		foreach (GameObject text in new[] { GameRes.g_GameRes.dojoT_chrText, GameRes.g_GameRes.pairT_chrText })
-			if (text.transform.parent == GameRes.g_GameRes.transform)
-				text.transform.parent = new GameObject(text.name + "Window") { transform = { parent = GameRes.g_GameRes.transform } }.transform;
-	}
-
 	// The in-game menu: surrender, yes; then the loss message is closed.
 	public static readonly string[] Resign = { "key Y", "key DOWN", "key A", "key LEFT", "key A", "wait 3", "key A", "wait 2" };
 
@@ -135,7 +126,6 @@ public class DojoTests : System.IDisposable
 	public void LossIsRecordedAndTheMenuLeadsToTheNextCharacter()
 	{
 		DojoHost.Play(DojoHost.NewData(), DojoHost.Menu("MenuBtn_4"));
-		DojoHost.TalkWindows();
 		DojoHost.Play(null, "key A", "key A", "key A", "wait 6");
 		DojoHost.UntilHumanTurn();
 		Assert.Contains("WSD_LOSE", DojoHost.Play(null, DojoHost.Resign));

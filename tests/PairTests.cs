@@ -13,7 +13,6 @@ public class PairTests : System.IDisposable
 	public void StoryThenSharedTurnsThenLossOpensThePairMenu()
 	{
 		DojoHost.Play(DojoHost.NewData(), DojoHost.Menu("MenuBtn_3"));
-		DojoHost.TalkWindows();
 		Assert.Contains("msgText \"はじめまして。", DojoHost.Play(null, "key A", "show Event_Root"));
 		Assert.Contains("msgText \"いらっしゃいませー。", DojoHost.Play(null, "key A", "key A", "show Event_Root"));
 		DojoHost.Play(null, "key X", "wait 8");
@@ -37,7 +36,6 @@ public class PairTests : System.IDisposable
 	public void WinOpensTheNextPartnerAndTheStoryGoesOn()
 	{
 		DojoHost.Play(DojoHost.NewData(), DojoHost.Menu("MenuBtn_3"));
-		DojoHost.TalkWindows();
 		DojoHost.Play(null, "key A", "key X", "wait 8");
 		DojoHost.UntilHumanTurn();
 		GameEngine.GameEnd(0, 0, -3);

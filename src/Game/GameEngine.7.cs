@@ -879,12 +879,11 @@ namespace Game
                 string szWho;//先後手番 
                 string szMoves;//指し手
                 GameExtern.ShogiDXLib.DoSS_GetStringFromMove_JP_A3(i, bLine, bNo, bWho, bMoves, 1);
-                // All 100 bytes are decoded with code page 932, so the strings keep trailing '\0'
-                // characters wherever the native side wrote fewer bytes.
-                string strLine = Encoding.GetEncoding(932).GetString(bLine);
-                szNo = Encoding.GetEncoding(932).GetString(bNo);
-                szWho = Encoding.GetEncoding(932).GetString(bWho);
-                szMoves = Encoding.GetEncoding(932).GetString(bMoves);
+                // All 100 bytes are decoded with code page 932; the '\0' padding after the text is dropped.
+                string strLine = Encoding.GetEncoding(932).GetString(bLine).TrimEnd('\0');
+                szNo = Encoding.GetEncoding(932).GetString(bNo).TrimEnd('\0');
+                szWho = Encoding.GetEncoding(932).GetString(bWho).TrimEnd('\0');
+                szMoves = Encoding.GetEncoding(932).GetString(bMoves).TrimEnd('\0');
                 
                 szTmp = strLine;
 

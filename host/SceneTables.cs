@@ -113,7 +113,7 @@ namespace Host
 			W + "GameRes/Board_Root/board/b_{1..9}{1..9}: KomaBoard KomaType=0",
 			W + "GameRes/Board_Root/UpdaiRoot/b_1{1..7}: KomaBoard KomaType=1",
 			W + "GameRes/Board_Root/DowndaiRoot/b_0{1..7}: KomaBoard KomaType=2",
-			W + "GameRes/CpuStatus_Root/CpuThinkStatus: ShowCpuStatus",
+			W + "GameRes/CpuStatus_Root/CpuThinkStatus: ShowCpuStatus Transform localPosition=1200;-29;0",	// hidden at x 1200, where GameRes takes board keys
 			W + "GameRes/CpuStatus_Root/CpuThinkStatus/CPUprogressImg_1: RotateObj",
 			W + "GameRes/PlayerInfo_Root: PlayerInfoRootControl playerInfo_1=~/playerInfo_1 playerInfo_2=~/playerInfo_2",
 			W + "GameRes/PlayerInfo_Root/playerInfo_{1..2}: PlayerInfoView",

@@ -94,6 +94,11 @@ namespace Host
 				return int.Parse(target);
 			if (t == typeof(bool))
 				return bool.Parse(target);
+			if (t == typeof(Vector3))	// x;y;z
+			{
+				float[] v = target.Split(';').Select(x => float.Parse(x, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+				return new Vector3(v[0], v[1], v[2]);
+			}
 			if (t == typeof(float))
 				return float.Parse(target, System.Globalization.CultureInfo.InvariantCulture);
 			if (t.IsEnum)

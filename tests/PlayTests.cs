@@ -101,6 +101,14 @@ public class PlayTests : IDisposable
 	}
 
 	[Fact]
+	public void ArrowKeysAndAMoveAPiece()
+	{
+		StartGame(0);
+		Play("key LEFT", "key LEFT", "key UP", "key UP", "key A", "key UP", "key A");
+		Assert.Equal("▲７六歩", Kifu(1));
+	}
+
+	[Fact]
 	public void TwoPlayersAlternateTurnsAndClocksAndPromotionIsAsked()
 	{
 		StartGame(1);

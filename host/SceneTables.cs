@@ -113,12 +113,18 @@ namespace Host
 			W + "GameRes/Board_Root/board/b_{1..9}{1..9}: KomaBoard KomaType=0",
 			W + "GameRes/Board_Root/UpdaiRoot/b_1{1..7}: KomaBoard KomaType=1",
 			W + "GameRes/Board_Root/DowndaiRoot/b_0{1..7}: KomaBoard KomaType=2",
+			W + "GameRes/Board_Root/Arrows/ArrowBase:",	// child 0 of the arrows, kept when they are cleared
 			W + "GameRes/CpuStatus_Root/CpuThinkStatus: ShowCpuStatus Transform localPosition=1200;-29;0",	// hidden at x 1200, where GameRes takes board keys
 			W + "GameRes/CpuStatus_Root/CpuThinkStatus/CPUprogressImg_1: RotateObj",
 			W + "GameRes/PlayerInfo_Root: PlayerInfoRootControl playerInfo_1=~/playerInfo_1 playerInfo_2=~/playerInfo_2",
 			W + "GameRes/PlayerInfo_Root/playerInfo_{1..2}: PlayerInfoView",
-			W + "GameRes/Analysis_Root: AnalyticsButton analysisButtons=~/btn_close,~/btn_analysis,~/btn_next,~/btn_before,~/btn_{5..6}",
-			W + "GameRes/Analysis_Root/AnalysisGraph: AnalysisGraph dotPrefab=GraphDot linePrefab=GraphLine",
+			W + "GameRes/Analysis_Root: AnalyticsButton analysisButtons=~/btn_close,~/btn_analysis,~/btn_next,~/btn_before,~/btn_last,~/btn_first",
+			// The graph's two lines are its children 0 and 1; the dots' first two children and the
+			// progress ring's child 0 are fixed parts that the code keeps.
+			W + "GameRes/Analysis_Root/AnalysisGraph/GraphLine_{1..2}:",
+			W + "GameRes/Analysis_Root/AnalysisGraph/GraphDots/Axis_{1..2}:",
+			W + "GameRes/Analysis_Root/AnalysisGraph: AnalysisGraph dotPrefab=GraphDot linePrefab=GraphLine graphDotsObj=~/GraphDots",
+			W + "GameRes/Analysis_Root/Progress/Ring:",
 			W + "GameRes/Analysis_Root/Progress/Rotate: RotateObj",
 			W + "GameRes/ControlButton_Root: ControlButton_Root " +
 				"btn_VSCPU=~/btn_VSCPU vsCpuBtns=~/btn_VSCPU/btn_showAnalysis,~/btn_VSCPU/btn_menu,~/btn_VSCPU/btn_hint,~/btn_VSCPU/btn_mata " +

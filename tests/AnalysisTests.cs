@@ -115,4 +115,23 @@ public class AnalysisTests : CpuGame
 		Assert.Equal(1, Pos);
 		Assert.Equal(2, GameEngine.m_sKifuStrings.Count);
 	}
+
+	[Fact]
+	public void AnalysisValuesEachMoveDrawsTheGraphAndEndsItsThread()
+	{
+		Start();
+		Play(0x77, 0x67);
+		Resign();
+		Run("key L", "key R");
+		for (int i = 0; i < 100 && GameEngine.IsKaisekiState(); i++)
+		{
+			Thread.Sleep(50);
+			Run("wait 0.1");
+		}
+		Assert.Null(GameEngine._thread);
+		Assert.NotEqual("", GameEngine.m_MoveArray[1].szValue);
+		Assert.True(AnalysisGraph.Instance.graphDotsObj.transform.childCount > 2);
+		Run("key L");
+		Assert.False(GameRes.g_GameRes.analysis_Root.activeSelf);
+	}
 }

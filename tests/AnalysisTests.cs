@@ -17,14 +17,7 @@ public abstract class CpuGame : IDisposable
 	// From the title through the game settings to a new game against the CPU; the user moves first or second.
 	protected void Start(bool userFirst = true)
 	{
-		string data = Path.Combine(Path.GetTempPath(), "cpu-" + Guid.NewGuid().ToString("N"));
-		string from = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "StreamingAssets");
-		foreach (string f in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
-		{
-			string to = data + "/StreamingAssets" + f.Substring(from.Length);
-			Directory.CreateDirectory(Path.GetDirectoryName(to));
-			File.Copy(f, to);
-		}
+		string data = StartTests.ShippedData();
 		runner = new Runner(data, TextWriter.Null);
 		runner.Start();
 		Run("key A", "key A");

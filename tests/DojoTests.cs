@@ -16,14 +16,7 @@ static class DojoHost
 		Global.g_ruleSetInfo.Reset();
 		Global.g_userInfo.Reset();
 		Global.g_ratingInfo.Reset();
-		string data = Path.Combine(Path.GetTempPath(), "dojo-" + Guid.NewGuid().ToString("N"));
-		string from = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "StreamingAssets");
-		foreach (string f in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
-		{
-			string to = data + "/StreamingAssets" + f.Substring(from.Length);
-			Directory.CreateDirectory(Path.GetDirectoryName(to));
-			File.Copy(f, to);
-		}
+		string data = StartTests.ShippedData();
 		return data;
 	}
 

@@ -10,8 +10,10 @@ public class GameSettingTests
 	[Fact]
 	public void RulesChosenInTheSettingsWindowReachTheEngine()
 	{
-		string data = Path.Combine(Path.GetTempPath(), "settings-" + Guid.NewGuid().ToString("N"));
-		Directory.CreateDirectory(data);
+		// As in a fresh process: the rule sets as they start, whatever earlier tests chose.
+		GameEngine.m_sysData = new GameEngine.SYSTEM_DATA();
+		Global.g_ruleSetInfo = GameEngine.m_sysData.m_InfoRule;
+		string data = StartTests.ShippedData();
 		var runner = new Runner(data, TextWriter.Null);
 		runner.Start();
 		// Start anew, main menu entry 1, then B back to the main menu.

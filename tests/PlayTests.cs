@@ -19,14 +19,7 @@ public class PlayTests : IDisposable
 	// tab's on the first player), then the rule tab's own keys.
 	void StartGame(int opponent, params string[] rules)
 	{
-		string data = Path.Combine(Path.GetTempPath(), "play-" + Guid.NewGuid().ToString("N"));
-		string from = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "StreamingAssets");
-		foreach (string f in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
-		{
-			string to = data + "/StreamingAssets" + f.Substring(from.Length);
-			Directory.CreateDirectory(Path.GetDirectoryName(to));
-			File.Copy(f, to);
-		}
+		string data = StartTests.ShippedData();
 		Dispose();
 		runner = new Runner(data, output);
 		Run(runner.Start);

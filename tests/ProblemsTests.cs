@@ -36,13 +36,7 @@ public class ProblemsTests : IDisposable
 		Console.SetOut(log);
 		if (data == null)
 		{
-			data = Path.Combine(Path.GetTempPath(), "problems-" + Guid.NewGuid().ToString("N"));
-			string from = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data");
-			foreach (string f in Directory.GetFiles(from + "/StreamingAssets", "*", SearchOption.AllDirectories))
-			{
-				Directory.CreateDirectory(Path.GetDirectoryName(data + f.Substring(from.Length)));
-				File.Copy(f, data + f.Substring(from.Length));
-			}
+			data = StartTests.ShippedData();
 		}
 		if (runner == null)
 		{

@@ -29,8 +29,8 @@ public class StartTests : IDisposable
 		Console.SetOut(console);
 	}
 
-	// A data folder with what ships (StreamingAssets), and a save when wanted.
-	static string NewData(bool saved = false)
+	// A new data folder with what ships (StreamingAssets), as the start command's own.
+	internal static string ShippedData()
 	{
 		string data = Path.Combine(Path.GetTempPath(), "host-" + Guid.NewGuid().ToString("N"));
 		string from = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "StreamingAssets");
@@ -40,6 +40,13 @@ public class StartTests : IDisposable
 			Directory.CreateDirectory(Path.GetDirectoryName(to));
 			File.Copy(f, to);
 		}
+		return data;
+	}
+
+	// A data folder with what ships, and a save when wanted.
+	static string NewData(bool saved = false)
+	{
+		string data = ShippedData();
 		if (saved)
 			using (var t = new StartTests())
 				t.Play(data, "key A", "key A");

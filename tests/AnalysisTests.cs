@@ -29,14 +29,11 @@ public abstract class CpuGame : IDisposable
 		UntilUsersTurn();
 	}
 
-	// The CPU thinks on its own thread in real time: the loop runs until the user is to move.
+	// Runs until the user is to move (the host lets each frame wait for the CPU's move).
 	protected void UntilUsersTurn()
 	{
 		for (int i = 0; i < 100 && (ShogiDXLib.DoSS_GetCurrentPlayer() != 0 || GameEngine.m_bThinking != 0); i++)
-		{
-			Thread.Sleep(50);
 			Run("wait 0.1");
-		}
 		Run("wait 1");
 	}
 

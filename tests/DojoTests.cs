@@ -72,24 +72,18 @@ static class DojoHost
 			GameExtern.ShogiDXLib.DoSS_RotateBoard();
 	}
 
-	// Runs until the human's turn comes (the CPU and the pair partner think in real time).
+	// Runs until the human's turn comes (the host lets each frame wait for the CPU's and the partner's moves).
 	public static void UntilHumanTurn()
 	{
 		for (int i = 0; i < 100 && (GameEngine.m_bThinking != 0 || Global.IsPairMode() && GameEngine.MM_GetPairTurn() != GameEngine.MM_PAIR_TURN.ID_PAIR_TURN_HUMAN); i++)
-		{
-			System.Threading.Thread.Sleep(50);
 			Play(null, "wait 0.1");
-		}
 	}
 
-	// Runs until the engine's record holds n moves (the CPU thinks in real time).
+	// Runs until the engine's record holds n moves.
 	public static void UntilMoves(int n)
 	{
 		for (int i = 0; i < 100 && GameExtern.ShogiDXLib.DoSS_GetKifuSize(0) < n; i++)
-		{
-			System.Threading.Thread.Sleep(50);
 			Play(null, "wait 0.1");
-		}
 	}
 }
 

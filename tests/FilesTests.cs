@@ -90,11 +90,10 @@ public class FilesTests : IDisposable
         }
     }
 
-    // The CPU thinks on its own thread in real time: frames run until it is done and the record
-    // holds that many moves.
+    // Frames run until the CPU's move is in and the record holds that many moves.
     static void CpuAnswers(int moves)
     {
-        for (var until = DateTime.Now.AddSeconds(20); DateTime.Now < until && (Pos < moves || GameEngine.m_bThinking != 0 || GameEngine.m_eEngineUserMsg != GameEngine.EngineUserMessage.WM_NONE); Thread.Sleep(20))
+        for (int i = 0; i < 100 && (Pos < moves || GameEngine.m_bThinking != 0 || GameEngine.m_eEngineUserMsg != GameEngine.EngineUserMessage.WM_NONE); i++)
             DojoHost.Play(null, "wait 0.1");
     }
 

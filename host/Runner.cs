@@ -102,19 +102,17 @@ namespace Host
 		}
 
 		// The pad buttons of the command and InputManager.SystemPad, which KeyEventHandler reads.
-		static readonly Dictionary<string, string> Pads = new Dictionary<string, string> {
-			{ "A", "A_Up" }, { "B", "B_Down" }, { "X", "X_Left" }, { "Y", "Y_Right" }, { "L", "L_Up" }, { "R", "R_Up" },
-			{ "UP", "Up_Up" }, { "DOWN", "Down_Up" }, { "LEFT", "Left_Up" }, { "RIGHT", "Right_Up" } };
+		static readonly Dictionary<string, InputManager.SystemPad> Pads = new Dictionary<string, InputManager.SystemPad> {
+			{ "A", InputManager.SystemPad.A_Up }, { "B", InputManager.SystemPad.B_Down }, { "X", InputManager.SystemPad.X_Left },
+			{ "Y", InputManager.SystemPad.Y_Right }, { "L", InputManager.SystemPad.L_Up }, { "R", InputManager.SystemPad.R_Up },
+			{ "UP", InputManager.SystemPad.Up_Up }, { "DOWN", InputManager.SystemPad.Down_Up },
+			{ "LEFT", InputManager.SystemPad.Left_Up }, { "RIGHT", InputManager.SystemPad.Right_Up } };
 
 		bool Key(string name)
 		{
-			if (!Pads.TryGetValue(name, out string pad))
+			if (!Pads.TryGetValue(name, out InputManager.SystemPad pad))
 				return false;
-			Type im = Scenes.GameType("InputManager");
-			object inst = im.GetField("Instance", BindingFlags.Public | BindingFlags.Static).GetValue(null);
-			object config = im.GetField("padConfig").GetValue(inst);
-			var keys = (Array)config.GetType().GetField("Pad").GetValue(config);
-			PlayerLoop.Press((KeyCode)keys.GetValue((int)Enum.Parse(im.GetNestedType("SystemPad"), pad)));
+			PlayerLoop.Press(InputManager.Instance.padConfig.Pad[(int)pad]);
 			return true;
 		}
 

@@ -136,6 +136,11 @@ namespace Host
 				listener?.onPress?.Invoke(go, false);
 				if (Call(comps[go], "OnClickButton", null))
 					return true;
+				if (Scenes.Clicks.TryGetValue(go, out string method))
+				{
+					for (Transform t = go.transform; t != null && !Call(comps[t.gameObject], method, null); t = t.parent) { }
+					return true;
+				}
 				for (Transform t = go.transform; t != null; t = t.parent)
 					if (Forwarders.Any(n => Call(comps[t.gameObject], n, go)) || Call(comps[t.gameObject], "OnCommand", go.name))
 						return true;

@@ -25,8 +25,8 @@ namespace Host
 					+ string.Join(",", Enumerable.Range(0, pages).Select(k => "~/Root" + k + "/SetParam_{" + (k * per + 1) + ".." + (k * per + per) + "}")),
 				path + "/Root{0.." + (pages - 1) + "}: SetParamRootAction",
 				path + "/PageIdx_{1.." + pages + "}: PageIndexerController",
-				path + "/PageArrowL: BigArrowButton",
-				path + "/PageArrowR: BigArrowButton" };
+				path + "/PageArrowL: BigArrowButton click=PressedArrowLeft",
+				path + "/PageArrowR: BigArrowButton click=PressedArrowRight" };
 			for (int k = 0; k < pages; k++)
 				lines.Add(path + "/Root" + k + "/SetParam_{" + (k * per + 1) + ".." + (k * per + per) + "}: IndivSetItemAction div=" + per);
 			return lines.ToArray();
@@ -146,7 +146,8 @@ namespace Host
 			W + "GameRes/CR_Root: CR_Root",
 			W + "GameRes/TR_Root: TR_Root",
 			W + "GameRes/TS_Root: TS_Root",
-			W + "GameRes/Event_Root: Event_Root",
+			W + "GameRes/Event_Root: Event_Root btnSkip=~/btnSkip",
+			W + "GameRes/Event_Root/btnSkip: click=OnClickSkipBtn",
 			W + "GameRes/Ninteijo_Root: NinteijoWnd",
 			"*GameMesStart: GameMesStartPrefab startTextures=#4",
 			"*GameMesWin: GameMesWinPrefab",

@@ -12,11 +12,16 @@ namespace Host
 	// after a component sets that component's field: targets are object paths (a component-typed
 	// field takes that component of the object), @name (Resources.Load) or numbers. {1..7} repeats
 	// a path or target, {a,b} a path; ~ is the line's path; an empty value is an empty list, #n an
-	// array of n blanks. The stand-in supplies the rest blank.
+	// array of n blanks; click=Method names what a click on the object calls. The stand-in supplies the
+	// rest blank.
 	public static partial class Scenes
 	{
 		static readonly List<GameObject> roots = new List<GameObject>();
 		static readonly Assembly game = typeof(KEYS).Assembly;
+
+		// The method that a button's onClick names (click=Method on its line), for the objects whose
+		// click the forwarders cannot find; it is called on the nearest object above that has it.
+		public static readonly Dictionary<GameObject, string> Clicks = new Dictionary<GameObject, string>();
 
 		public static Type GameType(string name) =>
 			game.GetType(name) ?? typeof(GameObject).Assembly.GetType("UnityEngine." + name) ?? throw new ArgumentException("no type " + name);
@@ -30,6 +35,7 @@ namespace Host
 				return;
 			}
 			roots.Clear();
+			Clicks.Clear();
 			var fields = new List<(Component c, string field, string value)>();
 			foreach (string line in table)
 			{
@@ -46,7 +52,9 @@ namespace Host
 					foreach (string tok in line.Substring(colon + 1).Replace("~", path).Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
 					{
 						int eq = tok.IndexOf('=');
-						if (eq > 0)
+						if (tok.StartsWith("click="))
+							Clicks[go] = tok.Substring(6);
+						else if (eq > 0)
 							fields.Add((cur, tok.Substring(0, eq), tok.Substring(eq + 1)));
 						else
 							cur = go.GetComponent(GameType(tok)) ?? go.AddComponent(GameType(tok));

@@ -77,6 +77,9 @@ public class AnalysisTests : CpuGame
 		Assert.InRange(ShogiDXLib.DoSS_CheckMoveable(board, up, down, hint.nSrcPos, hint.nDstPos, hint.nSrcKind), 0, 2);
 		Assert.Equal(arrows + 1, GameRes.g_GameRes.arrow_root.transform.childCount);
 		Assert.True(ControlButton_Root.Instance.isEnableKey);
+		// The arrow goes once the move is played.
+		Play(hint.nSrcPos, hint.nDstPos);
+		Assert.Equal(arrows, GameRes.g_GameRes.arrow_root.transform.childCount);
 	}
 
 	[Fact]

@@ -21,9 +21,12 @@ public class GameSettingTests
 			runner.Run(c);
 		Assert.True(ShogiWndMgr.Instance.mainMenuObj.activeSelf);
 		Assert.False(ShogiWndMgr.Instance.gameMenuObj.activeSelf);
-		// Entry 1, a new game against the CPU: level 1 to 2, first player random to the player, start.
-		foreach (string c in new[] { "key A", "wait 2", "key A", "key A", "key RIGHT", "key DOWN", "key RIGHT", "key A" })
+		// Entry 1, a new game against the CPU: level 1 to 2, first player random to the player, the page arrow
+		// clicked to the next page, start.
+		foreach (string c in new[] { "key A", "wait 2", "key A", "key A", "key RIGHT", "key DOWN", "key RIGHT", "click RuleSetTabPVC/PageArrowR" })
 			runner.Run(c);
+		Assert.True(RuleSetTabPVC.Instance.transform.Find("Root1").gameObject.activeSelf);
+		runner.Run("key A");
 		Assert.Equal(Global.GAME_MODE.MODE_CPU_NEW, Global.g_userInfo.GetGameMode());
 		Assert.Same(Global.g_ruleSetInfo.ruleSet_cpu, Global.g_playRule);
 		Assert.Equal(new[] { 1, 0 }, new[] { Global.g_playRule.nCpuLevel, Global.g_playRule.nFirstPlayer });

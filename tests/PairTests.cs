@@ -31,12 +31,13 @@ public class PairTests : System.IDisposable
 		Assert.Equal(1, Global.g_userInfo.GetPairLose(0));
 	}
 
-	// A first win against the partner opens the next one and the story goes on after it.
+	// A first win against the partner (the story skipped with its button) opens the next one and the story
+	// goes on after it.
 	[Fact]
 	public void WinOpensTheNextPartnerAndTheStoryGoesOn()
 	{
 		DojoHost.Play(DojoHost.NewData(), DojoHost.Menu("MenuBtn_3"));
-		DojoHost.Play(null, "key A", "key X", "wait 8");
+		DojoHost.Play(null, "key A", "click btnSkip", "wait 8");
 		DojoHost.UntilHumanTurn();
 		GameEngine.GameEnd(0, 0, -3);
 		DojoHost.Play(null, "wait 3", "key A", "wait 2");

@@ -256,6 +256,7 @@ namespace Game
         public static void PlaceMove(PLACE_TYPE placeMethod, MOVE pMove, bool bAnim)
         {
             ShogiDXLib.DoSS_PlayMove(pMove, 1, 1);
+            InitDrawHintMoves();
             PlayKomaSound(pMove);
             AddKifuList();
             UpdateBoard(DRAW_TYPE.ALL_BOARD);

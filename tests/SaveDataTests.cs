@@ -6,8 +6,18 @@ using Xunit;
 /// The system data (settings, player name, pause flags) written to slot 8 and UserSaveKifu.dat
 /// and read back, as the title window's "continue" does.
 /// </summary>
-public class SaveDataTests
+public class SaveDataTests : System.IDisposable
 {
+    // The tests after it start from fresh data: the pause flag and the rule set written here go.
+    public void Dispose()
+    {
+        GameEngine.m_sysData = new GameEngine.SYSTEM_DATA();
+        Global.g_optionSetInfo = GameEngine.m_sysData.m_option;
+        Global.g_ruleSetInfo = GameEngine.m_sysData.m_InfoRule;
+        Global.g_ratingInfo = GameEngine.m_sysData.m_infoRating;
+        Global.g_userInfo = GameEngine.m_sysData.m_infoUser;
+    }
+
     [Fact]
     public void SystemDataSurvivesSaveAndLoad()
     {

@@ -26,6 +26,7 @@ public class SaveDataTests : System.IDisposable
         ShogiSaveData.g_shogiSaveData = save;
         GameEngine.m_sysData.m_chPlayerName = "プレイヤー";
         GameEngine.m_sysData.m_bPauseData[2] = 1;
+        Global.g_ruleSetInfo = new Global.StRuleSetInfos();     // not the rule set a game before may still play by
         Global.g_ruleSetInfo.ruleSet_2p.n1PHaveTime = 42;
         save.SaveAllUserData();
 

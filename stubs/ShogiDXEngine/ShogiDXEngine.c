@@ -1150,16 +1150,18 @@ int SS_GetSituation(void *e, int level)
 	v = n ? r[0].sc : -MATE;
 	return t == SS_DOWN ? v : -v;
 }
-int SS_ThinkHint(void *e)
+/* The three best moves of the position, kept for the getter of the think that asked for them. */
+static int think3(Rank *keep, int *nkeep)
 {
 	Rank h[3];
 	int n = rank3(h, 10);
 	LOCK;
-	G.nhint = n;
-	memcpy(G.hint, h, sizeof h);
+	*nkeep = n;
+	memcpy(keep, h, sizeof h);
 	UNLOCK;
 	return n ? 0 : -1;
 }
+int SS_ThinkHint(void *e) { return think3(G.hint, &G.nhint); }
 void GetHintMove(void *e, int idx, int *mv)
 {
 	LOCK;
@@ -1167,16 +1169,7 @@ void GetHintMove(void *e, int idx, int *mv)
 	else memset(mv, 0, 11 * sizeof(int));
 	UNLOCK;
 }
-int SS_ThinkBestWorst(void *e)
-{
-	Rank h[3];
-	int n = rank3(h, 10);
-	LOCK;
-	G.nbw = n;
-	memcpy(G.bw, h, sizeof h);
-	UNLOCK;
-	return n ? 0 : -1;
-}
+int SS_ThinkBestWorst(void *e) { return think3(G.bw, &G.nbw); }
 int SS_GetBestWorstMoves(void *e, int *best, int *mid, int *worst)
 {
 	int *o[3] = { best, mid, worst };

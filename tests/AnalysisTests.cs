@@ -57,8 +57,7 @@ public abstract class CpuGame : IDisposable
 	public void Dispose()
 	{
 		GameEngine.KillTimer(GameEngine.TimeReplay.None);
-		GameEngine.m_sysData = new GameEngine.SYSTEM_DATA();
-		Global.g_ruleSetInfo = GameEngine.m_sysData.m_InfoRule;
+		StartTests.FreshData();
 		if (ShogiDXLib.DoSS_IsRotated() == 1)
 			ShogiDXLib.DoSS_RotateBoard();
 	}

@@ -11,8 +11,7 @@ public class GameSettingTests
 	public void RulesChosenInTheSettingsWindowReachTheEngine()
 	{
 		// As in a fresh process: the rule sets as they start, whatever earlier tests chose.
-		GameEngine.m_sysData = new GameEngine.SYSTEM_DATA();
-		Global.g_ruleSetInfo = GameEngine.m_sysData.m_InfoRule;
+		StartTests.FreshData();
 		string data = StartTests.ShippedData();
 		var runner = new Runner(data, TextWriter.Null);
 		runner.Start();

@@ -39,8 +39,7 @@ public class PlayTests : IDisposable
 	// the engine's board is not turned.
 	public void Dispose()
 	{
-		GameEngine.m_sysData = new GameEngine.SYSTEM_DATA();
-		Global.g_ruleSetInfo = GameEngine.m_sysData.m_InfoRule;
+		StartTests.FreshData();
 		if (ShogiDXLib.DoSS_IsRotated() == 1)
 			ShogiDXLib.DoSS_RotateBoard();
 	}

@@ -9,14 +9,7 @@ using Xunit;
 public class SaveDataTests : System.IDisposable
 {
     // The tests after it start from fresh data: the pause flag and the rule set written here go.
-    public void Dispose()
-    {
-        GameEngine.m_sysData = new GameEngine.SYSTEM_DATA();
-        Global.g_optionSetInfo = GameEngine.m_sysData.m_option;
-        Global.g_ruleSetInfo = GameEngine.m_sysData.m_InfoRule;
-        Global.g_ratingInfo = GameEngine.m_sysData.m_infoRating;
-        Global.g_userInfo = GameEngine.m_sysData.m_infoUser;
-    }
+    public void Dispose() => StartTests.FreshData();
 
     [Fact]
     public void SystemDataSurvivesSaveAndLoad()

@@ -29,6 +29,17 @@ public class StartTests : IDisposable
 		Console.SetOut(console);
 	}
 
+	// As in a fresh process: new system data, and the options, rule sets, rating and user record read
+	// from it (a test's game or save leaves its own behind).
+	internal static void FreshData()
+	{
+		GameEngine.m_sysData = new GameEngine.SYSTEM_DATA();
+		Global.g_optionSetInfo = GameEngine.m_sysData.m_option;
+		Global.g_ruleSetInfo = GameEngine.m_sysData.m_InfoRule;
+		Global.g_ratingInfo = GameEngine.m_sysData.m_infoRating;
+		Global.g_userInfo = GameEngine.m_sysData.m_infoUser;
+	}
+
 	// A new data folder with what ships (StreamingAssets), as the start command's own.
 	internal static string ShippedData()
 	{

@@ -58,8 +58,7 @@ public abstract class CpuGame : IDisposable
 	{
 		GameEngine.KillTimer(GameEngine.TimeReplay.None);
 		StartTests.FreshData();
-		if (ShogiDXLib.DoSS_IsRotated() == 1)
-			ShogiDXLib.DoSS_RotateBoard();
+		DojoHost.Unrotate();
 	}
 }
 

@@ -5,7 +5,8 @@ using Host;
 using UnityEngine;
 using Xunit;
 
-// Runs the game from the start on a fresh data folder and types the commands (issue #9 jobs).
+// Runs the game from the start on a fresh data folder and types the commands (issue #9 jobs; the play
+// and problem tests type through it too).
 static class DojoHost
 {
 	// A data folder with what ships, and the records as a fresh start has them.

@@ -1,19 +1,14 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using Game;
 using GameExtern;
-using Host;
 using UnityEngine;
 using Xunit;
 
 // Playing a game (issue #6): each job from the start through the host, on the engine stand-in.
 public class PlayTests : IDisposable
 {
-	Runner runner;
-	readonly StringWriter output = new StringWriter();
-
 	// From the title through the game settings window (4) to the board: opponent 0 the CPU, 1 a
 	// second player, 2 kifu input. 1P moves first (the CPU tab's focus starts on the level, the 2P
 	// tab's on the first player), then the rule tab's own keys.
@@ -21,8 +16,6 @@ public class PlayTests : IDisposable
 	{
 		string data = StartTests.ShippedData();
 		Dispose();
-		runner = new Runner(data, output);
-		Run(runner.Start);
 		var commands = new List<string> { "key A", "key A", "click MenuBtn_1", "key A" };
 		commands.AddRange(Enumerable.Repeat("key DOWN", opponent));
 		commands.Add("key A");
@@ -32,7 +25,7 @@ public class PlayTests : IDisposable
 			commands.Add("key RIGHT");
 		commands.AddRange(rules);
 		commands.AddRange(new[] { "key A", "wait 3" });
-		Play(commands.ToArray());
+		DojoHost.Play(data, commands.ToArray());
 	}
 
 	// As in a fresh process: the rule sets that the settings window changes are the defaults, and
@@ -40,24 +33,10 @@ public class PlayTests : IDisposable
 	public void Dispose()
 	{
 		StartTests.FreshData();
-		if (ShogiDXLib.DoSS_IsRotated() == 1)
-			ShogiDXLib.DoSS_RotateBoard();
+		DojoHost.Unrotate();
 	}
 
-	void Run(Action a)
-	{
-		TextWriter console = Console.Out;
-		Console.SetOut(output);
-		try { a(); }
-		finally { Console.SetOut(console); }
-	}
-
-	string Play(params string[] commands)
-	{
-		int from = output.GetStringBuilder().Length;
-		Run(() => { foreach (string c in commands) runner.Run(c); });
-		return output.ToString().Substring(from);
-	}
+	static string Play(params string[] commands) => DojoHost.Play(null, commands);
 
 	static int Pos => ShogiDXLib.DoSS_GetCurrentPos(0);
 	static int Status { get { int m = 0; return ShogiDXLib.DoSS_GetStatus(ref m); } }

@@ -1,8 +1,6 @@
 using System;
-using System.IO;
 using System.Linq;
 using Game;
-using Host;
 using UnityEngine;
 using Xunit;
 
@@ -10,9 +8,8 @@ using Xunit;
 // through the host with typed commands.
 public class ProblemsTests : IDisposable
 {
-	Runner runner;
 	string data;
-	readonly StringWriter log = new StringWriter();
+	bool started;	// false: the next Play starts the program (again) on data
 
 	// The first lesson (which opens the others) from the start: title, main menu, classroom.
 	static readonly string[] FirstLesson = { "key A", "wait 1", "key A", "wait 2", "click MenuBtn_5", "wait 2", "click MenuBtn_1", "wait 3",
@@ -31,28 +28,9 @@ public class ProblemsTests : IDisposable
 
 	string Play(params string[] commands)
 	{
-		int from0 = log.GetStringBuilder().Length;
-		TextWriter console = Console.Out;
-		Console.SetOut(log);
-		if (data == null)
-		{
-			data = StartTests.ShippedData();
-		}
-		if (runner == null)
-		{
-			runner = new Runner(data, log);
-			runner.Start();
-		}
-		try
-		{
-			foreach (string c in commands)
-				runner.Run(c);
-		}
-		finally
-		{
-			Console.SetOut(console);
-		}
-		return log.ToString().Substring(from0);
+		string start = started ? null : data ?? (data = StartTests.ShippedData());
+		started = true;
+		return DojoHost.Play(start, commands);
 	}
 
 	static string Label(MonoBehaviour root) => root.transform.Find("Mswin/text").GetComponent<UILabel>().text;
@@ -73,7 +51,7 @@ public class ProblemsTests : IDisposable
 		output = Play("click btn_select", "wait 3", "show TR_btn9");
 		Assert.Contains("TR_btn9 [TR1_btn_01]", output);
 		// The program again on the same data: continue reads the flag back.
-		runner = null;
+		started = false;
 		Global.g_userInfo.Reset();
 		Play("key RIGHT", "key A", "wait 2");
 		Assert.Equal(1, Global.g_userInfo.GetTumeFlag(8));

@@ -1,26 +1,19 @@
 using System;
-using System.IO;
 using System.Threading;
 using Game;
 using GameExtern;
-using Host;
 using Xunit;
 
 // A game against the CPU from the start through the host (issue #7); the hint, undo, analysis and replay
 // tests share it.
 public abstract class CpuGame : IDisposable
 {
-	protected Runner runner;
-
 	protected static int Pos => ShogiDXLib.DoSS_GetCurrentPos(0);
 
 	// From the title through the game settings to a new game against the CPU; the user moves first or second.
 	protected void Start(bool userFirst = true)
 	{
-		string data = StartTests.ShippedData();
-		runner = new Runner(data, TextWriter.Null);
-		runner.Start();
-		Run("key A", "key A");
+		DojoHost.Play(StartTests.ShippedData(), "key A", "key A");
 		Global.g_optionSetInfo.nUseRandom = 1;
 		Run("click MenuBtn_1", "key A", "key A", "key DOWN");
 		for (int i = 0; i < 3 && RuleSetTabPVC.Instance.nFirstPlayer != (userFirst ? 0 : 1); i++)
@@ -37,11 +30,7 @@ public abstract class CpuGame : IDisposable
 		Run("wait 1");
 	}
 
-	protected void Run(params string[] commands)
-	{
-		foreach (string c in commands)
-			runner.Run(c);
-	}
+	protected static void Run(params string[] commands) => DojoHost.Play(null, commands);
 
 	// The user's move, a click on each square (square = row * 16 + column); the CPU answers.
 	protected void Play(int src, int dst)

@@ -1,7 +1,4 @@
-using System;
-using System.IO;
 using Game;
-using Host;
 using Xunit;
 
 // The game settings window (issue #6, window 4) through the host, from the main menu.
@@ -12,20 +9,15 @@ public class GameSettingTests
 	{
 		// As in a fresh process: the rule sets as they start, whatever earlier tests chose.
 		StartTests.FreshData();
-		string data = StartTests.ShippedData();
-		var runner = new Runner(data, TextWriter.Null);
-		runner.Start();
 		// Start anew, main menu entry 1, then B back to the main menu.
-		foreach (string c in new[] { "key A", "key A", "wait 3", "key A", "wait 2", "key B", "wait 2" })
-			runner.Run(c);
+		DojoHost.Play(StartTests.ShippedData(), "key A", "key A", "wait 3", "key A", "wait 2", "key B", "wait 2");
 		Assert.True(ShogiWndMgr.Instance.mainMenuObj.activeSelf);
 		Assert.False(ShogiWndMgr.Instance.gameMenuObj.activeSelf);
 		// Entry 1, a new game against the CPU: level 1 to 2, first player random to the player, the page arrow
 		// clicked to the next page, start.
-		foreach (string c in new[] { "key A", "wait 2", "key A", "key A", "key RIGHT", "key DOWN", "key RIGHT", "click RuleSetTabPVC/PageArrowR" })
-			runner.Run(c);
+		DojoHost.Play(null, "key A", "wait 2", "key A", "key A", "key RIGHT", "key DOWN", "key RIGHT", "click RuleSetTabPVC/PageArrowR");
 		Assert.True(RuleSetTabPVC.Instance.transform.Find("Root1").gameObject.activeSelf);
-		runner.Run("key A");
+		DojoHost.Play(null, "key A");
 		Assert.Equal(Global.GAME_MODE.MODE_CPU_NEW, Global.g_userInfo.GetGameMode());
 		Assert.Same(Global.g_ruleSetInfo.ruleSet_cpu, Global.g_playRule);
 		Assert.Equal(new[] { 1, 0 }, new[] { Global.g_playRule.nCpuLevel, Global.g_playRule.nFirstPlayer });

@@ -125,7 +125,7 @@ namespace Host
 		{
 			var comps = Scenes.Components();
 			GameObject go = Find(comps, name);
-			if (go == null)
+			if (go == null || comps[go].OfType<BoxCollider>().Any(c => !c.enabled))	// NGUI delivers nothing through a disabled collider
 				return false;
 			PlayerLoop.Click(Vector3.zero);
 			PlayerLoop.Step();

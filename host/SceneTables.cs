@@ -82,7 +82,8 @@ namespace Host
 			W + "SchoolMenuWnd/MenuRoot/MenuBtn_{1..3}: SchoolMenuItem",
 			W + "KakoiSenpoMenuWnd: KakoiSenpoMenuWnd m_btnMenus=~/MenuRoot/MenuBtn_{1..5} menuRoot=~/MenuRoot m_btnPageUp=~/PageArrowU m_btnPageDown=~/PageArrowD m_btnB=~/btnB m_btnForward=~/ForwardArrowU m_btnNext=~/NextArrowD m_btnNextSample=~/btnNextSample KakoiSenpoMenuButtons",
 			W + "KakoiSenpoMenuWnd/MenuRoot/MenuBtn_{1..5}: KakoiSenpoMenuItem",
-			W + "QuizWnd: QuizWnd m_btnQuiz=~/QuizBtnRoot/QuizBtn_{1..3} m_btnQuizRoot=~/QuizBtnRoot m_btnBack=~/btnBack m_btnNext=~/btnNext QuizButtons",
+			W + "QuizWnd: QuizWnd m_btnQuiz=~/QuizBtnRoot/QuizBtn_{1..3} m_btnQuizRoot=~/QuizBtnRoot m_btnBack=~/btnBack m_btnNext=~/btnNext m_Answer=~/Answer m_Right=~/Right QuizButtons",
+			W + "QuizWnd/{Answer,Right,btnNext}: UITexture",	// faded from alpha 0 once answered
 			W + "QuizWnd/QuizBtnRoot/QuizBtn_{1..3}: QuizItem",
 			W + "TumeWnd: TumeWnd TumeButtons",
 			W + "TesujiWnd: TesujiWnd m_btnTRs=~/TumeItemRoot/TR_btn{1..15} m_btnPageUp=~/TumeItemRoot/PageArrowU m_btnPageDown=~/TumeItemRoot/PageArrowD m_btnB=~/btnB",
@@ -155,7 +156,7 @@ namespace Host
 			"*GameMesDrow: GameMesDrowPrefab drowTextures=#4",
 			"*GameMesOute: GameMesOute light_eff=#3",
 			"*GameMesOuteP: GameMesOuteP light_eff=#3",
-			"*KakoiSenpoAnim: GameKakoiSenpeAnim",
+			"*KakoiSenpoAnim: GameKakoiSenpeAnim Animation length=5 endEvent=AnimEndEvent",	// the scroll's clip calls AnimEndEvent at its end
 			"*GraphDot: WMG_Node",
 			"*GraphLine: WMG_Link",
 		}.Concat(Tab(W + "GameSettingWnd/RuleSetTabPVC", "RuleSetTabPVC", 3, 3)).Concat(Tab(W + "GameSettingWnd/RuleSetTabPVP", "RuleSetTabPVP", 3, 3))

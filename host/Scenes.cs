@@ -10,7 +10,7 @@ namespace Host
 	// Builds a scene from a table: one line per object, "path: Component field=target,target ...".
 	// A path is created with its parents (a leading ! makes it inactive, * a prefab); a field=
 	// after a component sets that component's field: targets are object paths (a component-typed
-	// field takes that component of the object), @name (Resources.Load) or numbers. {1..7} repeats
+	// field takes that component of the object), @name (Resources.Load), numbers or strings. {1..7} repeats
 	// a path or target, {a,b} a path; ~ is the line's path; an empty value is an empty list, #n an
 	// array of n blanks; click=Method names what a click on the object calls. The stand-in supplies the
 	// rest blank.
@@ -98,6 +98,8 @@ namespace Host
 
 		static object Value(Type t, string target)
 		{
+			if (t == typeof(string))
+				return target;
 			if (t == typeof(int))
 				return int.Parse(target);
 			if (t == typeof(bool))

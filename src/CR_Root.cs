@@ -14,10 +14,9 @@ public class CR_Root : KeyEventHandler
 	public bool isEnableKey;
 
 	/// <summary>
-	/// Where the last NEXT of lesson n leads: 8 the lesson menu, 10 its quiz (index n - 1), 11 castles
-	/// and strategies, 12 tsume.
+	/// Where the last NEXT of lesson n leads: 10 its quiz (index n), 11 castles and strategies, 12 tsume.
 	/// </summary>
-	private static readonly int[] g_nNextWnd = { 8, 10, 10, 10, 10, 10, 10, 11, 12 };
+	private static readonly int[] g_nNextWnd = { 10, 10, 10, 10, 10, 10, 10, 11, 12 };
 
 	private int m_nLesson;
 	private int m_nMoves;
@@ -94,7 +93,7 @@ public class CR_Root : KeyEventHandler
 					Global.g_userInfo.SetRoom1Flag();
 					ShogiSaveData.g_shogiSaveData.SaveSysData();
 				}
-				Global.SetSchoolQuizIndex(m_nLesson - 1);
+				Global.SetSchoolQuizIndex(m_nLesson);
 				Leave(g_nNextWnd[m_nLesson]);
 				break;
 			case "ID_BTN_ROOM_EXIT":

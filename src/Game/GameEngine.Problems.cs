@@ -153,6 +153,7 @@ namespace Game
             if (!Global.g_optionSetInfo.IsShowKakoiSenpo())
                 return false;
             GameRes.g_GameRes.movePlayForHumanMove = pMove;
+            PlayShowKakoiSenpo();
             GameRes.g_GameRes.ShowKakoiSenpoAnim((nKakoi != 0) ? SS_GetKakoiAnimIndex(kakoi) : SS_GetSenpoAnimIndex(senpo));
             return true;
         }

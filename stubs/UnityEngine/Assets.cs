@@ -1,5 +1,5 @@
 // Stand-in for Unity's assets and their components: Texture/Texture2D, Sprite, Material, AudioClip, AudioSource,
-// Renderer, Camera, Collider/BoxCollider, and Resources.Load, which hands out blank placeholders named after the path.
+// Renderer, Camera, Collider/BoxCollider, Animation, and Resources.Load, which hands out blank placeholders named after the path.
 using System;
 using System.Collections.Generic;
 
@@ -68,6 +68,16 @@ namespace UnityEngine
 
     [BlankInScene]
     public class BoxCollider : Collider { }
+
+    // Unity's legacy Animation playing its one clip when its object starts: no curves are played; the clip's
+    // event at its end (a function name, sent to the object's components) runs after length simulated seconds.
+    public class Animation : MonoBehaviour
+    {
+        public float length;
+        public string endEvent;
+        void Start() { Invoke("End", length); }
+        void End() { PlayerLoop.Send(gameObject, endEvent); }
+    }
 
     public static class Resources
     {

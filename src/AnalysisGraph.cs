@@ -110,7 +110,7 @@ public class AnalysisGraph : MonoBehaviour
             nVal = GameEngine.m_MoveArray[i].nValue;
             // An entry whose value text is "--" reuses the previous entry's value. Trailing NUL
             // padding is stripped first so the comparison can match.
-            if (GameEngine.m_MoveArray[i].szValue.Replace("\0", string.Empty).Equals("--"))
+            if (i > 0 && GameEngine.m_MoveArray[i].szValue.Replace("\0", string.Empty).Equals("--"))
             {
                 nVal = GameEngine.m_MoveArray[i - 1].nValue;
             }

@@ -129,9 +129,11 @@ public class DojoRuleTab : KeyEventHandler
 		SetParamTex1();
 		SetParamTex2();
 		SetParamTex3();
+		state4 = false;
 		SetParamTex4();
 		SetParamTex5();
 		SetParamTex6();
+		state7 = false;
 		SetParamTex7();
 		SetParamTex8();
 		SetParamTex9();

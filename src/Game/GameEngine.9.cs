@@ -1233,8 +1233,8 @@ namespace Game
 
 		static public UnityEngine.Vector2 getBoardVector(int pos)
 		{
-			// Splits the high nibble into x and the low nibble into y. Example: 0x73 gives (7, 3).
-			return new UnityEngine.Vector2(pos >> 4 , pos & 0x0f);
+			// Splits the low nibble into x and the high nibble into y. Example: 0x73 gives (3, 7).
+			return new UnityEngine.Vector2(pos & 0x0f , pos >> 4);
 		}
 
 		static public UnityEngine.GameObject getBoardObject(int pos)

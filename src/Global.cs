@@ -503,10 +503,11 @@ public class Global
 
             if (mode != GAME_MODE.MODE_KIFU_INPUT)
             {
-                // Every other flag, such as GAME_MODE_CPU or a dojo or rating bit, is dropped
-                // here, so the mode ends as plain GAME_MODE_NEW (1). Kifu-input mode is the only
-                // value left untouched, here and in SetAsContinueGame.
-                mode = GAME_MODE.GAME_MODE_NEW;
+                // Only bits 0 and 1 are replaced, so flags such as GAME_MODE_CPU or a dojo or
+                // rating bit are kept and NEW is set. Kifu-input mode is the only value left
+                // untouched, here and in SetAsContinueGame.
+                mode &= (GAME_MODE)(~(0x3));
+                mode |= GAME_MODE.GAME_MODE_NEW;
             }
 
             SetGameMode(mode);

@@ -57,7 +57,7 @@ public class KakoiSenpoMenuWnd : KeyEventHandler
 	/// </summary>
 	private int[] nItemCount_DC1_Wnd = {
 		1, 1, 1, 2, 3,
-		1, 2, 3, 5, 2,
+		1, 3, 3, 5, 2,
 		4, 1, 1, 1, 1 };
 
 	/// <summary>

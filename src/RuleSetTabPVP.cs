@@ -114,9 +114,11 @@ public class RuleSetTabPVP : KeyEventHandler
         this.SetParamTex1();
         this.SetParamTex2();
         this.SetParamTex3();
+        this.state4 = false;
         this.SetParamTex4();
         this.SetParamTex5();
         this.SetParamTex6();
+        this.state7 = false;
         this.SetParamTex7();
         this.SetParamTex8();
         this.SetParamTex9();

@@ -13,6 +13,8 @@ public class SeisekiTab : MonoBehaviour
 
     public GameObject btnSelectObj;
 
+    private Coroutine m_lockCoroutine;
+
     private void Awake()
     {
         // The solvers are added here so later fade calls can fetch them without null checks.
@@ -72,7 +74,7 @@ public class SeisekiTab : MonoBehaviour
     {
         Initialize();
         FadeInAnim();
-        StartCoroutine(ChangeLockState());
+        m_lockCoroutine = StartCoroutine(ChangeLockState());
     }
 
     private IEnumerator ChangeLockState()
@@ -95,6 +97,11 @@ public class SeisekiTab : MonoBehaviour
 
     public void MyDestroy()
     {
+        if (m_lockCoroutine != null)
+        {
+            StopCoroutine(m_lockCoroutine);
+            m_lockCoroutine = null;
+        }
         isEnableKey = false;
         FadeOutAnim();
         StartCoroutine(HidePanel(0.33f));

@@ -78,6 +78,7 @@ public class SoundManager : MonoBehaviour {
 	private SOUND_STATE m_nByoyomiState;
 
 	private SOUND_STATE m_nListPlayState;
+	private int m_nListGeneration;
 
 	/// <summary>
 	/// GameEngine.WSD_BGM_* index these six names (bgmAudioClip has nine slots).
@@ -232,9 +233,19 @@ public class SoundManager : MonoBehaviour {
 	private System.Collections.IEnumerator RemoveAudioClipAfterPlay(float delay){
 		// The head of the queue stays in the list while it plays, so IsYomiagePlaying still counts
 		// it.
+		int nGeneration;
+		lock (m_lockStateObject) {
+			nGeneration = m_nListGeneration;
+		}
 		yomiageAudioSource.PlayOneShot(ShogiYomiage.Instance.m_SoundIDs[0]);
 
 		yield return new WaitForSeconds (delay);
+
+		lock (m_lockStateObject) {
+			if (nGeneration != m_nListGeneration) {
+				yield break;
+			}
+		}
 
 		lock (m_lockStateObject) {
 			m_nListPlayState = SOUND_STATE.SND_STOPED;
@@ -355,6 +366,7 @@ public class SoundManager : MonoBehaviour {
 		// announcement.
 		ShogiYomiage.Instance.m_SoundIDs.Clear ();
 		lock(m_lockStateObject){
+			m_nListGeneration++;
 			m_nListPlayState = SOUND_STATE.SND_STOPED;			
 		}
 	}

@@ -328,9 +328,10 @@ public class TesujiWnd : KeyEventHandler
 				SoundManager.m_pYomiSound.PlaySE(GameEngine.WSD_SE_SYOGI_CURSOR);
 				if (g_nTesujiMenu < MAX_PROBLEM - BUTTON_COUNT)
 				{
-					// Page and selection move together, so the same slot stays focused.
+					// Page and selection move together, so the same slot stays focused unless that
+					// slot lies past the last problem.
 					g_nTesujiMenu += 5;
-					g_nTesuji += 5;
+					g_nTesuji = Mathf.Min(g_nTesuji + 5, MAX_PROBLEM - 1);
 					SetItemState();
 					SetButtonsState();
 				}

@@ -62,8 +62,11 @@ public class ProblemsTests : IDisposable
 	{
 		Play(FirstLesson);
 		// The tenth classroom entry opens the tesuji menu.
-		string output = Play("key B", "wait 2", "click PageArrowD", "click PageArrowD", "click PageArrowD", "click MenuBtn_1", "wait 3", "key R", "key R", "show TR_btn14");
+		// The last slot of the middle page (problem 20), then the next page: the selection stops at the last problem.
+		string output = Play("key B", "wait 2", "click PageArrowD", "click PageArrowD", "click PageArrowD", "click MenuBtn_1", "wait 3", "key R",
+			"key DOWN", "key DOWN", "key RIGHT", "key RIGHT", "key RIGHT", "key RIGHT", "key R", "show TR_btn14");
 		Assert.Contains("\"24\"", output);
+		Assert.Equal(23, TesujiWnd.Instance.g_nTesuji);
 		Play("click TR_btn10", "wait 3", "click b_43", "click b_23", "wait 1");
 		Assert.Equal("手筋 第20問（3手）", Label(TS_Root.Instance));
 		Play("click DowndaiRoot/b_04", "click b_26", "wait 1");

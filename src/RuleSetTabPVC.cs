@@ -91,9 +91,11 @@ public class RuleSetTabPVC : KeyEventHandler
 		SetParamTex1();
 		SetParamTex2();
 		SetParamTex3();
+		state4 = false;
 		SetParamTex4();
 		SetParamTex5();
 		SetParamTex6();
+		state7 = false;
 		SetParamTex7();
 		SetParamTex8();
 		SetParamTex9();

@@ -62,7 +62,7 @@ public class AnalyticsButton : KeyEventHandler
 
             // Button slots used by keys: 0 close, 1 analysis, 2 next, 3 before, 4 last, 5 first.
             PlayClickedAnim(analysisButtons[0]);
-            SoundManager.m_pYomiSound.PlaySE((int)GameEngine.WSD_SE_SYOGI_CANCEL);
+            SoundManager.m_pYomiSound.PlaySE(GameEngine.WSD_SE_SYOGI_CANCEL);
             StartCoroutine(CloseWindow());
             return;
         }
@@ -78,7 +78,7 @@ public class AnalyticsButton : KeyEventHandler
         {
             case KEYS.R: // analyze
                 PlayClickedAnim(analysisButtons[1]);
-                SoundManager.m_pYomiSound.PlaySE((int)GameEngine.WSD_SE_SYOGI_SET);
+                SoundManager.m_pYomiSound.PlaySE(GameEngine.WSD_SE_SYOGI_SET);
                 // R toggles analysis. Stopping kills the engine thread and ends analysis. Starting
                 // greys out every button except analysis, shows the progress spinner and moves the
                 // selection to the first move.
@@ -112,7 +112,7 @@ public class AnalyticsButton : KeyEventHandler
                     return;
                 }
                 PlayClickedAnim(analysisButtons[3]);
-                SoundManager.m_pYomiSound.PlaySE((int)GameEngine.WSD_SE_SYOGI_CURSOR);
+                SoundManager.m_pYomiSound.PlaySE(GameEngine.WSD_SE_SYOGI_CURSOR);
                 GameEngine.OnController((int)GameEngine.CONTROLLER.CO_LEFT, true);
                 // true selects the previous move.
                 AnalysisGraph.Instance.MoveCursor(true);
@@ -124,7 +124,7 @@ public class AnalyticsButton : KeyEventHandler
                     return;
                 }
                 PlayClickedAnim(analysisButtons[2]);
-                SoundManager.m_pYomiSound.PlaySE((int)GameEngine.WSD_SE_SYOGI_CURSOR);
+                SoundManager.m_pYomiSound.PlaySE(GameEngine.WSD_SE_SYOGI_CURSOR);
                 GameEngine.OnController((int)GameEngine.CONTROLLER.CO_RIGHT, true);
                 AnalysisGraph.Instance.MoveCursor(false);
                 break;
@@ -135,7 +135,7 @@ public class AnalyticsButton : KeyEventHandler
                     return;
                 }
                 PlayClickedAnim(analysisButtons[5]);
-                SoundManager.m_pYomiSound.PlaySE((int)GameEngine.WSD_SE_SYOGI_CURSOR);
+                SoundManager.m_pYomiSound.PlaySE(GameEngine.WSD_SE_SYOGI_CURSOR);
                 GameEngine.OnController((int)GameEngine.CONTROLLER.CO_UP, true);
                 // Jumps to the first move. DrawSelectedVerticalLine and DrawSelectedHorizontalLine
                 // reset currentGraphPos and textPos themselves.
@@ -151,19 +151,19 @@ public class AnalyticsButton : KeyEventHandler
                     return;
                 }
                 PlayClickedAnim(analysisButtons[4]);
-                SoundManager.m_pYomiSound.PlaySE((int)GameEngine.WSD_SE_SYOGI_CURSOR);
+                SoundManager.m_pYomiSound.PlaySE(GameEngine.WSD_SE_SYOGI_CURSOR);
                 GameEngine.OnController((int)GameEngine.CONTROLLER.CO_DOWN, true);
                 // Jumps to the last move. With 10 or more moves the list shows the last nine and
                 // the marker sits on row 8. For example, 50 entries give nMove 49, indexPos 41 and
                 // rows 41..49. Below that the list starts at 0 and the marker is on row nMove.
-                int nMove = (int)GameEngine.m_nRealCount - 1;
+                int nMove = GameEngine.m_nRealCount - 1;
                 if (nMove < 10)
                 {
                     AnalysisGraph.Instance.indexPos = 0;
                 }
                 else
                 {
-                    AnalysisGraph.Instance.indexPos = (int)(nMove - 8);
+                    AnalysisGraph.Instance.indexPos = nMove - 8;
                 }
                 GameRes.g_GameRes.UpdateAnalysisKifuInfo(AnalysisGraph.Instance.indexPos);
                 AnalysisGraph.Instance.DrawSelectedVerticalLine(nMove);
@@ -242,12 +242,12 @@ public class AnalyticsButton : KeyEventHandler
                     return;
                 }
                 PlayClickedAnim(obj);
-                SoundManager.m_pYomiSound.PlaySE((int)GameEngine.WSD_SE_SYOGI_CANCEL);
+                SoundManager.m_pYomiSound.PlaySE(GameEngine.WSD_SE_SYOGI_CANCEL);
                 StartCoroutine(CloseWindow());
                 return; // warning. don't remove return
             case "btn_analysis":
                 PlayClickedAnim(obj);
-                SoundManager.m_pYomiSound.PlaySE((int)GameEngine.WSD_SE_SYOGI_SET);
+                SoundManager.m_pYomiSound.PlaySE(GameEngine.WSD_SE_SYOGI_SET);
                 if (GameEngine.IsKaisekiState())
                 {
                     GameEngine.KillEngineThread();
@@ -276,7 +276,7 @@ public class AnalyticsButton : KeyEventHandler
                 }
                 PlayClickedAnim(obj);
                 GameEngine.OnController((int)GameEngine.CONTROLLER.CO_RIGHT, true);
-                SoundManager.m_pYomiSound.PlaySE((int)GameEngine.WSD_SE_SYOGI_CURSOR);
+                SoundManager.m_pYomiSound.PlaySE(GameEngine.WSD_SE_SYOGI_CURSOR);
                 AnalysisGraph.Instance.MoveCursor(false);
                 break;
             case "btn_before":
@@ -286,7 +286,7 @@ public class AnalyticsButton : KeyEventHandler
                 }
                 PlayClickedAnim(obj);
                 GameEngine.OnController((int)GameEngine.CONTROLLER.CO_LEFT, true);
-                SoundManager.m_pYomiSound.PlaySE((int)GameEngine.WSD_SE_SYOGI_CURSOR);
+                SoundManager.m_pYomiSound.PlaySE(GameEngine.WSD_SE_SYOGI_CURSOR);
                 AnalysisGraph.Instance.MoveCursor(true);
                 break;
             case "btn_last":
@@ -296,15 +296,15 @@ public class AnalyticsButton : KeyEventHandler
                 }
                 PlayClickedAnim(obj);
                 GameEngine.OnController((int)GameEngine.CONTROLLER.CO_DOWN, true);
-                SoundManager.m_pYomiSound.PlaySE((int)GameEngine.WSD_SE_SYOGI_CURSOR);
-                int nMove = (int)GameEngine.m_nRealCount - 1;
+                SoundManager.m_pYomiSound.PlaySE(GameEngine.WSD_SE_SYOGI_CURSOR);
+                int nMove = GameEngine.m_nRealCount - 1;
                 if (nMove < 10)
                 {
                     AnalysisGraph.Instance.indexPos = 0;
                 }
                 else
                 {
-                    AnalysisGraph.Instance.indexPos = (int)(nMove - 8);
+                    AnalysisGraph.Instance.indexPos = nMove - 8;
                 }
                 GameRes.g_GameRes.UpdateAnalysisKifuInfo(AnalysisGraph.Instance.indexPos);
                 AnalysisGraph.Instance.DrawSelectedVerticalLine(nMove);
@@ -317,7 +317,7 @@ public class AnalyticsButton : KeyEventHandler
                 }
                 PlayClickedAnim(obj);
                 GameEngine.OnController((int)GameEngine.CONTROLLER.CO_UP, true);
-                SoundManager.m_pYomiSound.PlaySE((int)GameEngine.WSD_SE_SYOGI_CURSOR);
+                SoundManager.m_pYomiSound.PlaySE(GameEngine.WSD_SE_SYOGI_CURSOR);
                 AnalysisGraph.Instance.DrawSelectedVerticalLine(0);
                 AnalysisGraph.Instance.DrawSelectedHorizontalLine(0);
                 AnalysisGraph.Instance.indexPos = 0;

@@ -211,7 +211,7 @@ public class ControlButton_Root : KeyEventHandler
 
                     // A hint is given only when no piece is picked up and no other move is
                     // animating. Otherwise the press has no effect.
-                    if (((int)GameEngine.IsKomaPickked() == 0)
+                    if ((GameEngine.IsKomaPickked() == 0)
                         && (Game.GameEngine.MM_IsOtherMoving() == 0))
                         GameEngine.OnHint();
                     #endregion
@@ -284,7 +284,7 @@ public class ControlButton_Root : KeyEventHandler
                             || Global.IsRatingMode())
                             return;
 
-                        if (((int)GameEngine.IsKomaPickked() == 0)
+                        if ((GameEngine.IsKomaPickked() == 0)
                             && (Game.GameEngine.MM_IsOtherMoving() == 0))
                             GameEngine.OnHint();
                     }
@@ -479,7 +479,7 @@ public class ControlButton_Root : KeyEventHandler
                         if (!Global.IsContinueGame())
                             return;
                         GameEngine.PlayEM(GameEngine.WSD_SE_SYOGI_SET);
-                        if ((int)GameEngine.m_bKifuReplayMode != 0)
+                        if (GameEngine.m_bKifuReplayMode != 0)
                         {
                             GameEngine.OnRestart();
                         }
@@ -538,7 +538,7 @@ public class ControlButton_Root : KeyEventHandler
                             || Global.IsRatingMode())
                         return;
 
-                    if (((int)GameEngine.IsKomaPickked() == 0)
+                    if ((GameEngine.IsKomaPickked() == 0)
                         && (Game.GameEngine.MM_IsOtherMoving() == 0))
                         GameEngine.OnHint();
                     #endregion
@@ -610,7 +610,7 @@ public class ControlButton_Root : KeyEventHandler
                         return;
                     PlayClickedAnim(vsPairBtns[1]);
                     GameEngine.PlayEM(GameEngine.WSD_SE_SYOGI_SET);
-                    if (((int)GameEngine.IsKomaPickked() == 0)
+                    if ((GameEngine.IsKomaPickked() == 0)
                         && (Game.GameEngine.MM_IsOtherMoving() == 0))
                         GameEngine.OnPairFriendThink_InMyTurn();
                     #endregion
@@ -1065,7 +1065,7 @@ public class ControlButton_Root : KeyEventHandler
                                     || Global.IsRatingMode())
                                     return;
 
-                                if (((int)GameEngine.IsKomaPickked() == 0)
+                                if ((GameEngine.IsKomaPickked() == 0)
                                 && (Game.GameEngine.MM_IsOtherMoving() == 0))
                                     GameEngine.OnHint();
                             }
@@ -1097,7 +1097,7 @@ public class ControlButton_Root : KeyEventHandler
                                     || Global.IsRatingMode())
                                     return;
 
-                                if (((int)GameEngine.IsKomaPickked() == 0)
+                                if ((GameEngine.IsKomaPickked() == 0)
                                 && (Game.GameEngine.MM_IsOtherMoving() == 0))
                                     GameEngine.OnHint();
                             }
@@ -1143,7 +1143,7 @@ public class ControlButton_Root : KeyEventHandler
                                 if (!Global.IsPairMode())
                                     return;
                                 GameEngine.PlayEM(GameEngine.WSD_SE_SYOGI_SET);
-                                if (((int)GameEngine.IsKomaPickked() == 0)
+                                if ((GameEngine.IsKomaPickked() == 0)
                                     && (Game.GameEngine.MM_IsOtherMoving() == 0))
                                     GameEngine.OnPairFriendThink_InMyTurn();
                             }
@@ -1273,7 +1273,7 @@ public class ControlButton_Root : KeyEventHandler
                                     || Global.IsRatingMode())
                                     return;
 
-                                if (((int)GameEngine.IsKomaPickked() == 0)
+                                if ((GameEngine.IsKomaPickked() == 0)
                                 && (Game.GameEngine.MM_IsOtherMoving() == 0))
                                     GameEngine.OnHint();
                             }
@@ -1469,14 +1469,14 @@ public class ControlButton_Root : KeyEventHandler
         if (curPos < 10)
             AnalysisGraph.Instance.indexPos = 0;
         else
-            AnalysisGraph.Instance.indexPos = (int)curPos - 8;
+            AnalysisGraph.Instance.indexPos = curPos - 8;
 
         GameRes.g_GameRes.UpdateAnalysisKifuInfo(AnalysisGraph.Instance.indexPos);
 
-        AnalysisGraph.Instance.DrawSelectedVerticalLine((int)curPos);
+        AnalysisGraph.Instance.DrawSelectedVerticalLine(curPos);
         // Must stay consistent with the indexPos rule above: 8 is the row that curPos - 8 lands on
         // once curPos reaches 10.
-        AnalysisGraph.Instance.DrawSelectedHorizontalLine(curPos < 10 ? (int)curPos : 8);
+        AnalysisGraph.Instance.DrawSelectedHorizontalLine(curPos < 10 ? curPos : 8);
 
         // 分析モードでもコマの上げ下しだけはできるように修正
         isEnableKey = true;
@@ -1517,7 +1517,7 @@ public class ControlButton_Root : KeyEventHandler
         if (!Global.IsContinueGame())
             yield break;
         GameEngine.PlayEM(GameEngine.WSD_SE_SYOGI_SET);
-        if ((int)GameEngine.m_bKifuReplayMode != 0)
+        if (GameEngine.m_bKifuReplayMode != 0)
         {
             GameEngine.OnRestart();
         }

@@ -600,7 +600,7 @@ public class GameRes : KeyEventHandler, MessageControlEvent
 
 	public void InitPlayerInfo(int playerIdx, string playerName)
 	{
-		int nTurnIdx = ( (int)GameEngine.MM_GetTurn_1P2P() == 0 ) ? 0 : 1;
+		int nTurnIdx = (GameEngine.MM_GetTurn_1P2P() == 0 ) ? 0 : 1;
 		
 		if(nTurnIdx == 0)
 		{

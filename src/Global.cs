@@ -230,7 +230,7 @@ public class Global
         /// </summary>
         protected void Read(BinaryReader binReader, ref string str, int count)
         {
-            str = new string(binReader.ReadChars((int)count + 1));
+            str = new string(binReader.ReadChars(count + 1));
         }
 
         protected void Fill(int[] arr, int value = 0)
@@ -483,7 +483,7 @@ public class Global
         {
             // Keeps the tens and above and replaces the ones digit. A value of 10 or more would
             // spill into the level.
-            m_nHistoryVal[index] = (((int)(m_nHistoryVal[index] / 10)) * 10) + value;
+            m_nHistoryVal[index] = (m_nHistoryVal[index] / 10 * 10) + value;
             return historyResult(index);
         }
 
@@ -2284,11 +2284,11 @@ public class Global
             // Draws come from a permutation of 0..9, so every 10 games contain exactly 3 draws
             // below PERCENT_LOW (opponent one level lower), 4 plain draws (same level) and 3 draws
             // at 7 or above (one level higher).
-            if (nRnd < (int)(Global.PERCENT_LOW))
+            if (nRnd < Global.PERCENT_LOW)
             {
                 nOppLevel = m_nCurLevel - 1;
             }
-            if (nRnd >= (int)(Global.PERCENT_MID + Global.PERCENT_LOW))
+            if (nRnd >= Global.PERCENT_MID + Global.PERCENT_LOW)
             {
                 nOppLevel = m_nCurLevel + 1;
             }

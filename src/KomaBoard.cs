@@ -152,7 +152,7 @@ public class KomaBoard : MonoBehaviour
         int index = this.Index;
         if (this.KomaType == KomaBoardType.Board)
         {
-            int num3 = (int)this.Koma;
+            int num3 = Koma;
             if (num3 < 1)
             {
                 this.GetComponent<UITexture>().mainTexture = GameRes.g_GameRes.imgTrans;
@@ -253,10 +253,10 @@ public class KomaBoard : MonoBehaviour
         {
             byte num = this.Koma;
             // Removes 128, then 8 if the value is still above 8: 138 becomes 10, then 2.
-            if (num > (byte)128)
-                num -= (byte)128;
-            if (num > (byte)8)
-                num -= (byte)8;
+            if (num > 128)
+                num -= 128;
+            if (num > 8)
+                num -= 8;
             return num;
         }
     }
@@ -266,11 +266,11 @@ public class KomaBoard : MonoBehaviour
         get
         {
             byte num = this.Koma;
-            if (num > (byte)128)
-                num -= (byte)128;
+            if (num > 128)
+                num -= 128;
             // The piece counts as promoted when it is above 8 once 128 is removed, so 137 gives
             // true and 136 false.
-            return num > (byte)8;
+            return num > 8;
         }
     }
 
@@ -279,7 +279,7 @@ public class KomaBoard : MonoBehaviour
         get
         {
             // A code of 0 means the slot holds nothing.
-            return (int)this.Koma == 0;
+            return Koma == 0;
         }
     }
 }

@@ -42,7 +42,7 @@ public class MainGlobal : MonoBehaviour
 
     public void ShowClickEffect(Vector3 pos)
     {
-        GameObject obj = Instantiate(touchEffectObj) as GameObject;
+        GameObject obj = Instantiate(touchEffectObj);
         obj.transform.parent = touchEffectRoot.transform;
         obj.transform.position = pos;
         // Assigning transform.parent keeps world scale, so the local scale is reset after

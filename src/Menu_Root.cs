@@ -321,24 +321,24 @@ public class Menu_Root : KeyEventHandler, MessageControlEvent
 		// action button 1 currently shows.
 		if (menuType == 2)
 		{
-			if (((Texture)menuBtns[1].GetComponent<UITexture>().mainTexture).name.Equals("I1_menuBtn_10"))
+			if (menuBtns[1].GetComponent<UITexture>().mainTexture.name.Equals("I1_menuBtn_10"))
 			{
 				// The menu stays active while this dialog is up. The 1003 and 1004 handlers
 				// deactivate it.
 				MessageControl.OnShowWindow("棋譜入力を完了します。\nよろしいですか？", 0, 1003, this);
 			}
-			else if (((Texture)menuBtns[1].GetComponent<UITexture>().mainTexture).name.Equals("I1_menuBtn_9"))
+			else if (menuBtns[1].GetComponent<UITexture>().mainTexture.name.Equals("I1_menuBtn_9"))
 			{
 				DeActiveMenu();
 				ControlButton_Root.Instance.ShowSelctedButtonRoot(ControlButton_Root.BUTTON_ROOT.INPUT);
 				Game.GameEngine.OnRestart();
 			}
 		}
-		else if (((Texture)menuBtns[1].GetComponent<UITexture>().mainTexture).name.Equals("I1_menuBtn_2"))
+		else if (menuBtns[1].GetComponent<UITexture>().mainTexture.name.Equals("I1_menuBtn_2"))
 		{
 			MessageControl.OnShowWindow(Game.GameEngine.IDS_CONFIRM_TORYO_GAME, 0, 1002, this, -1, true);
 		}
-		else if (((Texture)menuBtns[1].GetComponent<UITexture>().mainTexture).name.Equals("I1_menuBtn_8"))
+		else if (menuBtns[1].GetComponent<UITexture>().mainTexture.name.Equals("I1_menuBtn_8"))
 		{
 			DeActiveMenu();
 			Game.GameEngine.OnRestart();
@@ -353,25 +353,25 @@ public class Menu_Root : KeyEventHandler, MessageControlEvent
 	{
 		if (menuType == 2)
 		{
-			if (((Texture)menuBtns[1].GetComponent<UITexture>().mainTexture).name.Equals("I1_menuBtn_10"))
+			if (menuBtns[1].GetComponent<UITexture>().mainTexture.name.Equals("I1_menuBtn_10"))
 			{
 				EnableKey(false);
 				GameRes.g_GameRes.EnableKey(false);
 				needEnableKey = false;
 			}
-			else if (((Texture)menuBtns[1].GetComponent<UITexture>().mainTexture).name.Equals("I1_menuBtn_9"))
+			else if (menuBtns[1].GetComponent<UITexture>().mainTexture.name.Equals("I1_menuBtn_9"))
 			{
 				GameRes.g_GameRes.EnableKey(false);
 				needEnableKey = true;
 			}
 		}
-		else if (((Texture)menuBtns[1].GetComponent<UITexture>().mainTexture).name.Equals("I1_menuBtn_2"))
+		else if (menuBtns[1].GetComponent<UITexture>().mainTexture.name.Equals("I1_menuBtn_2"))
 		{
 			EnableKey(false);
 			GameRes.g_GameRes.EnableKey(false);
 			needEnableKey = false;
 		}
-		else if (((Texture)menuBtns[1].GetComponent<UITexture>().mainTexture).name.Equals("I1_menuBtn_8"))
+		else if (menuBtns[1].GetComponent<UITexture>().mainTexture.name.Equals("I1_menuBtn_8"))
 		{
 			needEnableKey = false;
 			GameRes.g_GameRes.EnableKey(false);

@@ -70,7 +70,7 @@ public class WMG_GUI_Functions : MonoBehaviour {
     }
     public Vector2 getSpriteSize(GameObject obj) {
         UIWidget sp = obj.GetComponent<UIWidget>();
-        Vector2 size = new Vector2((float)sp.width, (float)sp.height); return size;
+        Vector2 size = new Vector2(sp.width, sp.height); return size;
     }
     public void changeAreaShadingWidthHeight(GameObject obj, int aWidth, int aHeight) {
         UIWidget sp = obj.GetComponent<UIWidget>();
@@ -302,6 +302,6 @@ public static class WMG_Util {
         newtex.LoadImage(tex.EncodeToPNG());
         // The sprite covers the whole texture, pivots on its centre and uses 100 pixels per world
         // unit.
-        return Sprite.Create(newtex, new Rect(0, 0, (float)tex.width, (float)tex.height), new Vector2(0.5f, 0.5f), 100);
+        return Sprite.Create(newtex, new Rect(0, 0, tex.width, tex.height), new Vector2(0.5f, 0.5f), 100);
     }
 }

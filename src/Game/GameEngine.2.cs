@@ -52,14 +52,14 @@ namespace Game
 					// Cell objects are named "b_" plus a row digit plus a column digit, so index 2
 					// holds the row and index 3 the column. Each part must be a single digit.
 					// Lower-stand cells are named "b_0" plus x, so this yields row 0 for them.
-					GameEngine.m_ptSelBoxPos_.x = (float)int.Parse(GameEngine.m_ptSelBoxPos.gameObject.name.Substring(3, 1));
-					GameEngine.m_ptSelBoxPos_.y = (float)int.Parse(GameEngine.m_ptSelBoxPos.gameObject.name.Substring(2, 1));
+					GameEngine.m_ptSelBoxPos_.x = int.Parse(GameEngine.m_ptSelBoxPos.gameObject.name.Substring(3, 1));
+					GameEngine.m_ptSelBoxPos_.y = int.Parse(GameEngine.m_ptSelBoxPos.gameObject.name.Substring(2, 1));
 				}
 				else
 				{
 					// Upper-stand cells are named "b_1" plus (x - 8), so adding 8 restores the
 					// logical column, and row 0 marks a stand. Example: "b_13" gives (11, 0).
-					GameEngine.m_ptSelBoxPos_.x = (float)(int.Parse(GameEngine.m_ptSelBoxPos.gameObject.name.Substring(3, 1)) + 8);
+					GameEngine.m_ptSelBoxPos_.x = int.Parse(GameEngine.m_ptSelBoxPos.gameObject.name.Substring(3, 1)) + 8;
 					GameEngine.m_ptSelBoxPos_.y = 0f;
 				}
 			}
@@ -116,13 +116,13 @@ namespace Game
 					int boardX = GameEngine.SelBox_MoveDaiToBoard(1, daiIndex, 0);
 					if (boardX == 0)
 					{
-						GameEngine.m_ptSelBoxPos_.x = (float)GameEngine.SelBox_GetNextDaiPosEx(1, daiIndex, 0);
+						GameEngine.m_ptSelBoxPos_.x = GameEngine.SelBox_GetNextDaiPosEx(1, daiIndex, 0);
 					}
 					else
 					{
 						GameEngine.m_ptDaiPos[1] = GameEngine.m_ptSelBoxPos_;
 						GameEngine.m_ptSelBoxPos_ = GameEngine.m_ptBackBoardPos_;
-						GameEngine.m_ptSelBoxPos_.x = (float)boardX;
+						GameEngine.m_ptSelBoxPos_.x = boardX;
 					}
 				}
 				else if (GameEngine.SelBox_IsDaiPos(0, GameEngine.m_ptSelBoxPos_))
@@ -131,13 +131,13 @@ namespace Game
 					int boardX = GameEngine.SelBox_MoveDaiToBoard(0, daiIndex, 0);
 					if (boardX == 0)
 					{
-						GameEngine.m_ptSelBoxPos_.x = (float)GameEngine.SelBox_GetNextDaiPosEx(0, daiIndex, 0);
+						GameEngine.m_ptSelBoxPos_.x = GameEngine.SelBox_GetNextDaiPosEx(0, daiIndex, 0);
 					}
 					else
 					{
 						GameEngine.m_ptDaiPos[0] = GameEngine.m_ptSelBoxPos_;
 						GameEngine.m_ptSelBoxPos_ = GameEngine.m_ptBackBoardPos_;
-						GameEngine.m_ptSelBoxPos_.x = (float)boardX;
+						GameEngine.m_ptSelBoxPos_.x = boardX;
 					}
 				}
 				else
@@ -153,7 +153,7 @@ namespace Game
 						int daiKoma = GameEngine.SelBox_GetDaiKomaEx(1, 0, (int)GameEngine.m_ptBackBoardPos_.y);
 						if (daiKoma != 0 && GameEngine.m_bPick == 0 && turn == GameEngine.SS_UP)
 						{
-							GameEngine.m_ptSelBoxPos_.x = (float)GameEngine.UPDAI_POS(daiKoma);
+							GameEngine.m_ptSelBoxPos_.x = GameEngine.UPDAI_POS(daiKoma);
 							GameEngine.m_ptSelBoxPos_.y = 0f;
 						}
 						else
@@ -178,13 +178,13 @@ namespace Game
 					int boardX = GameEngine.SelBox_MoveDaiToBoard(0, daiIndex, 1);
 					if (boardX == 0)
 					{
-						GameEngine.m_ptSelBoxPos_.x = (float)GameEngine.SelBox_GetNextDaiPosEx(0, daiIndex, 1);
+						GameEngine.m_ptSelBoxPos_.x = GameEngine.SelBox_GetNextDaiPosEx(0, daiIndex, 1);
 					}
 					else
 					{
 						GameEngine.m_ptDaiPos[0] = GameEngine.m_ptSelBoxPos_;
 						GameEngine.m_ptSelBoxPos_ = GameEngine.m_ptBackBoardPos_;
-						GameEngine.m_ptSelBoxPos_.x = (float)boardX;
+						GameEngine.m_ptSelBoxPos_.x = boardX;
 					}
 				}
 				else if (GameEngine.SelBox_IsDaiPos(1, GameEngine.m_ptSelBoxPos_))
@@ -193,13 +193,13 @@ namespace Game
 					int boardX = GameEngine.SelBox_MoveDaiToBoard(1, daiIndex, 1);
 					if (boardX == 0)
 					{
-						GameEngine.m_ptSelBoxPos_.x = (float)GameEngine.SelBox_GetNextDaiPosEx(1, daiIndex, 1);
+						GameEngine.m_ptSelBoxPos_.x = GameEngine.SelBox_GetNextDaiPosEx(1, daiIndex, 1);
 					}
 					else
 					{
 						GameEngine.m_ptDaiPos[1] = GameEngine.m_ptSelBoxPos_;
 						GameEngine.m_ptSelBoxPos_ = GameEngine.m_ptBackBoardPos_;
-						GameEngine.m_ptSelBoxPos_.x = (float)boardX;
+						GameEngine.m_ptSelBoxPos_.x = boardX;
 					}
 				}
 				else
@@ -215,7 +215,7 @@ namespace Game
 						int daiKoma = GameEngine.SelBox_GetDaiKomaEx(0, 1, (int)GameEngine.m_ptBackBoardPos_.y);
 						if (daiKoma != 0 && GameEngine.m_bPick == 0 && turn == GameEngine.SS_DOWN)
 						{
-							GameEngine.m_ptSelBoxPos_.x = (float)GameEngine.DOWNDAI_POS(daiKoma);
+							GameEngine.m_ptSelBoxPos_.x = GameEngine.DOWNDAI_POS(daiKoma);
 							GameEngine.m_ptSelBoxPos_.y = 0f;
 						}
 						else
@@ -239,11 +239,11 @@ namespace Game
 						int daiIndex = (int)GameEngine.m_ptSelBoxPos_.x & 7;
 						if (GameEngine.SelBox_IsDaiPos(1, GameEngine.m_ptSelBoxPos_))
 						{
-							GameEngine.m_ptSelBoxPos_.x = (float)GameEngine.SelBox_GetNextDaiPosEx(1, daiIndex, 2);
+							GameEngine.m_ptSelBoxPos_.x = GameEngine.SelBox_GetNextDaiPosEx(1, daiIndex, 2);
 						}
 						else if (GameEngine.SelBox_IsDaiPos(0, GameEngine.m_ptSelBoxPos_))
 						{
-							GameEngine.m_ptSelBoxPos_.x = (float)GameEngine.SelBox_GetNextDaiPosEx(0, daiIndex, 2);
+							GameEngine.m_ptSelBoxPos_.x = GameEngine.SelBox_GetNextDaiPosEx(0, daiIndex, 2);
 						}
 					}
 				}
@@ -269,11 +269,11 @@ namespace Game
 						int daiIndex = (int)GameEngine.m_ptSelBoxPos_.x & 7;
 						if (GameEngine.SelBox_IsDaiPos(1, GameEngine.m_ptSelBoxPos_))
 						{
-							GameEngine.m_ptSelBoxPos_.x = (float)GameEngine.SelBox_GetNextDaiPosEx(1, daiIndex, 3);
+							GameEngine.m_ptSelBoxPos_.x = GameEngine.SelBox_GetNextDaiPosEx(1, daiIndex, 3);
 						}
 						else if (GameEngine.SelBox_IsDaiPos(0, GameEngine.m_ptSelBoxPos_))
 						{
-							GameEngine.m_ptSelBoxPos_.x = (float)GameEngine.SelBox_GetNextDaiPosEx(0, daiIndex, 3);
+							GameEngine.m_ptSelBoxPos_.x = GameEngine.SelBox_GetNextDaiPosEx(0, daiIndex, 3);
 						}
 					}
 				}
@@ -420,7 +420,7 @@ namespace Game
 		{
 			int x = nPos & 15;
 			int y = nPos >> 4 & 15;
-			return new Vector2((float)x, (float)y);
+			return new Vector2(x, y);
 		}
 
 		
@@ -658,8 +658,8 @@ namespace Game
 			{
 				if ((result.nSrcKind & 15) != 8 || result.nDstPos != 221)
 				{
-					result.nSrcPos |= (int)GameEngine.m_wStartBoard;
-					result.nDstPos |= (int)GameEngine.m_wEndBoard;
+					result.nSrcPos |= m_wStartBoard;
+					result.nDstPos |= m_wEndBoard;
 				}
 			}
 			return result;
@@ -931,7 +931,7 @@ namespace Game
 		
 		public static void DrawKomaIcon(byte nKoma)
 		{
-			int koma = (int)nKoma;
+			int koma = nKoma;
 			if (koma < 1)
 			{
 				GameRes.g_GameRes.cursor1.transform.GetChild(1).gameObject.GetComponent<UITexture>().mainTexture = GameRes.g_GameRes.imgTrans;

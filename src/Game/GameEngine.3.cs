@@ -195,16 +195,16 @@ namespace Game
 			byte[] bytes = System.IO.File.ReadAllBytes(fname);
 
 
-			for( int i = 4; i < 85; i++ ) TempData.byIniBoardX2[i-4] = (byte)bytes[i];
-			for( int i = 85; i < 93; i++ ) TempData.byIniUpDai[i-85] = (byte)bytes[i];
-			for( int i = 93; i < 101; i++ ) TempData.byIniDownDai[i-93] = (byte)bytes[i];
-			TempData.byIniTurn = (byte)bytes[101];
+			for( int i = 4; i < 85; i++ ) TempData.byIniBoardX2[i-4] = bytes[i];
+			for( int i = 85; i < 93; i++ ) TempData.byIniUpDai[i-85] = bytes[i];
+			for( int i = 93; i < 101; i++ ) TempData.byIniDownDai[i-93] = bytes[i];
+			TempData.byIniTurn = bytes[101];
 
-			TempData.byNoUse[0] = (byte)bytes[102];
-			TempData.byNoUse[1] = (byte)bytes[103];
-			TempData.nMoves = (byte)bytes[104];
+			TempData.byNoUse[0] = bytes[102];
+			TempData.byNoUse[1] = bytes[103];
+			TempData.nMoves = bytes[104];
 
-			for( int i = 108; i < (108 + (5 * TempData.nMoves)); i++ ) TempData.moveData[(i-108)/5].data[(i-108)%5] = (byte)bytes[i];
+			for( int i = 108; i < (108 + (5 * TempData.nMoves)); i++ ) TempData.moveData[(i-108)/5].data[(i-108)%5] = bytes[i];
 
 			m_pKifuData.dwCheckSum		= TempData.dwCheckSum;
 			m_pKifuData.chUpPlayer		= 0;
@@ -276,9 +276,9 @@ namespace Game
 			TempData.byDiverCount			= bytes[ 5];
 			TempData.chUpPlayer				= bytes[ 6];
 			TempData.chDownPlayer			= bytes[ 7];
-			for( int i =  8; i <  89; i++ ) TempData.byIniBoardX2[i-8] = (byte)bytes[i];
-			for( int i = 89; i <  97; i++ ) TempData.byIniUpDai[i-89] = (byte)bytes[i];
-			for( int i = 97; i < 105; i++ ) TempData.byIniDownDai[i-97] = (byte)bytes[i];
+			for( int i =  8; i <  89; i++ ) TempData.byIniBoardX2[i-8] = bytes[i];
+			for( int i = 89; i <  97; i++ ) TempData.byIniUpDai[i-89] = bytes[i];
+			for( int i = 97; i < 105; i++ ) TempData.byIniDownDai[i-97] = bytes[i];
 			TempData.byIniTurn				= bytes[105];
 			TempData.chUpLevel				= bytes[106];
 			TempData.chDownLevel			= bytes[107];
@@ -291,7 +291,7 @@ namespace Game
 			TempData.chDownKouryo			= bytes[114];
 			TempData.nMoves					= bytes[115];
 
-			for( int i = 116; i < (116 + (5 * TempData.nMoves)); i++ ) TempData.moveData[(i-116)/5].data[(i-116)%5] = (byte)bytes[i];
+			for( int i = 116; i < (116 + (5 * TempData.nMoves)); i++ ) TempData.moveData[(i-116)/5].data[(i-116)%5] = bytes[i];
 
 
 
@@ -548,7 +548,7 @@ namespace Game
 			int cnt;
 			byte bNow,bEnd;
 
-			bNow = (byte)m_pKifuData.byIniBoardX2[0];
+			bNow = m_pKifuData.byIniBoardX2[0];
 			if (m_pKifuData.moveData[m_pKifuData.nMoves] == null) m_pKifuData.moveData[m_pKifuData.nMoves] = new MOVE_DATA();
 			bEnd = m_pKifuData.moveData[m_pKifuData.nMoves].data[0];
 			sum = 0x42741678;

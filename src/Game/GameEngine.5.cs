@@ -170,7 +170,7 @@ namespace Game
         public static void StartNewGame1()
         {
             // A result of 0 keeps turn 0. Any other value becomes 1.
-            m_nTurn = (int)MM_GetTurn_1P2P() == 0 ? 0 : 1;
+            m_nTurn = MM_GetTurn_1P2P() == 0 ? 0 : 1;
             MM_SetTurn(m_nTurn);
 
             // If the board does not rotate by itself, it is flipped once so the user's chosen

@@ -1311,7 +1311,7 @@ namespace Game
             MM_GetPlayInfo(ref PlayInfo);
             // The running count is charged only to the side to move; the other side is formatted
             // with zero elapsed time.
-            if ((int)MM_GetTurn_TopBottom() == (int)TOP_BOTTOM.TURN_TOP)
+            if (MM_GetTurn_TopBottom() == (int)TOP_BOTTOM.TURN_TOP)
             {
                 ts1 = new TimeSpan(0, 0, GameRes.g_GameRes.nCountSec);
             }

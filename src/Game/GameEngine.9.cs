@@ -653,8 +653,8 @@ namespace Game
                 int nSecond = 0;
 			
 			    nSecond = nTotalSeconds % 60;
-			    nMinute = (int)(nTotalSeconds / 60) % 60;
-			    nHour = (int)(nTotalSeconds / 60) / 60;
+			    nMinute = nTotalSeconds / 60 % 60;
+			    nHour = nTotalSeconds / 60 / 60;
 
                 // The hour is reduced modulo 10 to fit one digit. Example: 3725 seconds shows
                 // "1:02:05", and 36000 seconds shows "0:00:00".

@@ -11,7 +11,7 @@ namespace Game
             int[] nUpDai;
             int[] nDownDai;
             ShogiDXLib.DoSS_GetBoard(out nBoard, out nUpDai, out nDownDai, 0);
-            GameEngine.DrawLastMove_Mark((int)m_boardOption.bShowLastMoveMark);
+            GameEngine.DrawLastMove_Mark(m_boardOption.bShowLastMoveMark);
             GameEngine.DrawBoard_Dai(nBoard, nUpDai, nDownDai);
         }
 
@@ -20,20 +20,20 @@ namespace Game
             // The selection starts at (5, 9). The stand cursors start at x 1 for index 0 and x 9
             // for index 1, both with y 0.
             GameEngine.m_ptSelBoxPos = GameEngine.GetXYFromPos(5, 9);
-            GameEngine.m_ptDaiPos[1] = new UnityEngine.Vector2((float)9, (float)0);
-            GameEngine.m_ptDaiPos[0] = new UnityEngine.Vector2((float)1, (float)0);
+            GameEngine.m_ptDaiPos[1] = new UnityEngine.Vector2(9, 0);
+            GameEngine.m_ptDaiPos[0] = new UnityEngine.Vector2(1, 0);
             GameEngine.ResetMoveablePos();
 
             // Children 2..15 of the first two containers are blanked, and their children 0 and 1
             // keep their textures. Every child of child 2 is blanked below.
             for (int i = 2; i < 16; i++)
             {
-                (((UITexture)GameRes.g_GameRes.board_Root.transform.GetChild((int)0).gameObject.transform.GetChild((int)i).gameObject.GetComponent(typeof(UITexture)))).mainTexture = GameRes.g_GameRes.imgTrans;
-                (((UITexture)GameRes.g_GameRes.board_Root.transform.GetChild((int)1).gameObject.transform.GetChild((int)i).gameObject.GetComponent(typeof(UITexture)))).mainTexture = GameRes.g_GameRes.imgTrans;
+                (((UITexture)GameRes.g_GameRes.board_Root.transform.GetChild(0).gameObject.transform.GetChild(i).gameObject.GetComponent(typeof(UITexture)))).mainTexture = GameRes.g_GameRes.imgTrans;
+                (((UITexture)GameRes.g_GameRes.board_Root.transform.GetChild(1).gameObject.transform.GetChild(i).gameObject.GetComponent(typeof(UITexture)))).mainTexture = GameRes.g_GameRes.imgTrans;
             }
 
-            for (int i = 0; i < GameRes.g_GameRes.board_Root.transform.GetChild((int)2).gameObject.transform.childCount; i++)
-                (((UITexture)GameRes.g_GameRes.board_Root.transform.GetChild((int)2).gameObject.transform.GetChild((int)i).gameObject.GetComponent(typeof(UITexture)))).mainTexture = GameRes.g_GameRes.imgTrans;
+            for (int i = 0; i < GameRes.g_GameRes.board_Root.transform.GetChild(2).gameObject.transform.childCount; i++)
+                (((UITexture)GameRes.g_GameRes.board_Root.transform.GetChild(2).gameObject.transform.GetChild(i).gameObject.GetComponent(typeof(UITexture)))).mainTexture = GameRes.g_GameRes.imgTrans;
 
         }
 
@@ -45,20 +45,20 @@ namespace Game
         {
             for (int i = 2; i < 16; i++)
             {
-                (((UITexture)GameRes.g_GameRes.board_Root.transform.GetChild((int)0).gameObject.transform.GetChild((int)i).gameObject.GetComponent(typeof(UITexture)))).mainTexture = GameRes.g_GameRes.imgTrans;
-                (((UITexture)GameRes.g_GameRes.board_Root.transform.GetChild((int)1).gameObject.transform.GetChild((int)i).gameObject.GetComponent(typeof(UITexture)))).mainTexture = GameRes.g_GameRes.imgTrans;
+                (((UITexture)GameRes.g_GameRes.board_Root.transform.GetChild(0).gameObject.transform.GetChild(i).gameObject.GetComponent(typeof(UITexture)))).mainTexture = GameRes.g_GameRes.imgTrans;
+                (((UITexture)GameRes.g_GameRes.board_Root.transform.GetChild(1).gameObject.transform.GetChild(i).gameObject.GetComponent(typeof(UITexture)))).mainTexture = GameRes.g_GameRes.imgTrans;
             }
 
-            for (int i = 0; i < GameRes.g_GameRes.board_Root.transform.GetChild((int)2).gameObject.transform.childCount; i++)
-                (((UITexture)GameRes.g_GameRes.board_Root.transform.GetChild((int)2).gameObject.transform.GetChild((int)i).gameObject.GetComponent(typeof(UITexture)))).mainTexture = GameRes.g_GameRes.imgTrans;
+            for (int i = 0; i < GameRes.g_GameRes.board_Root.transform.GetChild(2).gameObject.transform.childCount; i++)
+                (((UITexture)GameRes.g_GameRes.board_Root.transform.GetChild(2).gameObject.transform.GetChild(i).gameObject.GetComponent(typeof(UITexture)))).mainTexture = GameRes.g_GameRes.imgTrans;
 
         }
 
         public static void ShowMainBoard()
         {
             // childCount - 1 leaves the last child of child 2 as it is.
-            for (int i = 0; i < GameRes.g_GameRes.board_Root.transform.GetChild((int)2).gameObject.transform.childCount - 1; i++)
-                (((UITexture)GameRes.g_GameRes.board_Root.transform.GetChild((int)2).gameObject.transform.GetChild((int)i).gameObject.GetComponent(typeof(UITexture)))).enabled = true;
+            for (int i = 0; i < GameRes.g_GameRes.board_Root.transform.GetChild(2).gameObject.transform.childCount - 1; i++)
+                (((UITexture)GameRes.g_GameRes.board_Root.transform.GetChild(2).gameObject.transform.GetChild(i).gameObject.GetComponent(typeof(UITexture)))).enabled = true;
         }
 
         public static void DrawMainBoard()
@@ -88,7 +88,7 @@ namespace Game
             {
                 int bRotate = 0;
 
-                if ((int)GameEngine.m_boardOption.bShowKiki != 0)
+                if (m_boardOption.bShowKiki != 0)
                 {
                     bRotate = ShogiDXLib.DoSS_IsRotated();
                     ShogiDXLib.DoSS_GetKikiBoard(out GameEngine.DrawAllBoard_nKikiBoard);
@@ -111,7 +111,7 @@ namespace Game
             GameEngine.DrawPickedKoma();
             // This is drawn last because the last-move mark uses child 0 of its square, the same
             // texture DrawKikies sets. Drawn earlier, the kiki mark would overwrite it.
-            GameEngine.DrawLastMove_Mark((int)GameEngine.m_boardOption.bShowLastMoveMark);
+            GameEngine.DrawLastMove_Mark(m_boardOption.bShowLastMoveMark);
         }
 
         protected static void DrawBackGround()
@@ -121,12 +121,12 @@ namespace Game
 
         protected static void DrawPickedKoma()
         {
-            if ((int)GameEngine.m_bPick == 0)
+            if (m_bPick == 0)
                 return;
 
             // Inside the board rect the held piece is drawn at the selected square. Otherwise the
             // square comes from GetXYFromSelPos.
-            if ((int)GameEngine.m_bInBoardRect != 0)
+            if (m_bInBoardRect != 0)
                 GameEngine.DrawPickKoma(GameEngine.m_byKomaPick, GameEngine.m_ptCurSelPos);
             else
                 GameEngine.DrawMousePickKoma(GameEngine.m_byKomaPick, GameEngine.m_ptCurSelPos);
@@ -134,7 +134,7 @@ namespace Game
 
         private static void DrawPickKoma(int nKoma, KomaBoard pt)
         {
-            if ((UnityEngine.Object)pt == (UnityEngine.Object)null)
+            if (pt == null)
                 return;
 
             KomaBoard boardSquare = pt;
@@ -153,21 +153,21 @@ namespace Game
 
         public static void CursorPosRotate(ref KomaBoard ptCursor)
         {
-            if ((UnityEngine.Object)ptCursor == (UnityEngine.Object)null)
+            if (ptCursor == null)
                 return;
 
             // The square name must be "b_" followed by two single digits, or Substring or
             // int.Parse throws. 10 - d mirrors each digit, e.g. "b_37" maps to "b_73" and "b_55"
             // maps to itself.
-            int num1 = 10 - int.Parse(ptCursor.gameObject.name.Substring((int)2, (int)1));
-            int num2 = 10 - int.Parse(ptCursor.gameObject.name.Substring((int)3, (int)1));
+            int num1 = 10 - int.Parse(ptCursor.gameObject.name.Substring(2, 1));
+            int num2 = 10 - int.Parse(ptCursor.gameObject.name.Substring(3, 1));
 
-            if ((UnityEngine.Object)GameRes.g_GameRes.boardObj.transform.Find("b_" + (object)num1.ToString() + (object)num2.ToString()).gameObject == (UnityEngine.Object)null)
+            if (GameRes.g_GameRes.boardObj.transform.Find("b_" + num1.ToString() + num2.ToString()).gameObject == null)
                 return;
 
-            UnityEngine.GameObject gameObject = GameRes.g_GameRes.boardObj.transform.Find("b_" + (object)num1.ToString() + (object)num2.ToString()).gameObject;
+            UnityEngine.GameObject gameObject = GameRes.g_GameRes.boardObj.transform.Find("b_" + num1.ToString() + num2.ToString()).gameObject;
 
-            if ((UnityEngine.Object)gameObject == (UnityEngine.Object)null)
+            if (gameObject == null)
                 return;
 
             ptCursor = gameObject.GetComponent<KomaBoard>();
@@ -175,19 +175,19 @@ namespace Game
 
         public static void BoardPosRotate(KomaBoard pt)
         {
-            if ((UnityEngine.Object)pt == (UnityEngine.Object)null)
+            if (pt == null)
                 return;
 
             // This mirrors like CursorPosRotate, but the result becomes the selection box instead
             // of being returned through the argument.
-            int num1 = 10 - int.Parse(pt.gameObject.name.Substring((int)2, (int)1));
-            int num2 = 10 - int.Parse(pt.gameObject.name.Substring((int)3, (int)1));
-            if ((UnityEngine.Object)GameRes.g_GameRes.boardObj.transform.Find("b_" + (object)num1.ToString() + (object)num2.ToString()).gameObject == (UnityEngine.Object)null)
+            int num1 = 10 - int.Parse(pt.gameObject.name.Substring(2, 1));
+            int num2 = 10 - int.Parse(pt.gameObject.name.Substring(3, 1));
+            if (GameRes.g_GameRes.boardObj.transform.Find("b_" + num1.ToString() + num2.ToString()).gameObject == null)
                 return;
 
-            UnityEngine.GameObject gameObject = GameRes.g_GameRes.boardObj.transform.Find("b_" + (object)num1.ToString() + (object)num2.ToString()).gameObject;
+            UnityEngine.GameObject gameObject = GameRes.g_GameRes.boardObj.transform.Find("b_" + num1.ToString() + num2.ToString()).gameObject;
 
-            if ((UnityEngine.Object)gameObject == (UnityEngine.Object)null)
+            if (gameObject == null)
                 return;
 
             GameEngine.m_ptSelBoxPos = gameObject.GetComponent<KomaBoard>();
@@ -195,7 +195,7 @@ namespace Game
 
         public static void DrawCellBox(KomaBoard pt)
         {
-            if ((UnityEngine.Object)pt == (UnityEngine.Object)null)
+            if (pt == null)
                 return;
 
             // In pair mode the cursor is placed only on the human's turn.
@@ -203,20 +203,20 @@ namespace Game
                 return;
 
             UnityEngine.GameObject gameObject;
-            if ((int)GameEngine.MM_GetTurn_1P2P() == 0)
+            if (GameEngine.MM_GetTurn_1P2P() == 0)
                 gameObject = GameRes.g_GameRes.cursor2;
             else
                 gameObject = GameRes.g_GameRes.cursor1;
 
             // In a CPU game cursor1 is never activated here, but it is still moved. Turn 0 uses
             // cursor2 and any other value uses cursor1.
-            if (!Global.IsCpuGame() || !((UnityEngine.Object)gameObject == (UnityEngine.Object)GameRes.g_GameRes.cursor1))
+            if (!Global.IsCpuGame() || !(gameObject == GameRes.g_GameRes.cursor1))
                 gameObject.SetActive(true);
 
             // The world position is set first, then the (7, -6) nudge is applied in local space.
             // In the other order the offset would be lost.
             gameObject.transform.position = pt.transform.position;
-            gameObject.transform.localPosition = gameObject.transform.localPosition + new UnityEngine.Vector3((float)7, (float)-6, 0.0f);
+            gameObject.transform.localPosition = gameObject.transform.localPosition + new UnityEngine.Vector3(7, -6, 0.0f);
         }
 
         public static UnityEngine.Vector3 GetDistInMass(GameEngine.MOVE move)
@@ -231,7 +231,7 @@ namespace Game
         {
             // Only source, destination and source kind are compared. Other MOVE fields do not
             // matter.
-            if ((int)move1.nSrcPos == (int)move2.nSrcPos && (int)move1.nDstPos == (int)move2.nDstPos && (int)move1.nSrcKind == (int)move2.nSrcKind)
+            if (move1.nSrcPos == move2.nSrcPos && move1.nDstPos == move2.nDstPos && move1.nSrcKind == move2.nSrcKind)
                 return true;
 
             return false;
@@ -247,7 +247,7 @@ namespace Game
                 int x = index & 15;
 
                 if (x > 0 && x <= 9)
-                    (GameEngine.GetXYFromPos((int)x, (int)num2).transform.GetChild((int)0).gameObject.transform.GetComponent(typeof(UITexture)) as UITexture).mainTexture = GameRes.g_GameRes.imgTrans;
+                    (GameEngine.GetXYFromPos(x, num2).transform.GetChild(0).gameObject.transform.GetComponent(typeof(UITexture)) as UITexture).mainTexture = GameRes.g_GameRes.imgTrans;
             }
         }
 
@@ -259,7 +259,7 @@ namespace Game
                 int nRank = index & 15;
 
                 if (nRank > 0 && nRank <= 9)
-                    GameEngine.DrawKiki(GameEngine.GetXYFromPos((int)nRank, (int)num2).transform.GetChild((int)0).gameObject, nKikiBoard[index], bRotate);
+                    GameEngine.DrawKiki(GameEngine.GetXYFromPos(nRank, num2).transform.GetChild(0).gameObject, nKikiBoard[index], bRotate);
             }
         }
 
@@ -279,7 +279,7 @@ namespace Game
             }
 
             // Outside pair mode, when nDownPlayer and nUpPlayer are both 1, the square is blanked.
-            if (!Global.IsPairMode() && (int)playSetting.nDownPlayer == 1 && (int)playSetting.nUpPlayer == 1)
+            if (!Global.IsPairMode() && playSetting.nDownPlayer == 1 && playSetting.nUpPlayer == 1)
                 (kikiObj.transform.GetComponent(typeof(UITexture)) as UITexture).mainTexture = GameRes.g_GameRes.imgTrans;
             else
             {
@@ -330,7 +330,7 @@ namespace Game
                         num1 = 6;
 
                     // With g_nKiKiMode 0 the mark is worked out but still blanked.
-                    if ((int)Global.g_nKiKiMode == 0)
+                    if (Global.g_nKiKiMode == 0)
                         (kikiObj.transform.GetComponent(typeof(UITexture)) as UITexture).mainTexture = GameRes.g_GameRes.imgTrans;
                     else
                     {
@@ -343,7 +343,7 @@ namespace Game
 
         public static int IsKomaPickked()
         {
-            return (int)GameEngine.m_bPick;
+            return m_bPick;
         }
 
         public static void DrawLastMove_Mark(int bDrawLastMoveMark)
@@ -362,20 +362,20 @@ namespace Game
             if (x1 <= 0 || x1 > 9)
                 return;
 
-            if ((int)bDrawLastMoveMark != 0)
+            if (bDrawLastMoveMark != 0)
                 GameEngine.DrawLastMark(GameEngine.DrawLastMove_Mark_move.nDstPos);
         }
 
         protected static void DrawLastMark(int nPos)
         {
-            UnityEngine.Component xyFromPos = (UnityEngine.Component)GameEngine.GetXYFromPos(nPos);
-            (((UITexture)xyFromPos.transform.GetChild((int)0).GetComponent(typeof(UITexture)))).enabled = true;
-            (((UITexture)xyFromPos.transform.GetChild((int)0).GetComponent(typeof(UITexture)))).mainTexture = GameRes.g_GameRes.imgpMoveMark[1];
+            UnityEngine.Component xyFromPos = GameEngine.GetXYFromPos(nPos);
+            (((UITexture)xyFromPos.transform.GetChild(0).GetComponent(typeof(UITexture)))).enabled = true;
+            (((UITexture)xyFromPos.transform.GetChild(0).GetComponent(typeof(UITexture)))).mainTexture = GameRes.g_GameRes.imgpMoveMark[1];
         }
 
         protected static void DrawMovablePos()
         {
-            if ((int)GameEngine.m_bPick == 0)
+            if (m_bPick == 0)
                 return;
 
             GameEngine.DrawMovablePos0();
@@ -383,31 +383,31 @@ namespace Game
 
         protected static void DrawMovablePos0()
         {
-            for (int index = 0; index < (int)GameEngine.m_nRoadCnt; ++index)
+            for (int index = 0; index < m_nRoadCnt; ++index)
             {
-                UnityEngine.Component xyFromPos = (UnityEngine.Component)GameEngine.GetXYFromPos((int)GameEngine.m_byRoadPos[index]);
-                (((UITexture)xyFromPos.transform.GetChild((int)0).GetComponent(typeof(UITexture)))).mainTexture = GameRes.g_GameRes.imgpMoveMark[0];
-                (((UITexture)xyFromPos.transform.GetChild((int)0).GetComponent(typeof(UITexture)))).enabled = true;
+                UnityEngine.Component xyFromPos = GameEngine.GetXYFromPos(GameEngine.m_byRoadPos[index]);
+                (((UITexture)xyFromPos.transform.GetChild(0).GetComponent(typeof(UITexture)))).mainTexture = GameRes.g_GameRes.imgpMoveMark[0];
+                (((UITexture)xyFromPos.transform.GetChild(0).GetComponent(typeof(UITexture)))).enabled = true;
             }
         }
 
         public static void DrawMovablePos1()
         {
             // Marked squares get the transparent texture but stay enabled.
-            for (int index = 0; index < (int)GameEngine.m_nRoadCnt; ++index)
+            for (int index = 0; index < m_nRoadCnt; ++index)
             {
-                UnityEngine.Component xyFromPos = (UnityEngine.Component)GameEngine.GetXYFromPos((int)GameEngine.m_byRoadPos[index]);
-                (((UITexture)xyFromPos.transform.GetChild((int)0).GetComponent(typeof(UITexture)))).mainTexture = GameRes.g_GameRes.imgTrans;
-                (((UITexture)xyFromPos.transform.GetChild((int)0).GetComponent(typeof(UITexture)))).enabled = true;
+                UnityEngine.Component xyFromPos = GameEngine.GetXYFromPos(GameEngine.m_byRoadPos[index]);
+                (((UITexture)xyFromPos.transform.GetChild(0).GetComponent(typeof(UITexture)))).mainTexture = GameRes.g_GameRes.imgTrans;
+                (((UITexture)xyFromPos.transform.GetChild(0).GetComponent(typeof(UITexture)))).enabled = true;
             }
 
             // This clears the source-square highlight that PickKomaOnBoard stored in
             // m_LastClicked. A square with no child is skipped.
-            if ((UnityEngine.Object)GameEngine.m_LastClicked == (UnityEngine.Object)null)
+            if (m_LastClicked == null)
                 return;
 
             if (GameEngine.m_LastClicked.transform.childCount != 0)
-                (((UITexture)GameEngine.m_LastClicked.transform.GetChild((int)0).GetComponent(typeof(UITexture)))).mainTexture = GameRes.g_GameRes.imgTrans;
+                (((UITexture)GameEngine.m_LastClicked.transform.GetChild(0).GetComponent(typeof(UITexture)))).mainTexture = GameRes.g_GameRes.imgTrans;
         }
 
         private static void SearchMovablePos(int nPos, ref int pnMoves, byte[] pbyMovePos)
@@ -419,7 +419,7 @@ namespace Game
             int[] nDownDai;
             ShogiDXLib.DoSS_GetBoard(out nBoard, out nUpDai, out nDownDai, 0);
 
-            int num1 = (int)GameEngine.m_byKomaPick;
+            int num1 = m_byKomaPick;
 
             // Squares are packed as a high and a low nibble, each 1..9, so 0x11 (17) to 0x99 (153)
             // spans the board. Indexes up to 169 with high nibble 10, and any with low nibble 0 or
@@ -473,7 +473,7 @@ namespace Game
 
             // A zero m_byKomaPick means nothing is held, so the pick flag is cleared and nothing
             // is drawn.
-            if ((int)GameEngine.m_byKomaPick == 0)
+            if (m_byKomaPick == 0)
             {
                 GameEngine.m_bPick = 0;
             }
@@ -485,38 +485,38 @@ namespace Game
                 // m_nRoadCnt entries.
                 GameEngine.SearchMovablePos(vIndex, ref GameEngine.m_nRoadCnt, GameEngine.m_byRoadPos);
 
-                if (nPM == 2 && (int)GameEngine.m_boardOption.bShowMovablePos != 0)
+                if (nPM == 2 && m_boardOption.bShowMovablePos != 0)
                 {
                     // The board is redrawn before the move marks because DrawAllBoard rewrites the
                     // same square textures through DrawKikies and the last-move mark.
                     GameEngine.DrawMainBoard();
-                    for (int index = 0; index < (int)GameEngine.m_nRoadCnt; ++index)
-                        GameEngine.DrawAloneKoma(GameEngine.m_byRoadPos[index], (byte)nBoard[(int)GameEngine.m_byRoadPos[index]], 2, 1);
+                    for (int index = 0; index < m_nRoadCnt; ++index)
+                        GameEngine.DrawAloneKoma(GameEngine.m_byRoadPos[index], (byte)nBoard[GameEngine.m_byRoadPos[index]], 2, 1);
                 }
 
                 switch (nBoardType)
                 {
                     case 1:
-                        GameEngine.DrawAloneKoma((byte)vIndex, (byte)0, 0, 1);
+                        GameEngine.DrawAloneKoma((byte)vIndex, 0, 0, 1);
                         break;
                     case 2:
                     case 3:
-                        if ((int)GameEngine.m_byRoadPos.Length != 0)
-                            GameEngine.m_ptBackBoardPos_ = GameEngine.GetXYFromPos((int)GameEngine.m_byRoadPos[0]).vPos;
+                        if (m_byRoadPos.Length != 0)
+                            GameEngine.m_ptBackBoardPos_ = GameEngine.GetXYFromPos(GameEngine.m_byRoadPos[0]).vPos;
                         break;
                     case 4:
                         break;
                 }
 
-                if (nPM == 2 && (int)GameEngine.m_boardOption.bShowMovablePos != 0)
+                if (nPM == 2 && m_boardOption.bShowMovablePos != 0)
                 {
                     if (source.gameObject.transform.childCount != 0)
                     {
                         // This is remembered so DrawMovablePos1 can clear the highlight. It uses
                         // the same texture as the last-move mark.
                         GameEngine.m_LastClicked = source;
-                        (((UITexture)source.transform.GetChild((int)0).GetComponent(typeof(UITexture)))).mainTexture = GameRes.g_GameRes.imgpMoveMark[1];
-                        (((UITexture)source.transform.GetChild((int)0).GetComponent(typeof(UITexture)))).enabled = true;
+                        (((UITexture)source.transform.GetChild(0).GetComponent(typeof(UITexture)))).mainTexture = GameRes.g_GameRes.imgpMoveMark[1];
+                        (((UITexture)source.transform.GetChild(0).GetComponent(typeof(UITexture)))).enabled = true;
                     }
                     GameEngine.DrawMovablePos();
                 }
@@ -553,7 +553,7 @@ namespace Game
         {
             // The float x is truncated, and any nonzero y is never a stand position.
             int index1 = (int)pPos.x;
-            if ((double)pPos.y != 0.0)
+            if (pPos.y != 0.0)
                 return false;
 
             int index2;
@@ -597,24 +597,24 @@ namespace Game
                 case 0:
                     if (nWhere == 0)
                     {
-                        if (nKind == 3 || nKind == 5 || nKind == 7 || (int)GameEngine.m_bPick == 1)
+                        if (nKind == 3 || nKind == 5 || nKind == 7 || m_bPick == 1)
                             num1 = 9;
                     }
                     else if (nWhere == 1)
                     {
-                        if (nKind == 1 || nKind == 4 || nKind == 6 || (int)GameEngine.m_bPick == 1)
+                        if (nKind == 1 || nKind == 4 || nKind == 6 || m_bPick == 1)
                             num1 = 9;
                     }
                     break;
                 case 1:
                     if (nWhere == 0)
                     {
-                        if (nKind == 1 || nKind == 4 || nKind == 6 || (int)GameEngine.m_bPick == 1)
+                        if (nKind == 1 || nKind == 4 || nKind == 6 || m_bPick == 1)
                             num1 = 1;
                     }
                     else if (nWhere == 1)
                     {
-                        if (nKind == 3 || nKind == 5 || nKind == 7 || (int)GameEngine.m_bPick == 1)
+                        if (nKind == 3 || nKind == 5 || nKind == 7 || m_bPick == 1)
                             num1 = 1;
                     }
                     break;

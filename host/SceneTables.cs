@@ -54,7 +54,7 @@ namespace Host
 			W + "Message/msgWnd_BG/BtnRoot_2/Btn2_No: MessageControlClick btnIndex=1",
 			W + "Message/msgWnd_BG/BtnRoot_2/Btn2_Cancel: MessageControlClick btnIndex=2",
 			// Game settings (4) and its tabs, which GameRes finds by name; children 1-3 are hidden
-			// when a kifu loads (GameEngine.3.cs InitForLoadKifu).
+			// when a kifu loads (GameEngine.SaveLoad.cs InitForLoadKifu).
 			W + "GameSettingWnd/FadeBlack:",
 			W + "GameSettingWnd/DispTitle:",
 			W + "GameSettingWnd/FocusInfo:",

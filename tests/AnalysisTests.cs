@@ -4,7 +4,7 @@ using Game;
 using GameExtern;
 using Xunit;
 
-// A game against the CPU from the start through the host (issue #7); the hint, undo, analysis and replay
+// A game against the CPU from the start through the host; the hint, undo, analysis and replay
 // tests share it.
 public abstract class CpuGame : IDisposable
 {

@@ -5,7 +5,7 @@ using Host;
 using UnityEngine;
 using Xunit;
 
-// Runs the game from the start on a fresh data folder and types the commands (issue #9 jobs; the play
+// Runs the game from the start on a fresh data folder and types the commands (the dojo jobs; the play
 // and problem tests type through it too).
 static class DojoHost
 {

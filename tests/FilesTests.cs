@@ -9,7 +9,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Kifu files, suspended games and their error paths (issue #8).
+/// Kifu files, suspended games and their error paths.
 /// </summary>
 public class FilesTests : IDisposable
 {

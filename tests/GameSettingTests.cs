@@ -1,7 +1,7 @@
 using Game;
 using Xunit;
 
-// The game settings window (issue #6, window 4) through the host, from the main menu.
+// The game settings window (window 4) through the host, from the main menu.
 public class GameSettingTests : System.IDisposable
 {
 	// The stored rules chosen here are not left to the tests after it.

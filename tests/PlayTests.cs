@@ -6,7 +6,7 @@ using GameExtern;
 using UnityEngine;
 using Xunit;
 
-// Playing a game (issue #6): each job from the start through the host, on the engine stand-in.
+// Playing a game: each job from the start through the host, on the engine stand-in.
 public class PlayTests : IDisposable
 {
 	// From the title through the game settings window (4) to the board: opponent 0 the CPU, 1 a

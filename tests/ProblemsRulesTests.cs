@@ -2,7 +2,7 @@ using Game;
 using GameExtern;
 using Xunit;
 
-// Castles and strategies are read from the pieces' places (issue #10).
+// Castles and strategies are read from the pieces' places.
 [Collection("Engine")]
 public class ProblemsRulesTests
 {

@@ -4,7 +4,7 @@ using Game;
 using UnityEngine;
 using Xunit;
 
-// Tsume, tesuji, the classroom with its quiz, and castles and strategies (issue #10), from the start
+// Tsume, tesuji, the classroom with its quiz, and castles and strategies, from the start
 // through the host with typed commands.
 public class ProblemsTests : IDisposable
 {

@@ -1,7 +1,7 @@
 using Game;
 using Xunit;
 
-// Replay after a game against the CPU from the replay bar, and going on from a replayed position (issue #7).
+// Replay after a game against the CPU from the replay bar, and going on from a replayed position.
 public class ReplayTests : CpuGame
 {
 	void PlayAndResign()

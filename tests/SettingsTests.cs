@@ -2,7 +2,7 @@ using Game;
 using Xunit;
 
 /// <summary>
-/// The settings window (window 9) from the main menu and in game (issue #8).
+/// The settings window (window 9) from the main menu and in game.
 /// </summary>
 public class SettingsTests
 {

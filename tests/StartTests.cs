@@ -5,7 +5,7 @@ using Host;
 using UnityEngine;
 using Xunit;
 
-// The start (issue #5), each job from the start through the host with typed commands.
+// The start, each job from the start through the host with typed commands.
 public class StartTests : IDisposable
 {
 	readonly StringWriter output = new StringWriter();

@@ -5,7 +5,7 @@ using UnityEngine;
 namespace Game
 {
     /// <summary>
-    /// 対局の流れ。未実装のものは担当の issue 番号を投げる
+    /// エンジンへの指示と状態の問い合わせ
     /// </summary>
     public partial class GameEngine
     {

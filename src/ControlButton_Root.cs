@@ -422,7 +422,7 @@ public class ControlButton_Root : KeyEventHandler
                         // start, 4 next, 5 previous, 6 last and 7 first. The inspector order must
                         // keep this layout.
                         PlayClickedAnim(vsReplayBtns[7]);
-                        GameEngine.OnController(1, true);
+                        GameEngine.OnController((int)GameEngine.CONTROLLER.CO_UP, true);
                     }
                     break;
                 case KEYS.DOWN:
@@ -433,7 +433,7 @@ public class ControlButton_Root : KeyEventHandler
                             return;
 
                         PlayClickedAnim(vsReplayBtns[6]);
-                        GameEngine.OnController(9, true);
+                        GameEngine.OnController((int)GameEngine.CONTROLLER.CO_DOWN, true);
                     }
                     break;
                 case KEYS.LEFT:
@@ -444,7 +444,7 @@ public class ControlButton_Root : KeyEventHandler
                             return;
 
                         PlayClickedAnim(vsReplayBtns[5]);
-                        GameEngine.OnController(2, true);
+                        GameEngine.OnController((int)GameEngine.CONTROLLER.CO_LEFT, true);
                     }
                     break;
                 case KEYS.RIGHT:
@@ -455,7 +455,7 @@ public class ControlButton_Root : KeyEventHandler
                             return;
 
                         PlayClickedAnim(vsReplayBtns[4]);
-                        GameEngine.OnController(6, true);
+                        GameEngine.OnController((int)GameEngine.CONTROLLER.CO_RIGHT, true);
                     }
                     break;
                 default:
@@ -1187,22 +1187,22 @@ public class ControlButton_Root : KeyEventHandler
                             break;
                         case "btn_moveNext":
                             {
-                                GameEngine.OnController(6, true);
+                                GameEngine.OnController((int)GameEngine.CONTROLLER.CO_RIGHT, true);
                             }
                             break;
                         case "btn_movePrev":
                             {
-                                GameEngine.OnController(2, true);
+                                GameEngine.OnController((int)GameEngine.CONTROLLER.CO_LEFT, true);
                             }
                             break;
                         case "btn_moveLast":
                             {
-                                GameEngine.OnController(9, true);
+                                GameEngine.OnController((int)GameEngine.CONTROLLER.CO_DOWN, true);
                             }
                             break;
                         case "btn_moveFirst":
                             {
-                                GameEngine.OnController(1, true);
+                                GameEngine.OnController((int)GameEngine.CONTROLLER.CO_UP, true);
                             }
                             break;
                         default:

@@ -198,7 +198,7 @@ public class DojoMenuTab : KeyEventHandler, MessageControlEvent
                     isEnableKey = false;
                     DojoSettingWnd.Instance.EnableKey(false);
 					DojoCharTab.selectedMenuBtnNum = g_nDojoMenuSelect;
-					MessageControl.OnShowWindow(IDS_MSG_PAUSE_DOJO, 0, 1001, this, -1, false);	//警告ダイアログを表示
+					MessageControl.OnShowWindow(IDS_MSG_PAUSE_DOJO, (int)MessageControl.PRESET_INDEX.YESNO, 1001, this, -1, false);	//警告ダイアログを表示
 					m_btnMenu[g_nDojoMenuSelect].transform.GetChild(0).GetComponent<AnimationSolver>().LooseFocus();
                     break;
 				}
@@ -227,7 +227,7 @@ public class DojoMenuTab : KeyEventHandler, MessageControlEvent
                     isEnableKey = false;
                     DojoSettingWnd.Instance.EnableKey(false);
                     DojoCharTab.selectedMenuBtnNum = g_nDojoMenuSelect;
-					MessageControl.OnShowWindow(IDS_MSG_PAUSE_DOJO, 0, 1002, this, -1, false);	//警告ダイアログを表示
+					MessageControl.OnShowWindow(IDS_MSG_PAUSE_DOJO, (int)MessageControl.PRESET_INDEX.YESNO, 1002, this, -1, false);	//警告ダイアログを表示
 					LooseBtnFocus();
 				}
 				// 通常の場合、キャラ選択シーンへ

@@ -848,7 +848,7 @@ public class DojoSettingWnd : KeyEventHandler, MessageControlEvent
                 this.dojoMenuTab.GetComponent<DojoMenuTab>().LooseBtnFocus();
                 this.isEnableKey = false;
                 // Panel ID 1001 must match the check in OnClick_MessageControl.
-                MessageControl.OnShowWindow("将棋道場の記録を初期化します。よろしいですか？\n（この処理は元に戻せませんのでご注意ください）", 0,
+                MessageControl.OnShowWindow("将棋道場の記録を初期化します。よろしいですか？\n（この処理は元に戻せませんのでご注意ください）", (int)MessageControl.PRESET_INDEX.YESNO,
                                             1001, this, -1, false);
                 break;
             case "btnSelect":

@@ -217,7 +217,7 @@ public class MainMenuPanelButtons : KeyEventHandler, MessageControlEvent
                     controller.isEnableKey = false;
                     MessageControl.OnShowWindow(
                         "中断データがあります。対局を再開しますか？\n（再開後、中断データは破棄されます）\n（新規対局を行うには中断している対局を終わらせる必要があります）",
-                        (int)GameEngine.GAME_KIND.GAME_MODE_TRAIN, MessageControlID.MENU_PLAY_PAUSED_TRAIN_GAME, this);
+                        (int)MessageControl.PRESET_INDEX.YESNO, MessageControlID.MENU_PLAY_PAUSED_TRAIN_GAME, this);
                     LooseFocus();
                 }
                 else
@@ -264,7 +264,7 @@ public class MainMenuPanelButtons : KeyEventHandler, MessageControlEvent
                 controller.isEnableKey = false;
                 MessageControl.OnShowWindow(
                     "タイトル画面へ戻ります。\nよろしいですか？",
-                    (int)GameEngine.GAME_KIND.GAME_MODE_TRAIN, MessageControlID.MENU_GOTO_TITLE, this);
+                    (int)MessageControl.PRESET_INDEX.YESNO, MessageControlID.MENU_GOTO_TITLE, this);
                 // Only the focused button is dimmed; SetFocus restores it if the player answers
                 // NO.
                 controller.menuBtns[idx].GetComponent<AnimationSolver>().LooseFocus();

@@ -191,7 +191,7 @@ public class Menu_Root : KeyEventHandler, MessageControlEvent
 	{
 		EnableKey(false);
 		GameRes.g_GameRes.EnableKey(false);
-		MessageControl.OnShowWindow("対局を再開します。対局設定を変更しますか？", 2, 1007, this);
+		MessageControl.OnShowWindow("対局を再開します。対局設定を変更しますか？", (int)MessageControl.PRESET_INDEX.YESNOCANCEL, 1007, this);
 	}
 
 	private void ClickObj(GameObject obj, bool removeMenu = true)
@@ -325,7 +325,7 @@ public class Menu_Root : KeyEventHandler, MessageControlEvent
 			{
 				// The menu stays active while this dialog is up. The 1003 and 1004 handlers
 				// deactivate it.
-				MessageControl.OnShowWindow("棋譜入力を完了します。\nよろしいですか？", 0, 1003, this);
+				MessageControl.OnShowWindow("棋譜入力を完了します。\nよろしいですか？", (int)MessageControl.PRESET_INDEX.YESNO, 1003, this);
 			}
 			else if (menuBtns[1].GetComponent<UITexture>().mainTexture.name.Equals("I1_menuBtn_9"))
 			{
@@ -336,7 +336,7 @@ public class Menu_Root : KeyEventHandler, MessageControlEvent
 		}
 		else if (menuBtns[1].GetComponent<UITexture>().mainTexture.name.Equals("I1_menuBtn_2"))
 		{
-			MessageControl.OnShowWindow(Game.GameEngine.IDS_CONFIRM_TORYO_GAME, 0, 1002, this, -1, true);
+			MessageControl.OnShowWindow(Game.GameEngine.IDS_CONFIRM_TORYO_GAME, (int)MessageControl.PRESET_INDEX.YESNO, 1002, this, -1, true);
 		}
 		else if (menuBtns[1].GetComponent<UITexture>().mainTexture.name.Equals("I1_menuBtn_8"))
 		{
@@ -396,7 +396,7 @@ public class Menu_Root : KeyEventHandler, MessageControlEvent
 		// break skips DeActiveMenu.
 		if (menuType == 3)
 		{
-			MessageControl.OnShowWindow("対局を中断します。\nよろしいですか？", 0, 1005, this);
+			MessageControl.OnShowWindow("対局を中断します。\nよろしいですか？", (int)MessageControl.PRESET_INDEX.YESNO, 1005, this);
 			yield break;
 		}
 		Game.GameEngine.m_nOpenSaveKifu = 0;
@@ -481,7 +481,7 @@ public class Menu_Root : KeyEventHandler, MessageControlEvent
 			menuBtns[i].GetComponent<UITexture>().alpha = 1f;
 		}
 		yield return 0;
-		MessageControl.OnShowWindow(Game.GameEngine.IDS_CONFIRM_END_GAME, 0, 1001, this);
+		MessageControl.OnShowWindow(Game.GameEngine.IDS_CONFIRM_END_GAME, (int)MessageControl.PRESET_INDEX.YESNO, 1001, this);
 	}
 
 	private void Proc_MenuBtn_Exit()
@@ -619,7 +619,7 @@ public class Menu_Root : KeyEventHandler, MessageControlEvent
 		EnableKey(false);
 		GameRes.g_GameRes.EnableKey(false);
 		Game.GameEngine.m_nOpenSaveKifu = 0;
-		MessageControl.OnShowWindow("棋譜を保存しますか？", 0, 1004, this);
+		MessageControl.OnShowWindow("棋譜を保存しますか？", (int)MessageControl.PRESET_INDEX.YESNO, 1004, this);
 	}
 
 	/// <summary>

@@ -290,7 +290,7 @@ public class PairCharTab : KeyEventHandler, MessageControlEvent
 			isEnableKey = false;
 			PairSettingWnd.Instance.EnableKey(false);
 			MessageControl.OnShowWindow(IDS_MSG_PAUSE_PAIR,
-				0, 1001, this, -1, false);
+				(int)MessageControl.PRESET_INDEX.YESNO, 1001, this, -1, false);
 			return true;
 		}
 		return false;

@@ -478,7 +478,7 @@ public class RatingWnd : KeyEventHandler, MessageControlEvent
                 m_btnFormat.GetComponent<AnimationSolver>().ClickCmdButton();
                 // Panel ID 1001 is what OnClick_MessageControl checks for. Keys on this window and
                 // seisekiTab stay off until the dialog is answered.
-                MessageControl.OnShowWindow(IDS_ASK_INITRATING, 0, 1001, this, -1, false);
+                MessageControl.OnShowWindow(IDS_ASK_INITRATING, (int)MessageControl.PRESET_INDEX.YESNO, 1001, this, -1, false);
                 break;
 
             case "btnSelect":

@@ -398,7 +398,7 @@ public class SettingWnd : KeyEventHandler, MessageControlEvent
                     isEnableKey = false;
                     optionTab.GetComponent<OptionTab>().isEnableKey = false;
                     // 「…」初期化の確認メッセージ
-                    MessageControl.OnShowWindow(IDS_INIT_OPTIONS, 0, 1001, this);
+                    MessageControl.OnShowWindow(IDS_INIT_OPTIONS, (int)MessageControl.PRESET_INDEX.YESNO, 1001, this);
                     break;
                 }
         }

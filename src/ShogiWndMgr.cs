@@ -443,7 +443,7 @@ public class ShogiWndMgr : MonoBehaviour, MessageControlEvent
 		// Keys stay disabled while the dialog is up; button 1 turns them back on.
 		EnableKey(false);
 		// Id 1001 must match the check in OnClick_MessageControl.
-		MessageControl.OnShowWindow(GameEngine.IDS_MSG_APPLICATION_QUIT, 0, 1001, this, -1, false);
+		MessageControl.OnShowWindow(GameEngine.IDS_MSG_APPLICATION_QUIT, (int)MessageControl.PRESET_INDEX.YESNO, 1001, this, -1, false);
 		if (!this.allowQuitting)
 		{
 			// Cancelling keeps the app running so the confirmation dialog can be answered.

@@ -149,7 +149,7 @@ public class StartPanelButtons : KeyEventHandler, MessageControlEvent {
 			// OnClick_MessageControl.
 			if(Global.IsExistUserData()) {
 				isEnableKey = false;
-				MessageControl.OnShowWindow(startPanelCtrl.IDS_OVERWRITE_TITLE, 0, 1002, this);
+				MessageControl.OnShowWindow(startPanelCtrl.IDS_OVERWRITE_TITLE, (int)MessageControl.PRESET_INDEX.YESNO, 1002, this);
 				fromStartBtn.GetComponent<AnimationSolver>().LooseFocus();
 				continueBtn.GetComponent<AnimationSolver>().LooseFocus();
 			} else {
@@ -199,7 +199,7 @@ public class StartPanelButtons : KeyEventHandler, MessageControlEvent {
 		Game.GameEngine.m_sysData.m_chPlayerName = "プレイヤー";
 		ShogiSaveData.g_shogiSaveData.SaveAllUserData();
 		isEnableKey = false;
-		MessageControl.OnShowWindow(startPanelCtrl.IDS_SAVE_COMPLETE_TITLE, 1, 1003, this);
+		MessageControl.OnShowWindow(startPanelCtrl.IDS_SAVE_COMPLETE_TITLE, (int)MessageControl.PRESET_INDEX.OK, 1003, this);
 	}
 
 
@@ -214,7 +214,7 @@ public class StartPanelButtons : KeyEventHandler, MessageControlEvent {
 	public void OnFormatedUserInfo() {
 		ShogiSaveData.g_shogiSaveData.InitAllUserData();
 		isEnableKey = false;
-		MessageControl.OnShowWindow(startPanelCtrl.IDS_SAVE_COMPLETE_TITLE, 1, 1003, this);
+		MessageControl.OnShowWindow(startPanelCtrl.IDS_SAVE_COMPLETE_TITLE, (int)MessageControl.PRESET_INDEX.OK, 1003, this);
 	}
 
 

@@ -33,15 +33,15 @@ namespace Game
 		/// </summary>
 		public static GameEngine.PlayerInfo m_pUpPlayer {
 			get {
-				int num = GameEngine.m_setInfo.nFirstPlayer;
+				int nFirstPlayer = GameEngine.m_setInfo.nFirstPlayer;
 				if (GameEngine.m_setInfo.nTeaiHatu != GameEngine.SS_TEAIHATU_HIRATE) {
-					if (num == 0) {
-						num = 1;
-					} else if (num == 1) {
-						num = 0;
+					if (nFirstPlayer == 0) {
+						nFirstPlayer = 1;
+					} else if (nFirstPlayer == 1) {
+						nFirstPlayer = 0;
 					}
 				}
-				switch (num) {
+				switch (nFirstPlayer) {
 				case 0:
 					return GameEngine.m_Player2;
 				case 1:
@@ -60,15 +60,15 @@ namespace Game
 		/// </summary>
 		public static GameEngine.PlayerInfo m_pDownPlayer {
 			get {
-				int num = GameEngine.m_setInfo.nFirstPlayer;
+				int nFirstPlayer = GameEngine.m_setInfo.nFirstPlayer;
 				if (GameEngine.m_setInfo.nTeaiHatu != GameEngine.SS_TEAIHATU_HIRATE) {
-					if (num == 0) {
-						num = 1;
-					} else if (num == 1) {
-						num = 0;
+					if (nFirstPlayer == 0) {
+						nFirstPlayer = 1;
+					} else if (nFirstPlayer == 1) {
+						nFirstPlayer = 0;
 					}
 				}
-				switch (num) {
+				switch (nFirstPlayer) {
 				case 0:
 					return GameEngine.m_Player1;
 				case 1:
@@ -263,38 +263,38 @@ namespace Game
 			}
 			shogi_PLAY_SETTING.nViewJongJok = 1;
 			if (Global.IsDojoMode ()) {
-				string text = "";
-				string text2 = "";
-				int num = -1;
-				int num2 = -1;
-				int num3 = 1;
+				string szJosekiFile = "";
+				string szJosekiFile2 = "";
+				int nJosekiID = -1;
+				int nJosekiID2 = -1;
+				int nRand = 1;
 				// The previous m_nJosekiRandID is passed in and the returned ID replaces it. On a
 				// continued game this is the value InitLogic restored.
-				GameEngine.m_nJosekiRandID = GameEngine.GetDojoJosekiName (Global.g_userInfo.GetDojoLevel (), Global.g_userInfo.GetDojoChara (), shogi_PLAY_SETTING.nFirstPlayer == 0, ref text, ref text2, ref num, ref num2, ref num3, GameEngine.m_nJosekiRandID);
-				if (text != "") {
+				GameEngine.m_nJosekiRandID = GameEngine.GetDojoJosekiName (Global.g_userInfo.GetDojoLevel (), Global.g_userInfo.GetDojoChara (), shogi_PLAY_SETTING.nFirstPlayer == 0, ref szJosekiFile, ref szJosekiFile2, ref nJosekiID, ref nJosekiID2, ref nRand, GameEngine.m_nJosekiRandID);
+				if (szJosekiFile != "") {
 					// The native reader takes a byte path in code page 932 (Shift-JIS), not a .NET
 					// string. An empty name instead passes null and -1 to the reader.
-					ShogiDXLib.DoSS_ReadJongJokFile (System.Text.Encoding.GetEncoding (932).GetBytes (Application.streamingAssetsPath+"/Contents/" + text), num);
+					ShogiDXLib.DoSS_ReadJongJokFile (System.Text.Encoding.GetEncoding (932).GetBytes (Application.streamingAssetsPath+"/Contents/" + szJosekiFile), nJosekiID);
 				} else {
 					ShogiDXLib.DoSS_ReadJongJokFile (null, -1);
 				}
-				if (text2 != "") {
-					ShogiDXLib.DoSS_ReadJongJokFile_Dojo (System.Text.Encoding.GetEncoding (932).GetBytes (Application.streamingAssetsPath+"/Contents/" + text2), num2);
+				if (szJosekiFile2 != "") {
+					ShogiDXLib.DoSS_ReadJongJokFile_Dojo (System.Text.Encoding.GetEncoding (932).GetBytes (Application.streamingAssetsPath+"/Contents/" + szJosekiFile2), nJosekiID2);
 				} else {
 					ShogiDXLib.DoSS_ReadJongJokFile_Dojo (null, -1);
 				}
 			} else if (Global.IsPairMode ()) {
-				string text3 = "";
-				string text4 = "";
-				int num4 = -1;
-				int num5 = -1;
-				if (text3 != "") {
-					ShogiDXLib.DoSS_ReadJongJokFile (System.Text.Encoding.GetEncoding (932).GetBytes (Application.streamingAssetsPath+"/Contents/" + text3), num4);
+				string szJosekiFile = "";
+				string szJosekiFile2 = "";
+				int nJosekiID = -1;
+				int nJosekiID2 = -1;
+				if (szJosekiFile != "") {
+					ShogiDXLib.DoSS_ReadJongJokFile (System.Text.Encoding.GetEncoding (932).GetBytes (Application.streamingAssetsPath+"/Contents/" + szJosekiFile), nJosekiID);
 				} else {
 					ShogiDXLib.DoSS_ReadJongJokFile (null, -1);
 				}
-				if (text4 != "") {
-					ShogiDXLib.DoSS_ReadJongJokFile_Dojo (System.Text.Encoding.GetEncoding (932).GetBytes (Application.streamingAssetsPath+"/Contents/" + text4), num5);
+				if (szJosekiFile2 != "") {
+					ShogiDXLib.DoSS_ReadJongJokFile_Dojo (System.Text.Encoding.GetEncoding (932).GetBytes (Application.streamingAssetsPath+"/Contents/" + szJosekiFile2), nJosekiID2);
 				} else {
 					ShogiDXLib.DoSS_ReadJongJokFile_Dojo (null, -1);
 				}
@@ -321,30 +321,30 @@ namespace Game
 			shogi_PLAYER_INFO.m_nPlayerLevel = 0;
 			// CPU level is stored one higher than the play-rule value.
 			shogi_PLAYER_INFO2.m_nPlayerLevel = Global.g_playRule.GetCpuLevel () + 1;
-			int num6 = 0;
-			int num7 = 1;
+			int nTimeIndex = 0;
+			int nTimeIndex2 = 1;
 			// Maps the engine's player slots to play-rule time indexes: in an even game the index
 			// follows nFirstPlayer, under a handicap it is flipped. Example: HIRATE with
-			// nFirstPlayer 1 gives num6 = 1 and num7 = 0; a handicap with nFirstPlayer 1 gives
-			// num6 = 0 and num7 = 1.
+			// nFirstPlayer 1 gives nTimeIndex = 1 and nTimeIndex2 = 0; a handicap with nFirstPlayer 1 gives
+			// nTimeIndex = 0 and nTimeIndex2 = 1.
 			if (Global.g_playRule.GetTeaihatsu () == GameEngine.SS_TEAIHATU_HIRATE) {
 				if (shogi_PLAY_SETTING.nFirstPlayer == 1) {
-					num6 = 1;
-					num7 = 0;
+					nTimeIndex = 1;
+					nTimeIndex2 = 0;
 				} else {
-					num6 = 0;
-					num7 = 1;
+					nTimeIndex = 0;
+					nTimeIndex2 = 1;
 				}
 			} else if (shogi_PLAY_SETTING.nFirstPlayer == 1) {
-				num6 = 0;
-				num7 = 1;
+				nTimeIndex = 0;
+				nTimeIndex2 = 1;
 			} else {
-				num6 = 1;
-				num7 = 0;
+				nTimeIndex = 1;
+				nTimeIndex2 = 0;
 			}
-			int haveTime = Global.g_playRule.GetHaveTime (num6);
-			int byomi = Global.g_playRule.GetBoyomi (num6);
-			int kouryoCount = Global.g_playRule.GetKouryoCount (num6);
+			int haveTime = Global.g_playRule.GetHaveTime (nTimeIndex);
+			int byomi = Global.g_playRule.GetBoyomi (nTimeIndex);
+			int kouryoCount = Global.g_playRule.GetKouryoCount (nTimeIndex);
 			// A main time of -2 forces byoyomi and kouryo count to zero; GetTimeTextForReplay also
 			// treats -2 specially.
 			if (haveTime == -2) {
@@ -357,9 +357,9 @@ namespace Game
 			// Kouryo time is fixed at 60 and the remaining count starts at the full count.
 			shogi_PLAYER_INFO.m_cKouryoTime = 60;
 			shogi_PLAYER_INFO.m_nRemainKouryoCount = kouryoCount;
-			int haveTime2 = Global.g_playRule.GetHaveTime (num7);
-			int byomi2 = Global.g_playRule.GetBoyomi (num7);
-			int kouryoCount2 = Global.g_playRule.GetKouryoCount (num7);
+			int haveTime2 = Global.g_playRule.GetHaveTime (nTimeIndex2);
+			int byomi2 = Global.g_playRule.GetBoyomi (nTimeIndex2);
+			int kouryoCount2 = Global.g_playRule.GetKouryoCount (nTimeIndex2);
 			if (haveTime2 == -2) {
 				byomi2 = 0;
 				kouryoCount2 = 0;
@@ -388,28 +388,28 @@ namespace Game
 			GameEngine.MM_GetPlayInfo (ref sSSHOGI_PLAY_SETTING);
 			GameEngine.SHOGI_PLAYER_INFO sSSHOGI_PLAYER_INFO = GameEngine.MM_Get1stPlayer ();
 			GameEngine.SHOGI_PLAYER_INFO sSSHOGI_PLAYER_INFO2 = GameEngine.MM_Get2ndPlayer ();
-			int num = 0;
-			int num2 = 1;
+			int nTimeIndex = 0;
+			int nTimeIndex2 = 1;
 			// Same slot-to-index mapping as in Setting2Engine; change both together or the two
 			// will give players different times.
 			if (sSSHOGI_PLAY_SETTING.nTeaiHatu == GameEngine.SS_TEAIHATU_HIRATE) {
 				if (sSSHOGI_PLAY_SETTING.nFirstPlayer == 1) {
-					num = 1;
-					num2 = 0;
+					nTimeIndex = 1;
+					nTimeIndex2 = 0;
 				} else {
-					num = 0;
-					num2 = 1;
+					nTimeIndex = 0;
+					nTimeIndex2 = 1;
 				}
 			} else if (sSSHOGI_PLAY_SETTING.nFirstPlayer == 1) {
-				num = 0;
-				num2 = 1;
+				nTimeIndex = 0;
+				nTimeIndex2 = 1;
 			} else {
-				num = 1;
-				num2 = 0;
+				nTimeIndex = 1;
+				nTimeIndex2 = 0;
 			}
-			int haveTime = Global.g_playRule.GetHaveTime (num);
-			int byomi = Global.g_playRule.GetBoyomi (num);
-			int kouryoCount = Global.g_playRule.GetKouryoCount (num);
+			int haveTime = Global.g_playRule.GetHaveTime (nTimeIndex);
+			int byomi = Global.g_playRule.GetBoyomi (nTimeIndex);
+			int kouryoCount = Global.g_playRule.GetKouryoCount (nTimeIndex);
 			if (haveTime == -2) {
 				byomi = 0;
 				kouryoCount = 0;
@@ -419,9 +419,9 @@ namespace Game
 			sSSHOGI_PLAYER_INFO.m_cKouryoCount = kouryoCount;
 			sSSHOGI_PLAYER_INFO.m_cKouryoTime = 60;
 			sSSHOGI_PLAYER_INFO.m_nRemainKouryoCount = kouryoCount;
-			int haveTime2 = Global.g_playRule.GetHaveTime (num2);
-			int byomi2 = Global.g_playRule.GetBoyomi (num2);
-			int kouryoCount2 = Global.g_playRule.GetKouryoCount (num2);
+			int haveTime2 = Global.g_playRule.GetHaveTime (nTimeIndex2);
+			int byomi2 = Global.g_playRule.GetBoyomi (nTimeIndex2);
+			int kouryoCount2 = Global.g_playRule.GetKouryoCount (nTimeIndex2);
 			if (haveTime2 == -2) {
 				byomi2 = 0;
 				kouryoCount2 = 0;
@@ -441,22 +441,22 @@ namespace Game
 
 		public static string GetTimeTextForReplay (int playerIndex, int elapsedTime)
 		{
-			string text = "";
-			string text2 = "";
-			string text3 = "";
+			string szHours = "";
+			string szMinutes = "";
+			string szSeconds = "";
 			TimeSpan timeSpan = new TimeSpan (0, 0, elapsedTime);
-			text = timeSpan.Hours.ToString ();
-			text2 = GameRes.g_GameRes.ConvertIntToStr (timeSpan.Minutes);
-			text3 = GameRes.g_GameRes.ConvertIntToStr (timeSpan.Seconds);
+			szHours = timeSpan.Hours.ToString ();
+			szMinutes = GameRes.g_GameRes.ConvertIntToStr (timeSpan.Minutes);
+			szSeconds = GameRes.g_GameRes.ConvertIntToStr (timeSpan.Seconds);
 			// Only player index 0 is formatted; any other index always gets "0:00:00". Example:
 			// 3725 seconds gives hours 1, minutes 2, seconds 5.
 			if (playerIndex == 0) {
 				if (GameEngine.m_mPlayer1.m_cMainTime == -2) {
-					return text + ":" + text2 + ":" + text3;
+					return szHours + ":" + szMinutes + ":" + szSeconds;
 				}
 				// Once elapsed time exceeds a limited main time the text shows "0:00:00".
 				if (elapsedTime <= GameEngine.m_mPlayer1.m_cMainTime) {
-					return text + ":" + text2 + ":" + text3;
+					return szHours + ":" + szMinutes + ":" + szSeconds;
 				}
 				return "0:00:00";
 			}
@@ -465,16 +465,16 @@ namespace Game
 
 		public static int MoveReplay_Rel (int nCounter)
 		{
-			int num = ShogiDXLib.DoSS_Replay_Rel (nCounter);
+			int nPos = ShogiDXLib.DoSS_Replay_Rel (nCounter);
 			// Board-side UI is only refreshed while the player info panel is active; the engine
 			// moves and the new position is returned either way.
 			if (GameRes.g_GameRes.playerInfo_Root.activeSelf) {
-				GameRes.g_GameRes.UpdateKifuInfo (num);
+				GameRes.g_GameRes.UpdateKifuInfo (nPos);
 				GameEngine.ResetMoveablePos ();
-				GameEngine.CalculateTimeOnPos (num);
-				GameEngine.SetKifuPos (num);
+				GameEngine.CalculateTimeOnPos (nPos);
+				GameEngine.SetKifuPos (nPos);
 			}
-			return num;
+			return nPos;
 		}
 
 		public static void SetKifuPos (int nPos)
@@ -493,59 +493,59 @@ namespace Game
 
 		public static int OnController (int nID, bool isAudio = true)
 		{
-			int num;
+			int nShowpointAnime;
 			if (GameEngine.m_bAutoPlay != 0) {
-				num = 0;
+				nShowpointAnime = 0;
 			} else {
-				num = 1;
+				nShowpointAnime = 1;
 			}
-			int bShowpointAnime = num;
-			int num2 = ShogiDXLib.DoSS_GetCurrentPos (0);
-			int num3 = ShogiDXLib.DoSS_GetKifuSize (GameEngine.SS_KIFU_ONLY);
+			int bShowpointAnime = nShowpointAnime;
+			int nCurPos = ShogiDXLib.DoSS_GetCurrentPos (0);
+			int nKifuSize = ShogiDXLib.DoSS_GetKifuSize (GameEngine.SS_KIFU_ONLY);
 			int result = -1;
-			int num4;
+			int nWithDoTweenAnim;
 			// Piece animation is off while the evaluation graph is shown or when either animation
 			// option is zero; the last-move point animation is off during autoplay.
 			if (GameEngine.m_state == GameEngine.GAME_STATE.STATE_KEISEI_GRAPH) {
-				num4 = 0;
+				nWithDoTweenAnim = 0;
 			} else if (GameEngine.m_boardOption.bKomaAnim == 0 || GameEngine.m_boardOption.nKomaAnimFrames == 0) {
-				num4 = 0;
+				nWithDoTweenAnim = 0;
 			} else {
-				num4 = 1;
+				nWithDoTweenAnim = 1;
 			}
-			int bWithDoTweenAnim = num4;
+			int bWithDoTweenAnim = nWithDoTweenAnim;
 			// IDs: 1 start, 2 step back, 3 auto back, 4 stop all replay timers, 5 autoplay, 6 step
 			// forward, 7 back ten, 8 forward ten, 9 end. Returns the new position, or -1 at a
 			// boundary, on a failed move, or for ID 4.
 			switch (nID) {
 			case 1:
 				GameEngine.MoveReplay_Rel (GameEngine.SS_REPLAY_START);
-				num2 = 0;
-				GameEngine.SetKifuPos (num2);
-				result = num2;
+				nCurPos = 0;
+				GameEngine.SetKifuPos (nCurPos);
+				result = nCurPos;
 				break;
 			case 2: {
-				if (num2 < 1) {
+				if (nCurPos < 1) {
 					return -1;
 				}
 				if (GameEngine.MoveKoma (GameEngine.PLACE_TYPE.PLACE_KIFU_BACKWORD, null, bShowpointAnime, bWithDoTweenAnim) < 0) {
 					return -1;
 				}
-				num2 = ShogiDXLib.DoSS_GetCurrentPos (0);
-				return num2;
+				nCurPos = ShogiDXLib.DoSS_GetCurrentPos (0);
+				return nCurPos;
 			}
 			case 3:
 				// The auto-back timer starts before the boundary check, so it starts even at
 				// position 0.
 				GameEngine.StartTimer (GameEngine.TimeReplay.TM_AUTOBACK);
-				if (num2 < 1) {
+				if (nCurPos < 1) {
 					return -1;
 				}
 				if (GameEngine.MoveKoma (GameEngine.PLACE_TYPE.PLACE_KIFU_BACKWORD, null, bShowpointAnime, bWithDoTweenAnim) < 0) {
 					return -1;
 				}
-				num2 = ShogiDXLib.DoSS_GetCurrentPos (0);
-				return num2;
+				nCurPos = ShogiDXLib.DoSS_GetCurrentPos (0);
+				return nCurPos;
 			case 4:
 				GameEngine.EndTimer (GameEngine.TimeReplay.TM_AUTOPLAY);
 				GameEngine.EndTimer (GameEngine.TimeReplay.TM_AUTOBACK);
@@ -555,70 +555,70 @@ namespace Game
 				// The autoplay timer starts before the boundary check, so it starts even at the
 				// end of the record.
 				GameEngine.StartTimer (GameEngine.TimeReplay.TM_AUTOPLAY);
-				if (num2 >= num3) {
+				if (nCurPos >= nKifuSize) {
 					return -1;
 				}
 				if (GameEngine.MoveKoma (GameEngine.PLACE_TYPE.PLACE_KIFU_FORWORD, null, bShowpointAnime, bWithDoTweenAnim) < 0) {
 					return -1;
 				}
-				num2 = ShogiDXLib.DoSS_GetCurrentPos (0);
-				return num2;
+				nCurPos = ShogiDXLib.DoSS_GetCurrentPos (0);
+				return nCurPos;
 			case 6:
-				if (num2 >= num3) {
+				if (nCurPos >= nKifuSize) {
 					return -1;
 				}
 				if (GameEngine.MoveKoma (GameEngine.PLACE_TYPE.PLACE_KIFU_FORWORD, null, bShowpointAnime, bWithDoTweenAnim) < 0) {
 					return -1;
 				}
-				num2 = ShogiDXLib.DoSS_GetCurrentPos (0);
-				return num2;
+				nCurPos = ShogiDXLib.DoSS_GetCurrentPos (0);
+				return nCurPos;
 			case 7:
-				if (num2 < 1) {
+				if (nCurPos < 1) {
 					return -1;
 				}
 				// Jumps ten moves but stops at the start. Example: at move 7 it goes to the start,
 				// at move 25 to move 15.
-				if (num2 < 10) {
-					num2 = GameEngine.MoveReplay_Rel (GameEngine.SS_REPLAY_START);
+				if (nCurPos < 10) {
+					nCurPos = GameEngine.MoveReplay_Rel (GameEngine.SS_REPLAY_START);
 				} else {
-					num2 = GameEngine.MoveReplay_Rel (-10);
+					nCurPos = GameEngine.MoveReplay_Rel (-10);
 				}
-				GameEngine.SetKifuPos (num2);
-				result = num2;
+				GameEngine.SetKifuPos (nCurPos);
+				result = nCurPos;
 				{
 					GameEngine.MOVE move7 = new GameEngine.MOVE ();
-					ShogiDXLib.DoSS_GetKifuMove (move7, num2, 0, 0);
+					ShogiDXLib.DoSS_GetKifuMove (move7, nCurPos, 0, 0);
 					GameEngine.PlayKomaSound (move7);
 					break;
 				}
 
 			case 8:
-				if (num2 >= num3) {
+				if (nCurPos >= nKifuSize) {
 					return -1;
 				}
 				// Jumps ten moves but stops at the end. Example: 30 moves, at move 24 it goes to
 				// the end, at move 12 to move 22.
-				if (num3 - num2 < 10) {
-					num2 = GameEngine.MoveReplay_Rel (GameEngine.SS_REPLAY_END);
+				if (nKifuSize - nCurPos < 10) {
+					nCurPos = GameEngine.MoveReplay_Rel (GameEngine.SS_REPLAY_END);
 				} else {
-					num2 = GameEngine.MoveReplay_Rel (10);
+					nCurPos = GameEngine.MoveReplay_Rel (10);
 				}
-				GameEngine.SetKifuPos (num2);
-				result = num2;
+				GameEngine.SetKifuPos (nCurPos);
+				result = nCurPos;
 				{
 					GameEngine.MOVE move8 = new GameEngine.MOVE ();
-					ShogiDXLib.DoSS_GetKifuMove (move8, num2, 0, 0);
+					ShogiDXLib.DoSS_GetKifuMove (move8, nCurPos, 0, 0);
 					GameEngine.PlayKomaSound (move8);
 					break;
 				}
 
 			case 9:
-				if (num3 < 1) {
+				if (nKifuSize < 1) {
 					return -1;
 				}
-				num2 = GameEngine.MoveReplay_Rel (GameEngine.SS_REPLAY_END);
-				GameEngine.SetKifuPos (num2);
-				result = num2;
+				nCurPos = GameEngine.MoveReplay_Rel (GameEngine.SS_REPLAY_END);
+				GameEngine.SetKifuPos (nCurPos);
+				result = nCurPos;
 				break;
 			}
 			return result;
@@ -626,35 +626,35 @@ namespace Game
 
 		public static void DeleteKifuList (int nLastPos)
 		{
-			int num = nLastPos;
+			int nTrimPos = nLastPos;
 			// -1 deletes the engine record after its current position and trims to that position;
 			// -2 trims to 0 and also resets every m_pKifu entry; any other value trims to that
 			// position.
 			if (nLastPos == -1) {
 				ShogiDXLib.DoSS_InitMoveKifu (GameEngine.SS_DEL_KIFU, nLastPos);
-				num = ShogiDXLib.DoSS_GetCurrentPos (0);
+				nTrimPos = ShogiDXLib.DoSS_GetCurrentPos (0);
 			} else if (nLastPos == -2) {
-				num = 0;
+				nTrimPos = 0;
 			}
-			GameRes.g_GameRes.UpdateKifuInfo (num);
-			// Trims the move strings so that the last index equals num (Count becomes num + 1).
-			// Example: 11 strings and num 4 remove indexes 10 down to 5. Nothing changes when the
+			GameRes.g_GameRes.UpdateKifuInfo (nTrimPos);
+			// Trims the move strings so that the last index equals nTrimPos (Count becomes nTrimPos + 1).
+			// Example: 11 strings and nTrimPos 4 remove indexes 10 down to 5. Nothing changes when the
 			// list is already that short.
-			int num2 = GameEngine.m_sKifuStrings.Count - 1;
-			if (num2 > num) {
-				while (num < num2) {
-					GameEngine.m_sKifuStrings.RemoveAt (num2);
-					num2--;
+			int nLastIndex = GameEngine.m_sKifuStrings.Count - 1;
+			if (nLastIndex > nTrimPos) {
+				while (nTrimPos < nLastIndex) {
+					GameEngine.m_sKifuStrings.RemoveAt (nLastIndex);
+					nLastIndex--;
 				}
-				GameEngine.DeleteItem (num);
+				GameEngine.DeleteItem (nTrimPos);
 				// Position 0 reinitialises the whole engine record; otherwise the record is cut
-				// after num.
-				if (num == 0) {
+				// after nTrimPos.
+				if (nTrimPos == 0) {
 					ShogiDXLib.DoSS_InitMoveKifu (GameEngine.SS_INIT_KIFU, -1);
 				} else {
-					ShogiDXLib.DoSS_InitMoveKifu (GameEngine.SS_DEL_KIFU, num);
+					ShogiDXLib.DoSS_InitMoveKifu (GameEngine.SS_DEL_KIFU, nTrimPos);
 				}
-				GameEngine.SetKifuCursorPos (num);
+				GameEngine.SetKifuCursorPos (nTrimPos);
 				GameEngine.pdoc_m_InfoGame_sGameResult = "";
 			}
 			if (nLastPos == -2) {

@@ -204,21 +204,21 @@ public class DojoRuleTab : KeyEventHandler
 		}
 	}
 
-	public void Active3(bool flag)
+	public void Active3(bool active)
 	{
-		itemObj[2].GetComponent<IndivSetItemAction>().HighLight(flag);
+		itemObj[2].GetComponent<IndivSetItemAction>().HighLight(active);
 	}
 
-	public void Active56(bool flag)
+	public void Active56(bool active)
 	{
-		itemObj[4].GetComponent<IndivSetItemAction>().HighLight(flag);
-		itemObj[5].GetComponent<IndivSetItemAction>().HighLight(flag);
+		itemObj[4].GetComponent<IndivSetItemAction>().HighLight(active);
+		itemObj[5].GetComponent<IndivSetItemAction>().HighLight(active);
 	}
 
-	public void Active89(bool flag)
+	public void Active89(bool active)
 	{
-		itemObj[7].GetComponent<IndivSetItemAction>().HighLight(flag);
-		itemObj[8].GetComponent<IndivSetItemAction>().HighLight(flag);
+		itemObj[7].GetComponent<IndivSetItemAction>().HighLight(active);
+		itemObj[8].GetComponent<IndivSetItemAction>().HighLight(active);
 	}
 	#endregion
 
@@ -1000,8 +1000,8 @@ public class DojoRuleTab : KeyEventHandler
 					}
 				}
 				// Child paths Root{page}/SetParam_{idx} must exist for every reachable index.
-				GameObject obj = transform.Find("Root" + curActivePageNum.ToString() + "/SetParam_" + (curSelectedItemIdx).ToString()).gameObject;
-				transform.Find("Root" + curActivePageNum.ToString()).GetComponent<SetParamRootAction>().SelectSetParm(obj);
+				GameObject prevItemObj = transform.Find("Root" + curActivePageNum.ToString() + "/SetParam_" + (curSelectedItemIdx).ToString()).gameObject;
+				transform.Find("Root" + curActivePageNum.ToString()).GetComponent<SetParamRootAction>().SelectSetParm(prevItemObj);
 				break;
 			case KEYS.DOWN:
 			case KEYS.ALT_DOWN:
@@ -1022,8 +1022,8 @@ public class DojoRuleTab : KeyEventHandler
 					}
 				}
 
-				GameObject obj1 = transform.Find("Root" + curActivePageNum.ToString() + "/SetParam_" + (curSelectedItemIdx).ToString()).gameObject;
-				transform.Find("Root" + curActivePageNum.ToString()).GetComponent<SetParamRootAction>().SelectSetParm(obj1);
+				GameObject nextItemObj = transform.Find("Root" + curActivePageNum.ToString() + "/SetParam_" + (curSelectedItemIdx).ToString()).gameObject;
+				transform.Find("Root" + curActivePageNum.ToString()).GetComponent<SetParamRootAction>().SelectSetParm(nextItemObj);
 				break;
 			case KEYS.R:
 				transform.Find("PageArrowR").GetComponent<BigArrowButton>().PressedArrowRight();

@@ -27,17 +27,17 @@ public class GameKakoiSenpeAnim : KeyEventHandler
     {
         // m_nAnimID must be 0 to 14 because the table has 15 rows. Any other value throws
         // IndexOutOfRangeException on the first lookup, before any texture is set.
-        int num = this.m_nAnimID;
+        int nAnimID = this.m_nAnimID;
         // Resources.Load returns null for a missing path, and the "as Texture" cast leaves
         // mainTexture null instead of throwing.
-        this.animObj1.GetComponent<UITexture>().mainTexture = (Resources.Load("UI/I1/" + GameKakoiSenpeAnim.g_strKakoiTextureStr[num, 0]) as Texture);
-        this.animObj2.GetComponent<UITexture>().mainTexture = (Resources.Load("UI/I1/" + GameKakoiSenpeAnim.g_strKakoiTextureStr[num, 1]) as Texture);
-        this.animObj3.GetComponent<UITexture>().mainTexture = (Resources.Load("UI/I1/" + GameKakoiSenpeAnim.g_strKakoiTextureStr[num, 2]) as Texture);
-        this.animObj4.GetComponent<UITexture>().mainTexture = (Resources.Load("UI/I1/" + GameKakoiSenpeAnim.g_strKakoiTextureStr[num, 3]) as Texture);
-        this.animObj5.GetComponent<UITexture>().mainTexture = (Resources.Load("UI/I1/" + GameKakoiSenpeAnim.g_strKakoiTextureStr[num, 4]) as Texture);
-        this.animObj6.GetComponent<UITexture>().mainTexture = (Resources.Load("UI/I1/" + GameKakoiSenpeAnim.g_strKakoiTextureStr[num, 5]) as Texture);
-        this.animObj7.GetComponent<UITexture>().mainTexture = (Resources.Load("UI/I1/" + GameKakoiSenpeAnim.g_strKakoiTextureStr[num, 6]) as Texture);
-        this.animObj8.GetComponent<UITexture>().mainTexture = (Resources.Load("UI/I1/" + GameKakoiSenpeAnim.g_strKakoiTextureStr[num, 4]) as Texture);
+        this.animObj1.GetComponent<UITexture>().mainTexture = (Resources.Load("UI/I1/" + GameKakoiSenpeAnim.g_strKakoiTextureStr[nAnimID, 0]) as Texture);
+        this.animObj2.GetComponent<UITexture>().mainTexture = (Resources.Load("UI/I1/" + GameKakoiSenpeAnim.g_strKakoiTextureStr[nAnimID, 1]) as Texture);
+        this.animObj3.GetComponent<UITexture>().mainTexture = (Resources.Load("UI/I1/" + GameKakoiSenpeAnim.g_strKakoiTextureStr[nAnimID, 2]) as Texture);
+        this.animObj4.GetComponent<UITexture>().mainTexture = (Resources.Load("UI/I1/" + GameKakoiSenpeAnim.g_strKakoiTextureStr[nAnimID, 3]) as Texture);
+        this.animObj5.GetComponent<UITexture>().mainTexture = (Resources.Load("UI/I1/" + GameKakoiSenpeAnim.g_strKakoiTextureStr[nAnimID, 4]) as Texture);
+        this.animObj6.GetComponent<UITexture>().mainTexture = (Resources.Load("UI/I1/" + GameKakoiSenpeAnim.g_strKakoiTextureStr[nAnimID, 5]) as Texture);
+        this.animObj7.GetComponent<UITexture>().mainTexture = (Resources.Load("UI/I1/" + GameKakoiSenpeAnim.g_strKakoiTextureStr[nAnimID, 6]) as Texture);
+        this.animObj8.GetComponent<UITexture>().mainTexture = (Resources.Load("UI/I1/" + GameKakoiSenpeAnim.g_strKakoiTextureStr[nAnimID, 4]) as Texture);
     }
 
     /// <summary>

@@ -182,7 +182,7 @@ public class GameMesWinPrefab : KeyEventHandler
         // Base wait, plus 0.5 for each used badge and 1 for each unused one. For example, hint
         // used and take-back unused gives 1.5 + 0.5 + 1 = 3. The total ranges from 1.5 outside
         // dojo mode to 3.5.
-        float num = 1.5f;
+        float delay = 1.5f;
         if (this.hint_root.activeSelf)
         {
             if (this.isHint)
@@ -196,7 +196,7 @@ public class GameMesWinPrefab : KeyEventHandler
                 this.hint_1_f.GetComponent<AnimationSolver>().FadeIn(0f, 0.5f, 0.5f, 1f, new Vector3(1.5f, 1.5f, 1f), new Vector3(0.9f, 0.9f, 1f));
                 this.hint_1.GetComponent<AnimationSolver>().FadeIn(0.6f, 0.2f, 1f, 0f);
                 this.hint_1_f.GetComponent<AnimationSolver>().FadeIn(0.6f, 0.2f, 1f, 1f, new Vector3(0.96f, 0.96f, 1f), new Vector3(1f, 1f, 1f));
-                num += 0.5f;
+                delay += 0.5f;
             }
             else
             {
@@ -209,7 +209,7 @@ public class GameMesWinPrefab : KeyEventHandler
                 this.hint_bg_0.GetComponent<AnimationSolver>().FadeIn(1.5f, 0.8333333f, 1f, 0f);
                 this.hint_0.GetComponent<AnimationSolver>().FadeIn(0f, 0.5f, 0f, 1f);
                 this.hint_0.GetComponent<AnimationSolver>().FadeIn(1.5f, 0.8333333f, 1f, 0f);
-                num += 1f;
+                delay += 1f;
             }
         }
         if (this.matta_root.activeSelf)
@@ -224,7 +224,7 @@ public class GameMesWinPrefab : KeyEventHandler
                 this.matta_1_f.GetComponent<AnimationSolver>().FadeIn(0f, 0.5f, 0.5f, 1f, new Vector3(1.5f, 1.5f, 1f), new Vector3(0.96f, 0.96f, 1f));
                 this.matta_1.GetComponent<AnimationSolver>().FadeIn(0.6f, 0.2f, 1f, 0f);
                 this.matta_1_f.GetComponent<AnimationSolver>().FadeIn(0.6f, 0.2f, 1f, 1f, new Vector3(0.9f, 0.9f, 1f), new Vector3(1f, 1f, 1f));
-                num += 0.5f;
+                delay += 0.5f;
             }
             else
             {
@@ -235,10 +235,10 @@ public class GameMesWinPrefab : KeyEventHandler
                 this.matta_bg_0.GetComponent<AnimationSolver>().FadeIn(1.5f, 0.8333333f, 1f, 0f);
                 this.matta_0.GetComponent<AnimationSolver>().FadeIn(0f, 0.5f, 0f, 1f);
                 this.matta_0.GetComponent<AnimationSolver>().FadeIn(1.5f, 0.8333333f, 1f, 0f);
-                num += 1f;
+                delay += 1f;
             }
         }
-        base.StartCoroutine(this.EndCharacterMessage(num));
+        base.StartCoroutine(this.EndCharacterMessage(delay));
     }
     private IEnumerator EndCharacterMessage(float delay)
     {

@@ -129,12 +129,12 @@ public class KomaBoard : MonoBehaviour
     public void Draw()
     {
         Vector2 vPos = this.vPos;
-        int num1 = 0;
-        int num2 = 0;
+        int upCount = 0;
+        int downCount = 0;
         if (this.KomaType == KomaBoardType.Up)
-            num1 = this.nUpDai;
+            upCount = this.nUpDai;
         else if (this.KomaType == KomaBoardType.Down)
-            num2 = this.nDownDai;
+            downCount = this.nDownDai;
         // The source of a lifted piece is drawn as if the piece had already left: a blank square,
         // or a stand count one lower.
         if (Game.GameEngine.m_bPick != 0 && Game.GameEngine.m_ptSource != null && Game.GameEngine.m_ptSource.vPos.Equals(vPos))
@@ -145,55 +145,55 @@ public class KomaBoard : MonoBehaviour
                 return;
             }
             if (this.KomaType == KomaBoardType.Up)
-                num1 = this.nUpDai - 1;
+                upCount = this.nUpDai - 1;
             else if (this.KomaType == KomaBoardType.Down)
-                num2 = this.nDownDai - 1;
+                downCount = this.nDownDai - 1;
         }
         int index = this.Index;
         if (this.KomaType == KomaBoardType.Board)
         {
-            int num3 = Koma;
-            if (num3 < 1)
+            int koma = Koma;
+            if (koma < 1)
             {
                 this.GetComponent<UITexture>().mainTexture = GameRes.g_GameRes.imgTrans;
                 return;
             }
             // Codes above 15 use image set 1 and the rest use set 0. Stands use set 1 for Up and
             // set 0 for Down.
-            int mode = num3 > 15 ? 1 : 0;
-            int num4;
+            int mode = koma > 15 ? 1 : 0;
+            int imageSlot;
             // Code 8 when unrotated, or 136 when rotated, takes image slot 16 instead of 8.
-            if (num3 == 8 && GameExtern.ShogiDXLib.DoSS_IsRotated() == 0)
-                num4 = 16;
-            else if (num3 == 136 && GameExtern.ShogiDXLib.DoSS_IsRotated() != 0)
-                num4 = 16;
+            if (koma == 8 && GameExtern.ShogiDXLib.DoSS_IsRotated() == 0)
+                imageSlot = 16;
+            else if (koma == 136 && GameExtern.ShogiDXLib.DoSS_IsRotated() != 0)
+                imageSlot = 16;
             else
-                num4 = num3 & 15;
+                imageSlot = koma & 15;
             // While cr_Root is active, image set 5 overrides nKomaType.
             if (GameRes.g_GameRes.cr_Root.activeSelf)
             {
-                this.GetComponent<UITexture>().mainTexture = GameRes.g_GameRes.imgpKoma[5, mode, num4];
+                this.GetComponent<UITexture>().mainTexture = GameRes.g_GameRes.imgpKoma[5, mode, imageSlot];
                 return;
             }
             if ((GameRes.g_GameRes.tr_Root.activeSelf && Global.IsTumeMode()) || (GameRes.g_GameRes.ts_Root.activeSelf && Global.IsTesujiMode()))
             {
                 // On the tsume and tesuji screens, slots 8 and 16 trade places.
-                if (num4 == 8)
+                if (imageSlot == 8)
                 {
                     this.GetComponent<UITexture>().mainTexture = GameRes.g_GameRes.imgpKoma[Game.GameEngine.m_boardOption.nKomaType, mode, 16];
                     return;
                 }
-                if (num4 == 16)
+                if (imageSlot == 16)
                 {
                     this.GetComponent<UITexture>().mainTexture = GameRes.g_GameRes.imgpKoma[Game.GameEngine.m_boardOption.nKomaType, mode, 8];
                     return;
                 }
             }
-            this.GetComponent<UITexture>().mainTexture = GameRes.g_GameRes.imgpKoma[Game.GameEngine.m_boardOption.nKomaType, mode, num4];
+            this.GetComponent<UITexture>().mainTexture = GameRes.g_GameRes.imgpKoma[Game.GameEngine.m_boardOption.nKomaType, mode, imageSlot];
         }
         else if (this.KomaType == KomaBoardType.Up)
         {
-            if (num1 < 1)
+            if (upCount < 1)
             {
                 this.GetComponent<UITexture>().mainTexture = GameRes.g_GameRes.imgTrans;
                 // An empty stand also stops taking touches.
@@ -208,21 +208,21 @@ public class KomaBoard : MonoBehaviour
                     this.GetComponent<UITexture>().mainTexture = GameRes.g_GameRes.imgpKoma[Game.GameEngine.m_boardOption.nKomaType, 1, index];
             }
             // A count is shown only from 2 up, padded to two digits, so 3 loads I1_komaNum_1_03.
-            if (num1 < 2)
+            if (upCount < 2)
             {
                 GameRes.g_GameRes.upDaiNum[index].GetComponent<UITexture>().mainTexture = GameRes.g_GameRes.imgTrans;
             }
             else
             {
-                string str = num1 < 10 ? "0" + num1 : num1.ToString();
-                GameRes.g_GameRes.upDaiNum[index].GetComponent<UITexture>().mainTexture = Resources.Load<Texture>("UI/I1/I1_komaNum_1_" + str);
+                string countStr = upCount < 10 ? "0" + upCount : upCount.ToString();
+                GameRes.g_GameRes.upDaiNum[index].GetComponent<UITexture>().mainTexture = Resources.Load<Texture>("UI/I1/I1_komaNum_1_" + countStr);
             }
         }
         else
         {
             if (this.KomaType != KomaBoardType.Down)
                 return;
-            if (num2 < 1)
+            if (downCount < 1)
             {
                 this.GetComponent<UITexture>().mainTexture = GameRes.g_GameRes.imgTrans;
                 this.GetComponent<BoxCollider>().enabled = false;
@@ -235,14 +235,14 @@ public class KomaBoard : MonoBehaviour
                 else
                     this.GetComponent<UITexture>().mainTexture = GameRes.g_GameRes.imgpKoma[Game.GameEngine.m_boardOption.nKomaType, 0, index];
             }
-            if (num2 < 2)
+            if (downCount < 2)
             {
                 GameRes.g_GameRes.downDaiNum[index].GetComponent<UITexture>().mainTexture = GameRes.g_GameRes.imgTrans;
             }
             else
             {
-                string str = num2 < 10 ? "0" + num2 : num2.ToString();
-                GameRes.g_GameRes.downDaiNum[index].GetComponent<UITexture>().mainTexture = Resources.Load<Texture>("UI/I1/I1_komaNum_1_" + str);
+                string countStr = downCount < 10 ? "0" + downCount : downCount.ToString();
+                GameRes.g_GameRes.downDaiNum[index].GetComponent<UITexture>().mainTexture = Resources.Load<Texture>("UI/I1/I1_komaNum_1_" + countStr);
             }
         }
     }
@@ -251,13 +251,13 @@ public class KomaBoard : MonoBehaviour
     {
         get
         {
-            byte num = this.Koma;
+            byte koma = this.Koma;
             // Removes 128, then 8 if the value is still above 8: 138 becomes 10, then 2.
-            if (num > 128)
-                num -= 128;
-            if (num > 8)
-                num -= 8;
-            return num;
+            if (koma > 128)
+                koma -= 128;
+            if (koma > 8)
+                koma -= 8;
+            return koma;
         }
     }
 
@@ -265,12 +265,12 @@ public class KomaBoard : MonoBehaviour
     {
         get
         {
-            byte num = this.Koma;
-            if (num > 128)
-                num -= 128;
+            byte koma = this.Koma;
+            if (koma > 128)
+                koma -= 128;
             // The piece counts as promoted when it is above 8 once 128 is removed, so 137 gives
             // true and 136 false.
-            return num > 8;
+            return koma > 8;
         }
     }
 

@@ -37,7 +37,7 @@ public class PageIndexerController : MonoBehaviour {
         SoundManager.m_pYomiSound.PlaySE(Game.GameEngine.WSD_SE_SYOGI_CURSOR);
         // The number is converted to a 0-based index. A suffix of "3" sends 2 to the parent's
         // OnClickPageIndex.
-        int num = int.Parse(obj.name.Substring(8)) - 1;
-        transform.parent.SendMessage("OnClickPageIndex", num);
+        int pageIdx = int.Parse(obj.name.Substring(8)) - 1;
+        transform.parent.SendMessage("OnClickPageIndex", pageIdx);
     }
 }

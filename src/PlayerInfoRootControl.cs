@@ -188,12 +188,12 @@ public class PlayerInfoRootControl : MonoBehaviour {
 	/// label, and a first text gets "手" appended, e.g. "12" shows as "12手". Icon 1 or 2 loads one
 	/// of two piece icons, and any other value clears the icon.
 	/// </summary>
-	public void UpdateKifuInfo(string text11, int icon1, string text12, string text21, int icon2, string text22) {
-		if(string.IsNullOrEmpty( text11 ) == true) {
+	public void UpdateKifuInfo(string moveNum1, int icon1, string moveText1, string moveNum2, int icon2, string moveText2) {
+		if(string.IsNullOrEmpty( moveNum1 ) == true) {
 			kifuText_1.transform.Find("kifuText_1").GetComponent<UILabel>().text = "";
 		}
 		else {
-			kifuText_1.transform.Find("kifuText_1").GetComponent<UILabel>().text = text11 + "手";
+			kifuText_1.transform.Find("kifuText_1").GetComponent<UILabel>().text = moveNum1 + "手";
 		}
 
 		if(icon1 == 1) {
@@ -206,19 +206,19 @@ public class PlayerInfoRootControl : MonoBehaviour {
 			kifuText_1.transform.Find("kifuIcon").GetComponent<UITexture>().mainTexture = null;
 		}
 
-		if(string.IsNullOrEmpty( text12 ) == true) {
+		if(string.IsNullOrEmpty( moveText1 ) == true) {
 			kifuText_1.transform.Find("kifuText_2").GetComponent<UILabel>().text = "";
 		}
 		else {
-			kifuText_1.transform.Find("kifuText_2").GetComponent<UILabel>().text = text12;
+			kifuText_1.transform.Find("kifuText_2").GetComponent<UILabel>().text = moveText1;
 		}
 
 
-		if(string.IsNullOrEmpty( text21 ) == true) {
+		if(string.IsNullOrEmpty( moveNum2 ) == true) {
 			kifuText_2.transform.Find("kifuText_1").GetComponent<UILabel>().text = "";
 		}
 		else {
-			kifuText_2.transform.Find("kifuText_1").GetComponent<UILabel>().text = text21 + "手";
+			kifuText_2.transform.Find("kifuText_1").GetComponent<UILabel>().text = moveNum2 + "手";
 		}
 
 		if(icon2 == 1) {
@@ -231,29 +231,29 @@ public class PlayerInfoRootControl : MonoBehaviour {
 			kifuText_2.transform.Find("kifuIcon").GetComponent<UITexture>().mainTexture = null;
 		}
 
-		if(string.IsNullOrEmpty( text22 ) == true) {
+		if(string.IsNullOrEmpty( moveText2 ) == true) {
 			kifuText_2.transform.Find("kifuText_2").GetComponent<UILabel>().text = "";
 		}
 		else {
-			kifuText_2.transform.Find("kifuText_2").GetComponent<UILabel>().text = text22;
+			kifuText_2.transform.Find("kifuText_2").GetComponent<UILabel>().text = moveText2;
 		}
 	}
 	/// <summary>
 	/// Records one new move. Row 2 is copied into row 1 before row 2 is overwritten, so the last
 	/// two moves stay on screen; swapping the order would lose the earlier move.
 	/// </summary>
-	public void UpdateKifuInfo(string text21, int icon2, string text22) {
+	public void UpdateKifuInfo(string moveNum2, int icon2, string moveText2) {
 
 		kifuText_1.transform.Find("kifuText_1").GetComponent<UILabel>().text = kifuText_2.transform.Find("kifuText_1").GetComponent<UILabel>().text;
 		// The texture is moved across as-is, without loading it again.
 		kifuText_1.transform.Find("kifuIcon").GetComponent<UITexture>().mainTexture = kifuText_2.transform.Find("kifuIcon").GetComponent<UITexture>().mainTexture;
 		kifuText_1.transform.Find("kifuText_2").GetComponent<UILabel>().text = kifuText_2.transform.Find("kifuText_2").GetComponent<UILabel>().text;
 
-		if(string.IsNullOrEmpty( text21 ) == true) {
+		if(string.IsNullOrEmpty( moveNum2 ) == true) {
 			kifuText_2.transform.Find("kifuText_1").GetComponent<UILabel>().text = "";
 		}
 		else {
-			kifuText_2.transform.Find("kifuText_1").GetComponent<UILabel>().text = text21 + "手";
+			kifuText_2.transform.Find("kifuText_1").GetComponent<UILabel>().text = moveNum2 + "手";
 		}
 
 		if(icon2 == 1) {
@@ -266,11 +266,11 @@ public class PlayerInfoRootControl : MonoBehaviour {
 			kifuText_2.transform.Find("kifuIcon").GetComponent<UITexture>().mainTexture = null;
 		}
 
-		if(string.IsNullOrEmpty( text22 ) == true) {
+		if(string.IsNullOrEmpty( moveText2 ) == true) {
 			kifuText_2.transform.Find("kifuText_2").GetComponent<UILabel>().text = "";
 		}
 		else {
-			kifuText_2.transform.Find("kifuText_2").GetComponent<UILabel>().text = text22;
+			kifuText_2.transform.Find("kifuText_2").GetComponent<UILabel>().text = moveText2;
 		}
 	}
 	/// <summary>

@@ -274,7 +274,7 @@ public class SavePanelManager : KeyEventHandler, MessageControlEvent {
             return;
         }
 
-		float a = 0.0f;
+		float scrollValue = 0.0f;
 			
 		switch (objName) {
 		case "btnB":
@@ -313,11 +313,11 @@ public class SavePanelManager : KeyEventHandler, MessageControlEvent {
 			}
 			// One page step, clamped to 1. With 20 items, 1/((20-5)/5) ≈ 0.333.
 			float onceRate = 1.0f / ((saveGrid.transform.childCount - 5) / 5.0f);
-			a = save_Scrollbar.GetComponent<UIScrollBar> ().value + onceRate;
-			if (a > 1.0f) {
-				a = 1.0f;
+			scrollValue = save_Scrollbar.GetComponent<UIScrollBar> ().value + onceRate;
+			if (scrollValue > 1.0f) {
+				scrollValue = 1.0f;
 			}
-			save_Scrollbar.GetComponent<UIScrollBar> ().value = a;
+			save_Scrollbar.GetComponent<UIScrollBar> ().value = scrollValue;
 			break;
 		case "ArrowUp":
 			SoundManager.m_pYomiSound.PlaySE(Game.GameEngine.WSD_SE_SYOGI_CURSOR);
@@ -326,11 +326,11 @@ public class SavePanelManager : KeyEventHandler, MessageControlEvent {
 				break;
 			}
 			float onceRate2 = 1.0f / ((saveGrid.transform.childCount - 5) / 5.0f);
-			a = save_Scrollbar.GetComponent<UIScrollBar> ().value - onceRate2;
-			if (a < 0.0f) {
-				a = 0.0f;
+			scrollValue = save_Scrollbar.GetComponent<UIScrollBar> ().value - onceRate2;
+			if (scrollValue < 0.0f) {
+				scrollValue = 0.0f;
 			}
-			save_Scrollbar.GetComponent<UIScrollBar> ().value = a;
+			save_Scrollbar.GetComponent<UIScrollBar> ().value = scrollValue;
 			break;
 		}
     }
@@ -355,11 +355,11 @@ public class SavePanelManager : KeyEventHandler, MessageControlEvent {
 		}
 
 		// Any object name not handled above must be a slot number, otherwise int.Parse throws.
-		int num = int.Parse (obj.name);
-		if(num > 0 && num <= saveGrid.transform.childCount)
+		int slotNo = int.Parse (obj.name);
+		if(slotNo > 0 && slotNo <= saveGrid.transform.childCount)
 		{
 			SoundManager.m_pYomiSound.PlaySE(Game.GameEngine.WSD_SE_SYOGI_CURSOR);
-		    selectedBtnFocus = num - 1;
+		    selectedBtnFocus = slotNo - 1;
 			UpdateBtnFocus ();
 		}
     }
@@ -380,27 +380,27 @@ public class SavePanelManager : KeyEventHandler, MessageControlEvent {
 		}
 	}
 
-    public void UpdateSaveItem(string sTeaihatsu, string str1, string str2) {
+    public void UpdateSaveItem(string sTeaihatsu, string sInfoLine1, string sInfoLine2) {
 
 		Game.GameEngine.SHOGI_PLAY_SETTING pPlaySetting = new Game.GameEngine.SHOGI_PLAY_SETTING ();
 		Game.GameEngine.MM_GetPlayInfo (ref pPlaySetting);
 
 		DateTime date = DateTime.Now;
-		string str = date.ToString ("yyyy/MM/dd HH:mm");
+		string sDate = date.ToString ("yyyy/MM/dd HH:mm");
 
 		string[] lines = new string[2] {"",""};
-		lines [0] = str1;
+		lines [0] = sInfoLine1;
 		saveGrid.transform.GetChild (savePos).gameObject.transform.GetChild (1).gameObject.GetComponent<UILabel> ().text = lines [0];
-		lines [1] = str2;
+		lines [1] = sInfoLine2;
 		saveGrid.transform.GetChild (savePos).gameObject.transform.GetChild (2).gameObject.GetComponent<UILabel> ().text = lines [1];
 
 		// The info file uses the same 1-based number as the save file chosen for savePos.
-		string sPath2 = GetKifuInfoFileName (savePos+1);
+		string sKifuInfoName = GetKifuInfoFileName (savePos+1);
 		FileStream fs;
-		if (File.Exists (sPath2)) {
-			fs = File.Create (sPath2);
+		if (File.Exists (sKifuInfoName)) {
+			fs = File.Create (sKifuInfoName);
 		} else {
-			fs = File.Create (sPath2);
+			fs = File.Create (sKifuInfoName);
 		}
 
 		BinaryFormatter bf = new BinaryFormatter ();
@@ -518,7 +518,7 @@ public class SavePanelManager : KeyEventHandler, MessageControlEvent {
     }
 
 	public void onScrollBarValueChange() {
-		int num = 0;			
+		int page = 0;			
 		int newValueCount = 0;
 
 		float value = save_Scrollbar.GetComponent<UIScrollBar> ().value;
@@ -529,20 +529,20 @@ public class SavePanelManager : KeyEventHandler, MessageControlEvent {
 			return;
 		}
 		// Same page step as in the key handler. The loop below snaps the value to the nearest
-		// page. Each page owns the range of half a step either side of num*eachRange; with a step
+		// page. Each page owns the range of half a step either side of page*eachRange; with a step
 		// of 0.5, a value of 0.3 falls in 0.25 to 0.75 and snaps to 0.5.
 		eachRange = 1.0f / ((saveGrid.transform.childCount-5) / 5.0f);
 
-		for (num = 0; num <= (saveGrid.transform.childCount-5) / 5; num++) {
+		for (page = 0; page <= (saveGrid.transform.childCount-5) / 5; page++) {
 			// value範囲内であるかチェック
-			float range2 = eachRange * num;
+			float range2 = eachRange * page;
 			float range = range2 + (eachRange/2.0f);
-			float underRange2 = eachRange * (num-1);
+			float underRange2 = eachRange * (page-1);
 			float underRange = underRange2 + (eachRange/2.0f);
 
 			if (value <= range && value >= underRange) {
-				save_Scrollbar.GetComponent<UIScrollBar> ().value = (num) * eachRange;
-				newValueCount = num;
+				save_Scrollbar.GetComponent<UIScrollBar> ().value = (page) * eachRange;
+				newValueCount = page;
 				break;
 			}
 		}

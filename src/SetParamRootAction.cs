@@ -26,40 +26,40 @@ public class SetParamRootAction : MonoBehaviour
 			{
 				setParams[i].GetComponent<IndivSetItemAction>().Selected();
 				// Reads the number after the ninth character as a one-based index; a trailing "6"
-				// gives num 5.
-				int num = int.Parse(obj.name.Substring(9)) - 1;
+				// gives itemIdx 5.
+				int itemIdx = int.Parse(obj.name.Substring(9)) - 1;
 				// Only the first visible tab applies. Options show 4 items per page and rule tabs
-				// show 3, so num 5 is on page 1 in both.
+				// show 3, so itemIdx 5 is on page 1 in both.
 				if (OptionTab.ME != null && OptionTab.ME.gameObject.transform.parent.GetComponent<UIPanel>().alpha == 1f)
 				{
-					if (OptionTab.ME != null && OptionTab.ME.curActivePageNum == num / 4)
+					if (OptionTab.ME != null && OptionTab.ME.curActivePageNum == itemIdx / 4)
 					{
-						base.transform.parent.SendMessage("ChangeFoucsTexture", num);
+						base.transform.parent.SendMessage("ChangeFoucsTexture", itemIdx);
 						// The parent gets the zero-based index for focus and the one-based index
 						// for the selection.
-						base.transform.parent.SendMessage("SetCurrentSelectedItemIdx", num + 1);
+						base.transform.parent.SendMessage("SetCurrentSelectedItemIdx", itemIdx + 1);
 					}
 				}
 				else if (RuleSetTabPVC.Instance != null && RuleSetTabPVC.Instance.gameObject.GetComponent<UIWidget>().alpha == 1f)
 				{
-					if (RuleSetTabPVC.Instance.curActivePageNum == num / 3)
+					if (RuleSetTabPVC.Instance.curActivePageNum == itemIdx / 3)
 					{
-						base.transform.parent.SendMessage("ChangeFoucsTexture", num);
-						base.transform.parent.SendMessage("SetCurrentSelectedItemIdx", num + 1);
+						base.transform.parent.SendMessage("ChangeFoucsTexture", itemIdx);
+						base.transform.parent.SendMessage("SetCurrentSelectedItemIdx", itemIdx + 1);
 					}
 				}
 				else if (RuleSetTabPVP.Instance != null && RuleSetTabPVP.Instance.gameObject.GetComponent<UIWidget>().alpha == 1f)
 				{
-					if (RuleSetTabPVP.Instance.curActivePageNum == num / 3)
+					if (RuleSetTabPVP.Instance.curActivePageNum == itemIdx / 3)
 					{
-						base.transform.parent.SendMessage("ChangeFoucsTexture", num);
-						base.transform.parent.SendMessage("SetCurrentSelectedItemIdx", num + 1);
+						base.transform.parent.SendMessage("ChangeFoucsTexture", itemIdx);
+						base.transform.parent.SendMessage("SetCurrentSelectedItemIdx", itemIdx + 1);
 					}
 				}
-				else if (DojoRuleTab.Instance != null && DojoRuleTab.Instance.gameObject.GetComponent<UIWidget>().alpha == 1f && DojoRuleTab.Instance.curActivePageNum == num / 3)
+				else if (DojoRuleTab.Instance != null && DojoRuleTab.Instance.gameObject.GetComponent<UIWidget>().alpha == 1f && DojoRuleTab.Instance.curActivePageNum == itemIdx / 3)
 				{
-					base.transform.parent.SendMessage("ChangeFoucsTexture", num);
-					base.transform.parent.SendMessage("SetCurrentSelectedItemIdx", num + 1);
+					base.transform.parent.SendMessage("ChangeFoucsTexture", itemIdx);
+					base.transform.parent.SendMessage("SetCurrentSelectedItemIdx", itemIdx + 1);
 				}
 			}
 			else

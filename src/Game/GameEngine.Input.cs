@@ -366,17 +366,17 @@ namespace Game
 		/// </summary>
 		public static int IsHumanControlable()
 		{
-			int result;
+			int controlable;
 			if (GameEngine.MM_IsMyTurn() == 0)
 			{
 				if (GameEngine.MM_IsOtherMoving() == 0)
 				{
-					result = 0;
-					return result;
+					controlable = 0;
+					return controlable;
 				}
 			}
-			result = 1;
-			return result;
+			controlable = 1;
+			return controlable;
 		}
 
 		public static Vector2 GetXYFromUpDai(int nKind, GameEngine.DRAW_OBJ drawobj)
@@ -394,17 +394,17 @@ namespace Game
 		/// </summary>
 		public static GameObject GetXYFromDownDai(int nKind)
 		{
-			GameObject result;
+			GameObject daiPosObj;
 			if (nKind >= 1)
 			{
 				if (nKind <= 7)
 				{
-					result = GameRes.g_GameRes.downDai_pos[nKind];
-					return result;
+					daiPosObj = GameRes.g_GameRes.downDai_pos[nKind];
+					return daiPosObj;
 				}
 			}
-			result = null;
-			return result;
+			daiPosObj = null;
+			return daiPosObj;
 		}
 
 		
@@ -454,23 +454,23 @@ namespace Game
 		/// </summary>
 		public static KomaBoard GetXYFromPos(int x, int y)
 		{
-			KomaBoard result;
+			KomaBoard square;
 			if (y == 0)
 			{
 				if (x >= 8)
 				{
-					result = GameRes.g_GameRes.board_Root.transform.Find("UpdaiRoot/b_1" + (x - 8).ToString()).gameObject.GetComponent<KomaBoard>();
+					square = GameRes.g_GameRes.board_Root.transform.Find("UpdaiRoot/b_1" + (x - 8).ToString()).gameObject.GetComponent<KomaBoard>();
 				}
 				else
 				{
-					result = GameRes.g_GameRes.board_Root.transform.Find("DowndaiRoot/b_" + y.ToString() + x.ToString()).gameObject.GetComponent<KomaBoard>();
+					square = GameRes.g_GameRes.board_Root.transform.Find("DowndaiRoot/b_" + y.ToString() + x.ToString()).gameObject.GetComponent<KomaBoard>();
 				}
 			}
 			else
 			{
-				result = TransformUtils.GetChild<Transform>(GameRes.g_GameRes, "Board_Root/board/b_" + y.ToString() + x.ToString()).gameObject.GetComponent<KomaBoard>();
+				square = TransformUtils.GetChild<Transform>(GameRes.g_GameRes, "Board_Root/board/b_" + y.ToString() + x.ToString()).gameObject.GetComponent<KomaBoard>();
 			}
-			return result;
+			return square;
 		}
 
 		
@@ -587,17 +587,17 @@ namespace Game
 		/// </summary>
 		protected static int IsKomaAte(GameEngine.MOVE pMove)
 		{
-			int result;
+			int isAte;
 			if ((pMove.nDstKind & 7) > 0)
 			{
 				if ((pMove.nDstKind & 7) <= 7)
 				{
-					result = 1;
-					return result;
+					isAte = 1;
+					return isAte;
 				}
 			}
-			result = 0;
-			return result;
+			isAte = 0;
+			return isAte;
 		}
 
 		
@@ -631,38 +631,38 @@ namespace Game
 		
 		public static GameEngine.MOVE GetHumanMove()
 		{
-			GameEngine.MOVE result = new GameEngine.MOVE();
-			result.nSrcPos = GameEngine.m_ptSource.vIndex;
+			GameEngine.MOVE move = new GameEngine.MOVE();
+			move.nSrcPos = GameEngine.m_ptSource.vIndex;
 			// A source index of 7 or below, or one with a zero low nibble, is stored as 255.
-			if (result.nSrcPos <= 7)
+			if (move.nSrcPos <= 7)
 			{
-				result.nSrcPos = 255;
+				move.nSrcPos = 255;
 			}
-			else if ((result.nSrcPos & 15) == 0)
+			else if ((move.nSrcPos & 15) == 0)
 			{
-				result.nSrcPos = 255;
+				move.nSrcPos = 255;
 			}
 			// After a drop on a stand m_ptDest is null and nDstPos keeps its default.
 			if (GameEngine.m_ptDest != null)
 			{
-				result.nDstPos = GameEngine.m_ptDest.vIndex;
+				move.nDstPos = GameEngine.m_ptDest.vIndex;
 			}
-			result.nSrcKind = GameEngine.m_byKomaPick;
-			result.nDstKind = 0;
-			result.nNaru = 0;
-			result.nTime = 0;
+			move.nSrcKind = GameEngine.m_byKomaPick;
+			move.nDstKind = 0;
+			move.nNaru = 0;
+			move.nTime = 0;
 			// This call also refreshes nPlayMode. In status 3 the start and end flags (256 board,
 			// 512 upper stand, 1024 lower stand) are ORed above the low byte. For example, board
 			// cell 0x37 picked from the board gives 0x137. Kind 8 to 221 stays unflagged.
 			if (GameExtern.ShogiDXLib.DoSS_GetStatus(ref GameEngine.nPlayMode) == 3)
 			{
-				if ((result.nSrcKind & 15) != 8 || result.nDstPos != 221)
+				if ((move.nSrcKind & 15) != 8 || move.nDstPos != 221)
 				{
-					result.nSrcPos |= m_wStartBoard;
-					result.nDstPos |= m_wEndBoard;
+					move.nSrcPos |= m_wStartBoard;
+					move.nDstPos |= m_wEndBoard;
 				}
 			}
-			return result;
+			return move;
 		}
 
 		
@@ -672,14 +672,14 @@ namespace Game
 		/// </summary>
 		private static void DrawKomaToBoard(int xPos, int yPos, int komaNum)
 		{
-			GameObject gameObject = GameEngine.boardRoot.transform.Find("b_" + xPos.ToString() + yPos.ToString()).gameObject;
+			GameObject squareObj = GameEngine.boardRoot.transform.Find("b_" + xPos.ToString() + yPos.ToString()).gameObject;
 			if (komaNum >> 4 != 0)
 			{
-				gameObject.GetComponent<UITexture>().mainTexture = GameRes.g_GameRes.imgpKoma[4, 1, komaNum & 15];
+				squareObj.GetComponent<UITexture>().mainTexture = GameRes.g_GameRes.imgpKoma[4, 1, komaNum & 15];
 			}
 			else
 			{
-				gameObject.GetComponent<UITexture>().mainTexture = GameRes.g_GameRes.imgpKoma[3, 0, komaNum & 15];
+				squareObj.GetComponent<UITexture>().mainTexture = GameRes.g_GameRes.imgpKoma[3, 0, komaNum & 15];
 			}
 		}
 
@@ -724,8 +724,8 @@ namespace Game
 					{
 						if (GameEngine.m_eEngineUserMsg != GameEngine.EngineUserMessage.WM_RECV_SITUATION)
 						{
-							KomaBoard component = clickedObj.GetComponent<KomaBoard>();
-							if (component == null)
+							KomaBoard clickedSquare = clickedObj.GetComponent<KomaBoard>();
+							if (clickedSquare == null)
 							{
 								return;
 							}
@@ -764,7 +764,7 @@ namespace Game
 										turn = 0;
 									}
 								}
-								KomaBoard.KomaBoardType koma_type = component.KomaType;
+								KomaBoard.KomaBoardType koma_type = clickedSquare.KomaType;
 								if (koma_type != KomaBoard.KomaBoardType.Board)
 								{
 									if (koma_type != KomaBoard.KomaBoardType.Up)
@@ -783,24 +783,24 @@ namespace Game
 												firstClick = 1;
 											}
 											GameEngine.m_bFirstClick = firstClick;
-											GameEngine.m_ptMouseDown = component;
-											GameEngine.m_ptMousePos = component;
+											GameEngine.m_ptMouseDown = clickedSquare;
+											GameEngine.m_ptMousePos = clickedSquare;
 											if (GameEngine.m_bFirstClick != 0)
 											{
 												GameEngine.m_ptSource = GameEngine.m_ptMouseDown;
 												// In statuses 1, 2 and 4 only the side to move can
 												// pick up; other statuses allow either side. An
 												// empty slot is always rejected and clears the pick.
-												if (((status == 2 || status == 1 || status == 4) && turn != GameEngine.SS_DOWN) || downDai[component.Index] == 0)
+												if (((status == 2 || status == 1 || status == 4) && turn != GameEngine.SS_DOWN) || downDai[clickedSquare.Index] == 0)
 												{
 													GameEngine.m_bFirstClick = 0;
 													GameEngine.m_bPick = 0;
 													return;
 												}
 												GameEngine.m_bPick = 1;
-												GameEngine.m_byKomaPick = component.Koma;
+												GameEngine.m_byKomaPick = clickedSquare.Koma;
 												GameEngine.m_wStartBoard = 1024;
-												GameEngine.m_ptCurSelPos = component;
+												GameEngine.m_ptCurSelPos = clickedSquare;
 												GameEngine.m_bInBoardRect = 0;
 												GameEngine.m_ptSelBoxPos = GameEngine.m_ptCurSelPos;
 												GameEngine.DrawKomaIcon(GameEngine.m_byKomaPick);
@@ -819,9 +819,9 @@ namespace Game
 											firstClick = 1;
 										}
 										GameEngine.m_bFirstClick = firstClick;
-										int upCount = upDai[component.Index];
-										GameEngine.m_ptMouseDown = component;
-										GameEngine.m_ptMousePos = component;
+										int upCount = upDai[clickedSquare.Index];
+										GameEngine.m_ptMouseDown = clickedSquare;
+										GameEngine.m_ptMousePos = clickedSquare;
 										if (GameEngine.m_bFirstClick != 0)
 										{
 											GameEngine.m_ptSource = GameEngine.m_ptMouseDown;
@@ -835,9 +835,9 @@ namespace Game
 											// Upper-stand pieces carry 128 to mark the upper side.
 											// m_wStartBoard records the origin: 256 board, 512
 											// upper stand, 1024 lower stand.
-											GameEngine.m_byKomaPick = (byte)(128 + component.Koma);
+											GameEngine.m_byKomaPick = (byte)(128 + clickedSquare.Koma);
 											GameEngine.m_wStartBoard = 512;
-											GameEngine.m_ptCurSelPos = component;
+											GameEngine.m_ptCurSelPos = clickedSquare;
 											GameEngine.m_bInBoardRect = 0;
 											GameEngine.m_ptSelBoxPos = GameEngine.m_ptCurSelPos;
 											GameEngine.DrawKomaIcon(GameEngine.m_byKomaPick);
@@ -861,7 +861,7 @@ namespace Game
 										int isGote;
 										// Bit 7 of the board value marks the upper side, which
 										// must match SS_UP; a clear bit must match SS_DOWN.
-										if (board[component.vIndex] >> 7 != 0)
+										if (board[clickedSquare.vIndex] >> 7 != 0)
 										{
 											isGote = 1;
 										}
@@ -869,13 +869,13 @@ namespace Game
 										{
 											isGote = 0;
 										}
-										if (board[component.vIndex] == 0 || ((status == 2 || status == 1 || status == 4) && ((isGote != 0 && turn != GameEngine.SS_UP) || (isGote == 0 && turn != GameEngine.SS_DOWN))))
+										if (board[clickedSquare.vIndex] == 0 || ((status == 2 || status == 1 || status == 4) && ((isGote != 0 && turn != GameEngine.SS_UP) || (isGote == 0 && turn != GameEngine.SS_DOWN))))
 										{
 											GameEngine.m_bFirstClick = 0;
 											GameEngine.m_bPick = 0;
 											return;
 										}
-										GameEngine.m_ptSelBoxPos = component;
+										GameEngine.m_ptSelBoxPos = clickedSquare;
 										GameEngine.m_bPick = 1;
 										GameEngine.m_byKomaPick = GameEngine.m_ptSelBoxPos.Koma;
 										GameEngine.m_ptCurSelPos = GameEngine.m_ptSelBoxPos;
@@ -1012,13 +1012,13 @@ namespace Game
 			{
 				return;
 			}
-			KomaBoard component = releasedObj.GetComponent<KomaBoard>();
-			if (component == null)
+			KomaBoard releasedSquare = releasedObj.GetComponent<KomaBoard>();
+			if (releasedSquare == null)
 			{
 				return;
 			}
-			GameEngine.m_ptMouseUp = component;
-			KomaBoard.KomaBoardType koma_type = component.KomaType;
+			GameEngine.m_ptMouseUp = releasedSquare;
+			KomaBoard.KomaBoardType koma_type = releasedSquare.KomaType;
 			if (koma_type == KomaBoard.KomaBoardType.Board)
 			{
 				if (GameEngine.m_ptMouseDown == releasedObj)
@@ -1026,7 +1026,7 @@ namespace Game
 					int status = GameExtern.ShogiDXLib.DoSS_GetStatus(ref GameEngine.nPlayMode);
 					GameExtern.ShogiDXLib.DoSS_GetKifuSize(0);
 					GameExtern.ShogiDXLib.DoSS_GetCurrentPos(0);
-					GameEngine.m_ptDest = component;
+					GameEngine.m_ptDest = releasedSquare;
 					GameEngine.m_wEndBoard = 256;
 					if (status == 1)
 					{
@@ -1048,21 +1048,21 @@ namespace Game
 				}
 				else if (GameEngine.m_bPick != 0)
 				{
-					GameEngine.m_ptSelBoxPos = component;
+					GameEngine.m_ptSelBoxPos = releasedSquare;
 					int status = GameExtern.ShogiDXLib.DoSS_GetStatus(ref GameEngine.nPlayMode);
 					GameEngine.m_bFirstClick = 0;
-					GameEngine.m_ptDest = component;
+					GameEngine.m_ptDest = releasedSquare;
 					GameEngine.m_wEndBoard = 256;
 					if (status == 1)
 					{
 						GameEngine.m_bPick = 0;
-						GameEngine.MOVE move2 = new GameEngine.MOVE();
-						move2.nSrcPos = GameEngine.m_ptSource.vIndex;
-						move2.nDstPos = GameEngine.m_ptDest.vIndex;
-						move2.nSrcKind = GameEngine.m_byKomaPick;
-						move2.nDstKind = 0;
-						move2.nNaru = 0;
-						move2.nTime = 0;
+						GameEngine.MOVE move = new GameEngine.MOVE();
+						move.nSrcPos = GameEngine.m_ptSource.vIndex;
+						move.nDstPos = GameEngine.m_ptDest.vIndex;
+						move.nSrcKind = GameEngine.m_byKomaPick;
+						move.nDstKind = 0;
+						move.nNaru = 0;
+						move.nTime = 0;
 					}
 					else
 					{

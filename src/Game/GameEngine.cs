@@ -141,9 +141,9 @@ namespace Game
             GameEngine.DrawKoma(nKoma, boardSquare);
         }
 
-        protected static void DrawKoma(int nKoma, KomaBoard obj)
+        protected static void DrawKoma(int nKoma, KomaBoard pt)
         {
-            obj.Draw();
+            pt.Draw();
         }
 
         private static void DrawMousePickKoma(int nKoma, KomaBoard pt)
@@ -159,18 +159,18 @@ namespace Game
             // The square name must be "b_" followed by two single digits, or Substring or
             // int.Parse throws. 10 - d mirrors each digit, e.g. "b_37" maps to "b_73" and "b_55"
             // maps to itself.
-            int num1 = 10 - int.Parse(ptCursor.gameObject.name.Substring(2, 1));
-            int num2 = 10 - int.Parse(ptCursor.gameObject.name.Substring(3, 1));
+            int nY = 10 - int.Parse(ptCursor.gameObject.name.Substring(2, 1));
+            int nX = 10 - int.Parse(ptCursor.gameObject.name.Substring(3, 1));
 
-            if (GameRes.g_GameRes.boardObj.transform.Find("b_" + num1.ToString() + num2.ToString()).gameObject == null)
+            if (GameRes.g_GameRes.boardObj.transform.Find("b_" + nY.ToString() + nX.ToString()).gameObject == null)
                 return;
 
-            UnityEngine.GameObject gameObject = GameRes.g_GameRes.boardObj.transform.Find("b_" + num1.ToString() + num2.ToString()).gameObject;
+            UnityEngine.GameObject squareObj = GameRes.g_GameRes.boardObj.transform.Find("b_" + nY.ToString() + nX.ToString()).gameObject;
 
-            if (gameObject == null)
+            if (squareObj == null)
                 return;
 
-            ptCursor = gameObject.GetComponent<KomaBoard>();
+            ptCursor = squareObj.GetComponent<KomaBoard>();
         }
 
         public static void BoardPosRotate(KomaBoard pt)
@@ -180,17 +180,17 @@ namespace Game
 
             // This mirrors like CursorPosRotate, but the result becomes the selection box instead
             // of being returned through the argument.
-            int num1 = 10 - int.Parse(pt.gameObject.name.Substring(2, 1));
-            int num2 = 10 - int.Parse(pt.gameObject.name.Substring(3, 1));
-            if (GameRes.g_GameRes.boardObj.transform.Find("b_" + num1.ToString() + num2.ToString()).gameObject == null)
+            int nY = 10 - int.Parse(pt.gameObject.name.Substring(2, 1));
+            int nX = 10 - int.Parse(pt.gameObject.name.Substring(3, 1));
+            if (GameRes.g_GameRes.boardObj.transform.Find("b_" + nY.ToString() + nX.ToString()).gameObject == null)
                 return;
 
-            UnityEngine.GameObject gameObject = GameRes.g_GameRes.boardObj.transform.Find("b_" + num1.ToString() + num2.ToString()).gameObject;
+            UnityEngine.GameObject squareObj = GameRes.g_GameRes.boardObj.transform.Find("b_" + nY.ToString() + nX.ToString()).gameObject;
 
-            if (gameObject == null)
+            if (squareObj == null)
                 return;
 
-            GameEngine.m_ptSelBoxPos = gameObject.GetComponent<KomaBoard>();
+            GameEngine.m_ptSelBoxPos = squareObj.GetComponent<KomaBoard>();
         }
 
         public static void DrawCellBox(KomaBoard pt)
@@ -202,21 +202,21 @@ namespace Game
             if (Global.IsPairMode() && GameEngine.MM_GetPairTurn() != GameEngine.MM_PAIR_TURN.ID_PAIR_TURN_HUMAN)
                 return;
 
-            UnityEngine.GameObject gameObject;
+            UnityEngine.GameObject cursorObj;
             if (GameEngine.MM_GetTurn_1P2P() == 0)
-                gameObject = GameRes.g_GameRes.cursor2;
+                cursorObj = GameRes.g_GameRes.cursor2;
             else
-                gameObject = GameRes.g_GameRes.cursor1;
+                cursorObj = GameRes.g_GameRes.cursor1;
 
             // In a CPU game cursor1 is never activated here, but it is still moved. Turn 0 uses
             // cursor2 and any other value uses cursor1.
-            if (!Global.IsCpuGame() || !(gameObject == GameRes.g_GameRes.cursor1))
-                gameObject.SetActive(true);
+            if (!Global.IsCpuGame() || !(cursorObj == GameRes.g_GameRes.cursor1))
+                cursorObj.SetActive(true);
 
             // The world position is set first, then the (7, -6) nudge is applied in local space.
             // In the other order the offset would be lost.
-            gameObject.transform.position = pt.transform.position;
-            gameObject.transform.localPosition = gameObject.transform.localPosition + new UnityEngine.Vector3(7, -6, 0.0f);
+            cursorObj.transform.position = pt.transform.position;
+            cursorObj.transform.localPosition = cursorObj.transform.localPosition + new UnityEngine.Vector3(7, -6, 0.0f);
         }
 
         public static UnityEngine.Vector3 GetDistInMass(GameEngine.MOVE move)
@@ -241,25 +241,25 @@ namespace Game
         {
             // This walks the same nibble range as SearchMovablePos, from 0x11 to 0x99, skipping
             // low nibbles 0 and above 9. The low nibble is the first argument to GetXYFromPos.
-            for (int index = 17; index <= 153; ++index)
+            for (int nPos = 17; nPos <= 153; ++nPos)
             {
-                int num2 = index >> 4;
-                int x = index & 15;
+                int y = nPos >> 4;
+                int x = nPos & 15;
 
                 if (x > 0 && x <= 9)
-                    (GameEngine.GetXYFromPos(x, num2).transform.GetChild(0).gameObject.transform.GetComponent(typeof(UITexture)) as UITexture).mainTexture = GameRes.g_GameRes.imgTrans;
+                    (GameEngine.GetXYFromPos(x, y).transform.GetChild(0).gameObject.transform.GetComponent(typeof(UITexture)) as UITexture).mainTexture = GameRes.g_GameRes.imgTrans;
             }
         }
 
         private static void DrawKikies(int[] nKikiBoard, int bRotate)
         {
-            for (int index = 17; index <= 153; ++index)
+            for (int nPos = 17; nPos <= 153; ++nPos)
             {
-                int num2 = index >> 4;
-                int nRank = index & 15;
+                int nFile = nPos >> 4;
+                int nRank = nPos & 15;
 
                 if (nRank > 0 && nRank <= 9)
-                    GameEngine.DrawKiki(GameEngine.GetXYFromPos(nRank, num2).transform.GetChild(0).gameObject, nKikiBoard[index], bRotate);
+                    GameEngine.DrawKiki(GameEngine.GetXYFromPos(nRank, nFile).transform.GetChild(0).gameObject, nKikiBoard[nPos], bRotate);
             }
         }
 
@@ -267,12 +267,12 @@ namespace Game
         {
             // nKiki packs two counts as the high and low nibble, each 0..15. When both are zero
             // the square is blanked.
-            int index1 = nKiki >> 4 & 15;
-            int index2 = nKiki & 15;
+            int nCount1 = nKiki >> 4 & 15;
+            int nCount2 = nKiki & 15;
             GameEngine.PLAY_SETTING playSetting = new GameEngine.PLAY_SETTING();
             ShogiDXLib.DoSS_GetPlayInfo(playSetting);
 
-            if (index1 == 0 && index2 == 0)
+            if (nCount1 == 0 && nCount2 == 0)
             {
                 (kikiObj.transform.GetComponent(typeof(UITexture)) as UITexture).mainTexture = GameRes.g_GameRes.imgTrans;
                 return;
@@ -291,50 +291,50 @@ namespace Game
                 {
                     if (shogiPlayerInfo.m_nSenGoTe == 1)
                     {
-                        int num3 = index1;
-                        index1 = index2;
-                        index2 = num3;
+                        int nTemp = nCount1;
+                        nCount1 = nCount2;
+                        nCount2 = nTemp;
                     }
                 }
                 else if (shogiPlayerInfo.m_nSenGoTe == 0)
                 {
-                    int num3 = index1;
-                    index1 = index2;
-                    index2 = num3;
+                    int nTemp = nCount1;
+                    nCount1 = nCount2;
+                    nCount2 = nTemp;
                 }
 
-                if (index2 == 0 && index1 == 0)
+                if (nCount2 == 0 && nCount1 == 0)
                     (kikiObj.transform.GetComponent(typeof(UITexture)) as UITexture).mainTexture = GameRes.g_GameRes.imgTrans;
                 else
                 {
-                    int num1 = 0;
+                    int nMark = 0;
                     // This is the first count's share, truncated. 3 and 1 give 75 (mark 1), 2 and
                     // 1 give 66 (mark 2), 1 and 1 give 50 (mark 3), 1 and 2 give 33 (mark 4), 1
                     // and 3 give 25 (mark 5), and 0 and any give 0 (mark 6). A zero sum never
                     // reaches this line, so there is no division by zero.
-                    int num2 = index1 * 100 / (index1 + index2);
+                    int nShare = nCount1 * 100 / (nCount1 + nCount2);
 
-                    if (num2 == 100)
-                        num1 = 0;
-                    else if (num2 > 70)
-                        num1 = 1;
-                    else if (num2 > 50)
-                        num1 = 2;
-                    else if (num2 == 50)
-                        num1 = 3;
-                    else if (num2 >= 30)
-                        num1 = 4;
-                    else if (num2 >= 1)
-                        num1 = 5;
+                    if (nShare == 100)
+                        nMark = 0;
+                    else if (nShare > 70)
+                        nMark = 1;
+                    else if (nShare > 50)
+                        nMark = 2;
+                    else if (nShare == 50)
+                        nMark = 3;
+                    else if (nShare >= 30)
+                        nMark = 4;
+                    else if (nShare >= 1)
+                        nMark = 5;
                     else
-                        num1 = 6;
+                        nMark = 6;
 
                     // With g_nKiKiMode 0 the mark is worked out but still blanked.
                     if (Global.g_nKiKiMode == 0)
                         (kikiObj.transform.GetComponent(typeof(UITexture)) as UITexture).mainTexture = GameRes.g_GameRes.imgTrans;
                     else
                     {
-                        (kikiObj.transform.GetComponent(typeof(UITexture)) as UITexture).mainTexture = GameRes.g_GameRes.imgpKikiMark[num1];
+                        (kikiObj.transform.GetComponent(typeof(UITexture)) as UITexture).mainTexture = GameRes.g_GameRes.imgpKikiMark[nMark];
                         (kikiObj.transform.GetComponent(typeof(UITexture)) as UITexture).enabled = true;
                     }
                 }
@@ -353,13 +353,13 @@ namespace Game
             ShogiDXLib.DoSS_GetLastMove(GameEngine.DrawLastMove_Mark_move, 0);
             // nDstPos packs the square in nibbles, e.g. 0x57 gives 5 and 7. If either nibble is
             // outside 1..9, no mark is drawn.
-            int x1 = GameEngine.DrawLastMove_Mark_move.nDstPos >> 4;
-            int x2 = GameEngine.DrawLastMove_Mark_move.nDstPos & 15;
+            int y = GameEngine.DrawLastMove_Mark_move.nDstPos >> 4;
+            int x = GameEngine.DrawLastMove_Mark_move.nDstPos & 15;
 
-            if (x2 <= 0 || x2 > 9)
+            if (x <= 0 || x > 9)
                 return;
 
-            if (x1 <= 0 || x1 > 9)
+            if (y <= 0 || y > 9)
                 return;
 
             if (bDrawLastMoveMark != 0)
@@ -419,14 +419,14 @@ namespace Game
             int[] nDownDai;
             ShogiDXLib.DoSS_GetBoard(out nBoard, out nUpDai, out nDownDai, 0);
 
-            int num1 = m_byKomaPick;
+            int nKind = m_byKomaPick;
 
             // Squares are packed as a high and a low nibble, each 1..9, so 0x11 (17) to 0x99 (153)
             // spans the board. Indexes up to 169 with high nibble 10, and any with low nibble 0 or
             // above 9, are filtered out below.
-            for (int index = 17; index < 170; ++index)
+            for (int nDstPos = 17; nDstPos < 170; ++nDstPos)
             {
-                if ((index >> 4 & 15) != 0 && (index >> 4 & 15) <= 9 && ((index & 15) != 0 && (index & 15) <= 9))
+                if ((nDstPos >> 4 & 15) != 0 && (nDstPos >> 4 & 15) <= 9 && ((nDstPos & 15) != 0 && (nDstPos & 15) <= 9))
                 {
                     // The picked value is converted only once. After either branch nPos is 255,
                     // whose low nibble is 15, so neither test matches on later squares. A value of
@@ -434,26 +434,26 @@ namespace Game
                     // 15 to MASK_GOTE, e.g. 32 gives MASK_GOTE + 2.
                     if (nPos <= 7)
                     {
-                        num1 = nPos;
+                        nKind = nPos;
                         nPos = 255;
                     }
                     else if ((nPos & 15) == 0)
                     {
-                        num1 = GameEngine.MASK_GOTE + nPos / 15;
+                        nKind = GameEngine.MASK_GOTE + nPos / 15;
                         nPos = 255;
                     }
 
-                    int num3 = ShogiDXLib.DoSS_CheckMoveable(nBoard, nUpDai, nDownDai, nPos, index, num1);
+                    int nRet = ShogiDXLib.DoSS_CheckMoveable(nBoard, nUpDai, nDownDai, nPos, nDstPos, nKind);
 
                     // Only results 0, 1 and 2 are recorded, and any other result leaves the square
                     // out. At most 81 squares pass the nibble test, so pbyMovePos needs room for
                     // 81 entries.
-                    switch (num3)
+                    switch (nRet)
                     {
                         case 0:
                         case 2:
                         case 1:
-                            pbyMovePos[pnMoves] = (byte)index;
+                            pbyMovePos[pnMoves] = (byte)nDstPos;
                             ++pnMoves;
                             break;
                     }
@@ -552,33 +552,33 @@ namespace Game
         public static bool SelBox_IsDaiPos(int nWhere, UnityEngine.Vector2 pPos)
         {
             // The float x is truncated, and any nonzero y is never a stand position.
-            int index1 = (int)pPos.x;
+            int nX = (int)pPos.x;
             if (pPos.y != 0.0)
                 return false;
 
-            int index2;
-            int index3;
-            index2 = index3 = 0;
+            int nMin;
+            int nMax;
+            nMin = nMax = 0;
 
             // These ranges match the packers: 1..7 is DOWNDAI_POS and 9..15 is UPDAI_POS. Any
             // other nWhere leaves both bounds at 0, so only x 0 passes.
             switch (nWhere)
             {
                 case 0:
-                    index2 = 1;
-                    index3 = 7;
+                    nMin = 1;
+                    nMax = 7;
                     break;
                 case 1:
-                    index2 = 9;
-                    index3 = 15;
+                    nMin = 9;
+                    nMax = 15;
                     break;
                 case 2:
-                    index2 = 17;
-                    index3 = 24;
+                    nMin = 17;
+                    nMax = 24;
                     break;
             }
 
-            if (index2 > index1 || index1 > index3)
+            if (nMin > nX || nX > nMax)
                 return false;
 
             return true;
@@ -586,36 +586,36 @@ namespace Game
 
         public static int SelBox_MoveDaiToBoard(int nWhere, int nKind, int nDriect)
         {
-            int num1 = 0;
-            int num2 = nDriect;
+            int nBoardX = 0;
+            int nDirect = nDriect;
 
             // The result is 9 or 1 only for directions 0 and 1, and only when the kind is in the
             // listed set or a piece is held (m_bPick 1). Directions 2 and 3, and any other nWhere,
             // give 0. The two kind sets swap between stands and between directions.
-            switch (num2)
+            switch (nDirect)
             {
                 case 0:
                     if (nWhere == 0)
                     {
                         if (nKind == 3 || nKind == 5 || nKind == 7 || m_bPick == 1)
-                            num1 = 9;
+                            nBoardX = 9;
                     }
                     else if (nWhere == 1)
                     {
                         if (nKind == 1 || nKind == 4 || nKind == 6 || m_bPick == 1)
-                            num1 = 9;
+                            nBoardX = 9;
                     }
                     break;
                 case 1:
                     if (nWhere == 0)
                     {
                         if (nKind == 1 || nKind == 4 || nKind == 6 || m_bPick == 1)
-                            num1 = 1;
+                            nBoardX = 1;
                     }
                     else if (nWhere == 1)
                     {
                         if (nKind == 3 || nKind == 5 || nKind == 7 || m_bPick == 1)
-                            num1 = 1;
+                            nBoardX = 1;
                     }
                     break;
                 case 2:
@@ -623,31 +623,31 @@ namespace Game
                 case 3:
                     break;
             }
-            return num1;
+            return nBoardX;
         }
 
         public static int SelBox_GetNextDaiPosEx(int nWhere, int nKind, int nDirect)
         {
-            int num = 0;
+            int nDaiPos = 0;
 
             switch (nWhere)
             {
                 case 0:
-                    num = GameEngine.SelBox_GetNextDownDaiPos(nKind, nDirect);
+                    nDaiPos = GameEngine.SelBox_GetNextDownDaiPos(nKind, nDirect);
                     break;
                 case 1:
-                    num = GameEngine.SelBox_GetNextUpDaiPos(nKind, nDirect);
+                    nDaiPos = GameEngine.SelBox_GetNextUpDaiPos(nKind, nDirect);
                     break;
             }
 
-            return num;
+            return nDaiPos;
         }
 
         public static int SelBox_GetNextUpDaiPos(int nKind, int nDirect)
         {
-            int index1 = nKind;
+            int nNewKind = nKind;
 
-            int index2;
+            int nStepped;
 
             // Kinds cycle through 1..7. Direction 0 steps down, wrapping 1 to 7. Direction 1 steps
             // up, wrapping 7 to 1. Direction 2 subtracts 2 from 4..7. Direction 3 sends 1 to 4,
@@ -656,66 +656,66 @@ namespace Game
             switch (nDirect)
             {
                 case 0:
-                    index2 = index1 - 1;
-                    index1 = index2 > 0 ? index2 : 7;
+                    nStepped = nNewKind - 1;
+                    nNewKind = nStepped > 0 ? nStepped : 7;
                     break;
                 case 1:
-                    index2 = index1 + 1;
-                    index1 = index2 <= 7 ? index2 : 1;
+                    nStepped = nNewKind + 1;
+                    nNewKind = nStepped <= 7 ? nStepped : 1;
                     break;
                 case 2:
-                    if (index1 >= 4)
+                    if (nNewKind >= 4)
                     {
-                        index1 -= 2;
+                        nNewKind -= 2;
                         break;
                     }
                     else
                         break;
                 case 3:
-                    if (index1 == 1)
-                        index1 = 4;
-                    else if (index1 < 6)
-                        index1 += 2;
+                    if (nNewKind == 1)
+                        nNewKind = 4;
+                    else if (nNewKind < 6)
+                        nNewKind += 2;
                     break;
             }
 
-            return GameEngine.UPDAI_POS(index1);
+            return GameEngine.UPDAI_POS(nNewKind);
         }
 
         public static int SelBox_GetNextDownDaiPos(int nKind, int nDirect)
         {
-            int index1 = nKind;
+            int nNewKind = nKind;
             // This mirrors SelBox_GetNextUpDaiPos: directions 0 and 1 cycle the other way, and
             // directions 2 and 3 swap roles. E.g. kind 7 with direction 0 wraps to 1.
             switch (nDirect)
             {
                 case 0:
-                    int index2 = index1 + 1;
-                    index1 = index2 <= 7 ? index2 : 1;
+                    int nSteppedUp = nNewKind + 1;
+                    nNewKind = nSteppedUp <= 7 ? nSteppedUp : 1;
                     break;
                 case 1:
-                    int num = index1 - 1;
-                    index1 = num > 0 ? num : 7;
+                    int nSteppedDown = nNewKind - 1;
+                    nNewKind = nSteppedDown > 0 ? nSteppedDown : 7;
                     break;
                 case 2:
                     // 1 goes to 4, 2..5 go up by 2, and 6 and 7 stay put.
-                    index1 = index1 != 1 ? (index1 >= 6 ? index1 : index1 + 2) : 4;
+                    nNewKind = nNewKind != 1 ? (nNewKind >= 6 ? nNewKind : nNewKind + 2) : 4;
                     break;
                 case 3:
-                    if (index1 >= 4)
+                    if (nNewKind >= 4)
                     {
-                        index1 -= 2;
+                        nNewKind -= 2;
                         break;
                     }
                     break;
             }
 
-            return GameEngine.DOWNDAI_POS(index1);
+            return GameEngine.DOWNDAI_POS(nNewKind);
         }
 
         public static int SelBox_GetDaiKomaEx(int nWhere, int nDirect, int nPosY)
         {
-            int num = 0;
+            int nKind = 0;
             switch (nWhere)
             {
                 case 0:
@@ -724,7 +724,7 @@ namespace Game
                     // gives 3.
                     if (nDirect == 1)
                     {
-                        num = nPosY >= 1 && nPosY <= 7 ? 7 : (nPosY != 8 ? 3 : 5);
+                        nKind = nPosY >= 1 && nPosY <= 7 ? 7 : (nPosY != 8 ? 3 : 5);
                         break;
                     }
                     break;
@@ -732,13 +732,13 @@ namespace Game
                     if (nDirect == 0)
                     {
                         // nPosY 3..9 gives 7, 2 gives 5, and anything else gives 3.
-                        num = nPosY >= 3 && nPosY <= 9 ? 7 : (nPosY != 2 ? 3 : 5);
+                        nKind = nPosY >= 3 && nPosY <= 9 ? 7 : (nPosY != 2 ? 3 : 5);
                         break;
                     }
                     break;
             }
 
-            return num;
+            return nKind;
         }
 
         /// <summary>

@@ -16,7 +16,7 @@ public class CR_Root : KeyEventHandler
 	/// <summary>
 	/// Where the last NEXT of lesson n leads: 10 its quiz (index n), 11 castles and strategies, 12 tsume.
 	/// </summary>
-	private static readonly int[] g_nNextWnd = { 10, 10, 10, 10, 10, 10, 10, 11, 12 };
+	private static readonly int[] g_nNextWnd = { (int)ShogiWndMgr.APP_WND_ID.APP_WND_QUIZ, (int)ShogiWndMgr.APP_WND_ID.APP_WND_QUIZ, (int)ShogiWndMgr.APP_WND_ID.APP_WND_QUIZ, (int)ShogiWndMgr.APP_WND_ID.APP_WND_QUIZ, (int)ShogiWndMgr.APP_WND_ID.APP_WND_QUIZ, (int)ShogiWndMgr.APP_WND_ID.APP_WND_QUIZ, (int)ShogiWndMgr.APP_WND_ID.APP_WND_QUIZ, (int)ShogiWndMgr.APP_WND_ID.APP_WND_KAKOISENPO, (int)ShogiWndMgr.APP_WND_ID.APP_WND_TMAIN };
 
 	private int m_nLesson;
 	private int m_nMoves;
@@ -98,7 +98,7 @@ public class CR_Root : KeyEventHandler
 				break;
 			case "ID_BTN_ROOM_EXIT":
 				SoundManager.m_pYomiSound.PlaySE(GameEngine.WSD_SE_SYOGI_CANCEL);
-				Leave(8);
+				Leave((int)ShogiWndMgr.APP_WND_ID.APP_WND_CLASSROOM);
 				break;
 		}
 	}

@@ -507,7 +507,7 @@ public class ControlButton_Root : KeyEventHandler
                     StartCoroutine(HideAllButtons(0.2f));
                     GameEngine.ResetTimeCount();
                     StartCoroutine(HideGameBoard(0.5f));
-                    ShogiWndMgr.Instance.SwitchWindow(1, 3);
+                    ShogiWndMgr.Instance.SwitchWindow(1, (int)ShogiWndMgr.APP_WND_ID.APP_WND_MAINMENU);
                     #endregion
                     break;
                 default:
@@ -1240,7 +1240,7 @@ public class ControlButton_Root : KeyEventHandler
                                 StartCoroutine(HideAllButtons(0.2f));
                                 GameEngine.ResetTimeCount();
                                 StartCoroutine(HideGameBoard(0.5f));
-                                ShogiWndMgr.Instance.SwitchWindow(1, 3);
+                                ShogiWndMgr.Instance.SwitchWindow(1, (int)ShogiWndMgr.APP_WND_ID.APP_WND_MAINMENU);
                             }
                             break;
                         case "btn_select":

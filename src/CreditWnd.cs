@@ -162,7 +162,7 @@ public class CreditWnd : KeyEventHandler
         {
             case "btnB":
                 SoundManager.m_pYomiSound.PlaySE(Game.GameEngine.WSD_SE_SYOGI_CANCEL);
-                MyDestroy(1, 3);
+                MyDestroy(1, (int)ShogiWndMgr.APP_WND_ID.APP_WND_MAINMENU);
                 // MyDestroy already cleared the flag, so a second B press during the fade-out
                 // returns early above.
                 isEnableKey = false;

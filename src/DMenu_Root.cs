@@ -156,7 +156,7 @@ public class DMenu_Root : KeyEventHandler
                 DojoSettingWnd.Instance.m_wndSelect = DojoSettingWnd.Dojo_List.Dojo_Char;
 
                 dojoObj.transform.Find("FocusInfo").GetComponent<UIWidget>().alpha = 0;
-                ShogiWndMgr.Instance.SwitchWindow(1, 6);
+                ShogiWndMgr.Instance.SwitchWindow(1, (int)ShogiWndMgr.APP_WND_ID.APP_WND_DOJO);
 
                 dojoObj.transform.Find("FocusInfo").GetComponent<UIWidget>().alpha = 0;
                 break;
@@ -167,7 +167,7 @@ public class DMenu_Root : KeyEventHandler
                 Game.GameEngine.KillTimer(Game.GameEngine.TimeReplay.TIMER_START);
                 Game.GameEngine.ResetTimeCount();
                 Game.GameEngine.DeactiveGameBoard();
-                ShogiWndMgr.Instance.SwitchWindow(1, 3);
+                ShogiWndMgr.Instance.SwitchWindow(1, (int)ShogiWndMgr.APP_WND_ID.APP_WND_MAINMENU);
 
                 break;
         }

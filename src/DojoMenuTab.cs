@@ -342,7 +342,7 @@ public class DojoMenuTab : KeyEventHandler, MessageControlEvent
 						OptionTab.ME.UpdateUIToSettingValue(true);
 						PlayerInfoRootControl.ME.UpdateValueToSetting();
 
-                        DojoSettingWnd.Instance.MyDestroy(0, 19);
+                        DojoSettingWnd.Instance.MyDestroy(0, (int)ShogiWndMgr.APP_WND_ID.APP_WND_GAME);
                         break;
 					// Undoes every lock set in OnCommand so the menu accepts input again.
 					case 1:	//いいえ  
@@ -373,7 +373,7 @@ public class DojoMenuTab : KeyEventHandler, MessageControlEvent
 						OptionTab.ME.UpdateUIToSettingValue(true);
 						PlayerInfoRootControl.ME.UpdateValueToSetting();
 
-                        DojoSettingWnd.Instance.MyDestroy(0, 19);
+                        DojoSettingWnd.Instance.MyDestroy(0, (int)ShogiWndMgr.APP_WND_ID.APP_WND_GAME);
                         break;
 					case 1:	//いいえ  
 						UpdateBtnFocus();

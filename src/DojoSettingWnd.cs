@@ -741,7 +741,7 @@ public class DojoSettingWnd : KeyEventHandler, MessageControlEvent
                 SoundManager.m_pYomiSound.PlaySE(Game.GameEngine.WSD_SE_SYOGI_CANCEL);
                 if (m_wndSelect == Dojo_List.Dojo_Gameset)
                 {
-                    this.MyDestroy(1, 3);
+                    this.MyDestroy(1, (int)ShogiWndMgr.APP_WND_ID.APP_WND_MAINMENU);
                 }
                 else if (m_wndSelect == Dojo_List.Dojo_Char)
                 {
@@ -832,7 +832,7 @@ public class DojoSettingWnd : KeyEventHandler, MessageControlEvent
 
                 OptionTab.ME.UpdateUIToSettingValue(true);
                 PlayerInfoRootControl.ME.UpdateValueToSetting();
-                this.gameObject.GetComponent<DojoSettingWnd>().MyDestroy(0, 19);
+                this.gameObject.GetComponent<DojoSettingWnd>().MyDestroy(0, (int)ShogiWndMgr.APP_WND_ID.APP_WND_GAME);
 
                 break;
             case "btnFormat":

@@ -1330,7 +1330,7 @@ public class GameRes : KeyEventHandler, MessageControlEvent
 				SelOppTab.Instance.g_nSelOppTabButtonSelect = 1;
 				GameEngine.isContinueGame = true;
 				
-				ShogiWndMgr.Instance.SwitchWindow(1, 4);
+				ShogiWndMgr.Instance.SwitchWindow(1, (int)ShogiWndMgr.APP_WND_ID.APP_WND_GAMEMENU);
 				StartCoroutine(HideGameBoard(0.5f));
 				break;
 			}
@@ -1388,7 +1388,7 @@ public class GameRes : KeyEventHandler, MessageControlEvent
 				GameEngine.KillTimer(GameEngine.TimeReplay.REPLAY_GAME_MODE);
 				GameEngine.ResetTimeCount();
 				GameEngine.DeactiveGameBoard();
-				ShogiWndMgr.Instance.SwitchWindow(1, 7);
+				ShogiWndMgr.Instance.SwitchWindow(1, (int)ShogiWndMgr.APP_WND_ID.APP_WND_RAITING);
 				ControlButton_Root.Instance.HideAllButtons();
 				break;
 			}
@@ -1428,7 +1428,7 @@ public class GameRes : KeyEventHandler, MessageControlEvent
 	public IEnumerator SaveDialog()
 	{
 		yield return new WaitForSeconds(0.33f);
-		ShogiWndMgr.Instance.SwitchWindow(1, 21);
+		ShogiWndMgr.Instance.SwitchWindow(1, (int)ShogiWndMgr.APP_WND_ID.APP_WND_SAVE);
 	}
 	
 	public void OpenSaveDialog()

@@ -297,7 +297,7 @@ public class GameSettingWnd : KeyEventHandler
 			{
 				// Opened from a game to change its settings: back to that game as it was.
 				SelOppTab.Instance.g_nSelOppTabButtonSelect = -1;
-				MyDestroy(0, 19);
+				MyDestroy(0, (int)ShogiWndMgr.APP_WND_ID.APP_WND_GAME);
 			}
 			else if (m_wndSelect == WND_LIST.WND_SELOPP)
 			{
@@ -305,7 +305,7 @@ public class GameSettingWnd : KeyEventHandler
 			}
 			else
 			{
-				MyDestroy(1, 3);
+				MyDestroy(1, (int)ShogiWndMgr.APP_WND_ID.APP_WND_MAINMENU);
 			}
 			break;
 		case "btnSelect":
@@ -331,7 +331,7 @@ public class GameSettingWnd : KeyEventHandler
 			{
 				// Window 22 loads to replay (1) or to play on (2); its B comes back here.
 				OpenPanelManager.Instance.codeNumber = GameMenuTab.ME.g_nMainMenuSelect;
-				MyDestroy(0, 22);
+				MyDestroy(0, (int)ShogiWndMgr.APP_WND_ID.APP_WND_LOAD);
 			}
 			break;
 		case "btnStart":
@@ -372,7 +372,7 @@ public class GameSettingWnd : KeyEventHandler
 		ShogiSaveData.g_shogiSaveData.SaveSysData();
 		OptionTab.ME.UpdateUIToSettingValue(true);
 		PlayerInfoRootControl.ME.UpdateValueToSetting();
-		MyDestroy(0, 19);
+		MyDestroy(0, (int)ShogiWndMgr.APP_WND_ID.APP_WND_GAME);
 	}
 
 	/// <summary>

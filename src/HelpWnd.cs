@@ -157,7 +157,7 @@ public class HelpWnd : KeyEventHandler
 		switch( cmd ){
 		case "btnBack":
 			SoundManager.m_pYomiSound.PlaySE( Game.GameEngine.WSD_SE_SYOGI_CANCEL );
-			MyDestroy( 0, 2 );
+			MyDestroy( 0, (int)ShogiWndMgr.APP_WND_ID.APP_WND_TITLE );
 			isEnableKey = false;
 			break;
 		case "btnPrev":

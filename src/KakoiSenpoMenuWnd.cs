@@ -461,7 +461,7 @@ public class KakoiSenpoMenuWnd : KeyEventHandler
 					SoundManager.m_pYomiSound.PlaySE(Game.GameEngine.WSD_SE_SYOGI_CANCEL);
 					// Keys are locked right after the fade-out starts, so no further command runs
 					// during the 0.33 s before the panel hides.
-					MyDestroy(1, 3);
+					MyDestroy(1, (int)ShogiWndMgr.APP_WND_ID.APP_WND_MAINMENU);
 					isEnableKey = false;
 				}
 				else

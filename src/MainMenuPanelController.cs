@@ -143,7 +143,7 @@ public class MainMenuPanelController : MonoBehaviour {
         // A switch happens only when both IDs are non-negative. Window 9 opens SettingWnd instead,
         // and nTaskID is not used for it.
         if (nTaskID >= 0 && nWnd >= 0) {
-            if (nWnd == 9) {
+            if (nWnd == (int)ShogiWndMgr.APP_WND_ID.APP_WND_SETTINGS) {
                 SettingWnd.Instance.OnShowWindow(true);
             }
             else {

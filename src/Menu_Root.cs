@@ -594,7 +594,7 @@ public class Menu_Root : KeyEventHandler, MessageControlEvent
 
 	private void SaveDialog()
 	{
-		ShogiWndMgr.Instance.SwitchWindow(1, 21);
+		ShogiWndMgr.Instance.SwitchWindow(1, (int)ShogiWndMgr.APP_WND_ID.APP_WND_SAVE);
 	}
 
 	/// <summary>
@@ -642,7 +642,7 @@ public class Menu_Root : KeyEventHandler, MessageControlEvent
 				Game.GameEngine.KillTimer(Game.GameEngine.TimeReplay.None);
 				Game.GameEngine.ResetTimeCount();
 				Game.GameEngine.DeactiveGameBoard();
-				ShogiWndMgr.Instance.SwitchWindow(1, 3);
+				ShogiWndMgr.Instance.SwitchWindow(1, (int)ShogiWndMgr.APP_WND_ID.APP_WND_MAINMENU);
 				if (Global.IsDojoMode())
 				{
 					dojoObj.SetActive(value: true);
@@ -720,7 +720,7 @@ public class Menu_Root : KeyEventHandler, MessageControlEvent
 				Game.GameEngine.OnMenu_Pause();
 				Game.GameEngine.ResetTimeCount();
 				Game.GameEngine.DeactiveGameBoard();
-				ShogiWndMgr.Instance.SwitchWindow(1, 3);
+				ShogiWndMgr.Instance.SwitchWindow(1, (int)ShogiWndMgr.APP_WND_ID.APP_WND_MAINMENU);
 				break;
 			case 1:
 				DeActiveMenu();
@@ -741,7 +741,7 @@ public class Menu_Root : KeyEventHandler, MessageControlEvent
 				Game.GameEngine.KillTimer(Game.GameEngine.TimeReplay.None);
 				GameRes.g_GameRes.GameMenuObj.GetComponent<GameSettingWnd>().m_wndSelect = GameSettingWnd.WND_LIST.WND_SELOPP;
 				SelOppTab.Instance.g_nSelOppTabButtonSelect = 1;
-				ShogiWndMgr.Instance.SwitchWindow(1, 4);
+				ShogiWndMgr.Instance.SwitchWindow(1, (int)ShogiWndMgr.APP_WND_ID.APP_WND_GAMEMENU);
 				StartCoroutine(GameRes.g_GameRes.HideGameBoard(0.5f));
 				break;
 			case 1:

@@ -298,7 +298,7 @@ public class OpenPanelManager : KeyEventHandler, MessageControlEvent
             case ("btnB"):
                 SoundManager.m_pYomiSound.PlaySE(GameEngine.WSD_SE_SYOGI_CANCEL);
                 // ShogiWndMgr switches windows after the fade, then the panel deactivates.
-                MyDestroy(0, 4);
+                MyDestroy(0, (int)ShogiWndMgr.APP_WND_ID.APP_WND_GAMEMENU);
                 break;
 
             case ("btnSelect"):
@@ -509,7 +509,7 @@ public class OpenPanelManager : KeyEventHandler, MessageControlEvent
     /// </summary>
     public void OnClick_MessageControl(int messageID, int btnIndex)
     {
-        ShogiWndMgr.Instance.SwitchWindow(0, 4);
+        ShogiWndMgr.Instance.SwitchWindow(0, (int)ShogiWndMgr.APP_WND_ID.APP_WND_GAMEMENU);
     }
 
     public void onScrollBarValueChange()

@@ -126,7 +126,7 @@ public class PMenu_Root : KeyEventHandler
 				GameEngine.ResetTimeCount();
 				GameEngine.DeactiveGameBoard();
 
-				ShogiWndMgr.Instance.SwitchWindow(1, 14);
+				ShogiWndMgr.Instance.SwitchWindow(1, (int)ShogiWndMgr.APP_WND_ID.APP_WND_PAIR);
 		}
 			break;
 		//終了
@@ -139,7 +139,7 @@ public class PMenu_Root : KeyEventHandler
 				GameEngine.ResetTimeCount();
 				GameEngine.DeactiveGameBoard();
 
-				ShogiWndMgr.Instance.SwitchWindow(1, 3);
+				ShogiWndMgr.Instance.SwitchWindow(1, (int)ShogiWndMgr.APP_WND_ID.APP_WND_MAINMENU);
 
 				//ペア対局ウインドウを起動
 				pairObj.SetActive(true);

@@ -496,7 +496,7 @@ public class PairCharTab : KeyEventHandler, MessageControlEvent
 				ShogiSaveData.g_shogiSaveData.SaveSysData();
 				OptionTab.ME.UpdateUIToSettingValue (true);
 				PlayerInfoRootControl.ME.UpdateValueToSetting ();
-				PairSettingWnd.Instance.MyDestroy (0, 19);
+				PairSettingWnd.Instance.MyDestroy (0, (int)ShogiWndMgr.APP_WND_ID.APP_WND_GAME);
 				GameRes.g_GameRes.StartCoroutine (GameRes.g_GameRes.CloseGameObjectWithoutWatch (PairSettingWnd.Instance.gameObject));
 				break;
 			case 1:

@@ -198,7 +198,7 @@ public class PairSettingWnd : KeyEventHandler
 		// System data is saved before leaving for the event route, task 9 window 19.
 		ShogiSaveData.g_shogiSaveData.SaveSysData();
 
-		MyDestroy(9, 19);
+		MyDestroy(9, (int)ShogiWndMgr.APP_WND_ID.APP_WND_GAME);
 	}
 
 	/// <summary>
@@ -231,7 +231,7 @@ public class PairSettingWnd : KeyEventHandler
 		Global.g_playRule.nCpuLevel = Global.PAIR_LEVELS[nLevel+1];
 
 
-		MyDestroy(0, 19);
+		MyDestroy(0, (int)ShogiWndMgr.APP_WND_ID.APP_WND_GAME);
 	}
 	public void OnCommand(string objName)
 	{
@@ -240,7 +240,7 @@ public class PairSettingWnd : KeyEventHandler
 		{
 		case "btnB":
 			SoundManager.m_pYomiSound.PlaySE (Game.GameEngine.WSD_SE_SYOGI_CANCEL);
-			MyDestroy(1, 3);
+			MyDestroy(1, (int)ShogiWndMgr.APP_WND_ID.APP_WND_MAINMENU);
 			break;
 		case "btnStart":
 			// A locked partner only gets the rejection sound. A pending paused match opens the

@@ -427,7 +427,7 @@ public class QuizWnd : KeyEventHandler
                 SoundManager.m_pYomiSound.PlaySE( GameEngine.WSD_SE_SYOGI_CANCEL );
                 PlayClickedAnim( m_btnBack );
                 // Same exit as the B key.
-                MyDestroy( 1, 8 );
+                MyDestroy( 1, (int)ShogiWndMgr.APP_WND_ID.APP_WND_CLASSROOM );
                 break;
             case "btnNext":
                 SoundManager.m_pYomiSound.PlaySE( GameEngine.WSD_SE_SYOGI_SET );
@@ -461,7 +461,7 @@ public class QuizWnd : KeyEventHandler
         if (m_nProblemNo == quizCount - 1)
         {
             //クイズウィンドを消す
-            MyDestroy( 1, 8 );
+            MyDestroy( 1, (int)ShogiWndMgr.APP_WND_ID.APP_WND_CLASSROOM );
             yield break;
         }
 
@@ -591,7 +591,7 @@ public class QuizWnd : KeyEventHandler
             case KEYS.ALT_B:
                 PlayClickedAnim( m_btnBack );
                 SoundManager.m_pYomiSound.PlaySE( GameEngine.WSD_SE_SYOGI_CANCEL );
-                MyDestroy( 1, 8 );
+                MyDestroy( 1, (int)ShogiWndMgr.APP_WND_ID.APP_WND_CLASSROOM );
                 break;
             case KEYS.A:
             case KEYS.ALT_A:

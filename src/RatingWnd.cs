@@ -398,7 +398,7 @@ public class RatingWnd : KeyEventHandler, MessageControlEvent
         {
             case "btnB":
                 SoundManager.m_pYomiSound.PlaySE(GameEngine.WSD_SE_SYOGI_CANCEL);
-                MyDestroy(1, 3);
+                MyDestroy(1, (int)ShogiWndMgr.APP_WND_ID.APP_WND_MAINMENU);
                 break;
 
             case "btnStart":
@@ -462,7 +462,7 @@ public class RatingWnd : KeyEventHandler, MessageControlEvent
                 OptionTab.ME.UpdateUIToSettingValue(true);
                 PlayerInfoRootControl.ME.UpdateValueToSetting();
 
-                MyDestroy(0, 19);
+                MyDestroy(0, (int)ShogiWndMgr.APP_WND_ID.APP_WND_GAME);
                 break;
 
             case "btnFormat":

@@ -283,10 +283,10 @@ public class SavePanelManager : KeyEventHandler, MessageControlEvent {
 			// no window.
 			if (codeNumber == 1) {
 				codeNumber = 0;
-				MyDestroy (0, 3);
+				MyDestroy (0, (int)ShogiWndMgr.APP_WND_ID.APP_WND_MAINMENU);
 			} else if (codeNumber == 3) {
 				codeNumber = 0;
-				MyDestroy (0, 7);
+				MyDestroy (0, (int)ShogiWndMgr.APP_WND_ID.APP_WND_RAITING);
 			} else {
 				MyDestroy (-1, -1);
 			}

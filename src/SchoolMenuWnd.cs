@@ -404,7 +404,7 @@ public class SchoolMenuWnd : KeyEventHandler
 			break;
 		case "btnB":
 			SoundManager.m_pYomiSound.PlaySE(GameEngine.WSD_SE_SYOGI_CANCEL);
-			MyDestroy(1, 3);
+			MyDestroy(1, (int)ShogiWndMgr.APP_WND_ID.APP_WND_MAINMENU);
 			isEnableKey = false;
 			break;
 		case "MenuBtn_1":
@@ -422,14 +422,14 @@ public class SchoolMenuWnd : KeyEventHandler
 			if (g_nRoom < 9)
 			{
 				Global.g_userInfo.SetGameMode(Global.GAME_MODE.GAME_MODE_ROOM);
-				MyDestroy(7, 19);
+				MyDestroy(7, (int)ShogiWndMgr.APP_WND_ID.APP_WND_GAME);
 				// Keys go off so no second choice lands during the fade-out.
 				isEnableKey = false;
 			}
 			else
 			{
 				isEnableKey = false;
-				MyDestroy(1, 13);
+				MyDestroy(1, (int)ShogiWndMgr.APP_WND_ID.APP_WND_TESUJI_MENU);
 			}
 			break;
 		}
@@ -515,13 +515,13 @@ public class SchoolMenuWnd : KeyEventHandler
 			if (g_nRoom < 9)
 			{
 				Global.g_userInfo.SetGameMode(Global.GAME_MODE.GAME_MODE_ROOM);
-				MyDestroy(7, 19);
+				MyDestroy(7, (int)ShogiWndMgr.APP_WND_ID.APP_WND_GAME);
 				isEnableKey = false;
 			}
 			else
 			{
 				isEnableKey = false;
-				MyDestroy(1, 13);
+				MyDestroy(1, (int)ShogiWndMgr.APP_WND_ID.APP_WND_TESUJI_MENU);
 			}
 			break;
 		}

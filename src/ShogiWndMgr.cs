@@ -139,19 +139,19 @@ public class ShogiWndMgr : MonoBehaviour, MessageControlEvent
 		eCurrentWndId = (APP_WND_ID)nWndId;
 		switch (nWndId)
 		{
-		case 2:
+		case (int)APP_WND_ID.APP_WND_TITLE:
 			startObj.SetActive(true);
 			startObj.GetComponent<StartPanelController>().OnShowWindow();
 			break;
-		case 3:
+		case (int)APP_WND_ID.APP_WND_MAINMENU:
 			mainMenuObj.SetActive(true);
 			mainMenuObj.GetComponent<MainMenuPanelController>().OnShowWindow();
 			break;
-		case 4:
+		case (int)APP_WND_ID.APP_WND_GAMEMENU:
 			gameMenuObj.SetActive(true);
 			gameMenuObj.GetComponent<GameSettingWnd>().OnShowWindow();
 			break;
-		case 14:
+		case (int)APP_WND_ID.APP_WND_PAIR:
 			// This goes through the static Instance before the object is activated, so that
 			// Instance must already be assigned.
 			PairSettingWnd.Instance.DestroyBeforeAnimation();
@@ -160,64 +160,64 @@ public class ShogiWndMgr : MonoBehaviour, MessageControlEvent
 			pairObj.GetComponent<PairSettingWnd>().OnInitWindow();
 			pairObj.GetComponent<PairSettingWnd>().OnShowWindow();
 			break;
-		case 6:
+		case (int)APP_WND_ID.APP_WND_DOJO:
 			DojoSettingWnd.Instance.DestroyBeforeAnimation();
 			dojoObj.SetActive(true);
 			dojoObj.GetComponent<DojoSettingWnd>().OnInitWindow();
 			dojoObj.GetComponent<DojoSettingWnd>().OnShowWindow();
 			break;
-		case 7:
+		case (int)APP_WND_ID.APP_WND_RAITING:
 			ratingObj.SetActive(true);
 			ratingObj.GetComponent<RatingWnd>().OnInitWindow();
 			ratingObj.GetComponent<RatingWnd>().OnShowWindow();
 			break;
-		case 8:
+		case (int)APP_WND_ID.APP_WND_CLASSROOM:
 			SchoolMenuWnd.Instance.DestroyBeforeAnimation();
 			schoolObj.SetActive(true);
 			schoolObj.GetComponent<SchoolMenuWnd>().OnInitWindow();
 			schoolObj.GetComponent<SchoolMenuWnd>().OnShowWindow();
 			break;
-		case 15:
+		case (int)APP_WND_ID.APP_WND_CREDIT:
 			CreditWnd.Instance.DestroyBeforeAnimation();
 			creditObj.SetActive(true);
 			creditObj.GetComponent<CreditWnd>().OnShowWindow();
 			break;
-		case 16:
+		case (int)APP_WND_ID.APP_WND_HELP:
 			HelpWnd.Instance.DestroyBeforeAnimation();
 			helpObj.SetActive(true);
 			helpObj.GetComponent<HelpWnd>().OnShowWindow();
 			break;
-		case 10:
+		case (int)APP_WND_ID.APP_WND_QUIZ:
 			quizObj.SetActive(true);
 			quizObj.GetComponent<QuizWnd>().OnShowWindow();
 			break;
-		case 11:
+		case (int)APP_WND_ID.APP_WND_KAKOISENPO:
 			KakoiSenpoMenuWnd.Instance.DestroyBeforeAnimation();
 			kakoisenpoObj.SetActive(true);
 			kakoisenpoObj.GetComponent<KakoiSenpoMenuWnd>().OnInitWindow();
 			kakoisenpoObj.GetComponent<KakoiSenpoMenuWnd>().OnShowWindow();
 			break;
-		case 12:
+		case (int)APP_WND_ID.APP_WND_TMAIN:
 			tumeObj.SetActive(true);
 			tumeObj.GetComponent<TumeWnd>().OnInitWindow();
 			tumeObj.GetComponent<TumeWnd>().OnShowWindow();
 			break;
-		case 13:
+		case (int)APP_WND_ID.APP_WND_TESUJI_MENU:
 			tesujiObj.SetActive(true);
 			tesujiObj.GetComponent<TesujiWnd>().OnInitWindow();
 			tesujiObj.GetComponent<TesujiWnd>().OnShowWindow();
 			break;
-		case 21:
+		case (int)APP_WND_ID.APP_WND_SAVE:
 			SavePanelManager.Instance.gameObject.SetActive(true);
 			SavePanelManager.Instance.OnInitWindow();
 			SavePanelManager.Instance.OnShowWindow();
 			break;
-		case 22:
+		case (int)APP_WND_ID.APP_WND_LOAD:
 			OpenPanelManager.Instance.gameObject.SetActive(true);
 			OpenPanelManager.Instance.OnInitWindow();
 			OpenPanelManager.Instance.OnShowWindow();
 			break;
-		case 19:
+		case (int)APP_WND_ID.APP_WND_GAME:
 		{
 			// Task ids 7, 6, 8, 4 and 9 are checked first and override the opponent tab selection.
 			// If none of them match and the selection is outside 0, 1 and -1, only the arrow is
@@ -316,13 +316,13 @@ public class ShogiWndMgr : MonoBehaviour, MessageControlEvent
 			break;
 		}
 		// These ids only record eCurrentWndId; out-of-range values behave the same way.
-		case 0:
-		case 1:
-		case 5:
-		case 9:
-		case 17:
-		case 18:
-		case 20:
+		case (int)APP_WND_ID.APP_WND_LOADER:
+		case (int)APP_WND_ID.APP_WND_LOGO:
+		case (int)APP_WND_ID.APP_WND_GAMEMENU3:
+		case (int)APP_WND_ID.APP_WND_SETTINGS:
+		case (int)APP_WND_ID.APP_WND_CLKSET:
+		case (int)APP_WND_ID.APP_WND_CLKMAIN:
+		case (int)APP_WND_ID.APP_WND_TEST:
 			break;
 		}
 	}
@@ -335,33 +335,33 @@ public class ShogiWndMgr : MonoBehaviour, MessageControlEvent
 	{
 		switch (nWndId)
 		{
-		case 3:
+		case (int)APP_WND_ID.APP_WND_MAINMENU:
 			return !mainMenuObj.activeSelf;
-		case 4:
+		case (int)APP_WND_ID.APP_WND_GAMEMENU:
 			return !gameMenuObj.activeSelf;
-		case 14:
+		case (int)APP_WND_ID.APP_WND_PAIR:
 			return !pairObj.activeSelf;
-		case 6:
+		case (int)APP_WND_ID.APP_WND_DOJO:
 			return !dojoObj.activeSelf;
-		case 7:
+		case (int)APP_WND_ID.APP_WND_RAITING:
 			return !ratingObj.activeSelf;
-		case 8:
+		case (int)APP_WND_ID.APP_WND_CLASSROOM:
 			return !schoolObj.activeSelf;
-		case 15:
+		case (int)APP_WND_ID.APP_WND_CREDIT:
 			return !creditObj.activeSelf;
-		case 16:
+		case (int)APP_WND_ID.APP_WND_HELP:
 			return !helpObj.activeSelf;
-		case 10:
+		case (int)APP_WND_ID.APP_WND_QUIZ:
 			return !quizObj.activeSelf;
-		case 11:
+		case (int)APP_WND_ID.APP_WND_KAKOISENPO:
 			return !kakoisenpoObj.activeSelf;
-		case 12:
+		case (int)APP_WND_ID.APP_WND_TMAIN:
 			return !tumeObj.activeSelf;
-		case 13:
+		case (int)APP_WND_ID.APP_WND_TESUJI_MENU:
 			return !tesujiObj.activeSelf;
-		case 22:
+		case (int)APP_WND_ID.APP_WND_LOAD:
 			return !OpenPanelManager.Instance.gameObject.activeSelf;
-		case 21:
+		case (int)APP_WND_ID.APP_WND_SAVE:
 			return !SavePanelManager.Instance.gameObject.activeSelf;
 		default:
 			return true;

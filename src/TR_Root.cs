@@ -18,7 +18,7 @@ public class TR_Root : ProblemRoot
 
 	protected override int ProblemNo { get { return TumeWnd.Instance.g_nTume; } set { TumeWnd.Instance.g_nTume = value; } }
 	protected override int ProblemCount { get { return TumeWnd.MAX_PROBLEM; } }
-	protected override int MenuWnd { get { return 12; } }
+	protected override int MenuWnd { get { return (int)ShogiWndMgr.APP_WND_ID.APP_WND_TMAIN; } }
 	protected override string Title { get { return "詰将棋 第" + (ProblemNo + 1) + "問（" + (m_nMaxKifu + 1) + "手詰）"; } }
 
 	protected override void LoadProblem()

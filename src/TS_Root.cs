@@ -18,7 +18,7 @@ public class TS_Root : ProblemRoot
 
 	protected override int ProblemNo { get { return TesujiWnd.Instance.g_nTesuji; } set { TesujiWnd.Instance.g_nTesuji = value; } }
 	protected override int ProblemCount { get { return TesujiWnd.MAX_PROBLEM; } }
-	protected override int MenuWnd { get { return 13; } }
+	protected override int MenuWnd { get { return (int)ShogiWndMgr.APP_WND_ID.APP_WND_TESUJI_MENU; } }
 	protected override string Title { get { return "手筋 第" + (ProblemNo + 1) + "問（" + (m_nMaxKifu + 1) + "手）"; } }
 
 	protected override void LoadProblem()

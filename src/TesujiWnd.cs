@@ -343,7 +343,7 @@ public class TesujiWnd : KeyEventHandler
 				break;
 			case "btnB":
 				SoundManager.m_pYomiSound.PlaySE(GameEngine.WSD_SE_SYOGI_CANCEL);
-				MyDestroy(1, 8);
+				MyDestroy(1, (int)ShogiWndMgr.APP_WND_ID.APP_WND_CLASSROOM);
 				break;
 			case "TR_btn1":
 			case "TR_btn2":
@@ -370,7 +370,7 @@ public class TesujiWnd : KeyEventHandler
 				Global.g_userInfo.SetGameMode(Global.GAME_MODE.GAME_MODE_TESUJI);
 				// MyDestroy locks the keys, so further input is ignored until the window is shown
 				// again.
-				MyDestroy(6, 19);
+				MyDestroy(6, (int)ShogiWndMgr.APP_WND_ID.APP_WND_GAME);
 				SetButtonsState();
 				break;
 			default:
@@ -384,7 +384,7 @@ public class TesujiWnd : KeyEventHandler
 			return;
 		SoundManager.m_pYomiSound.PlaySE(GameEngine.WSD_SE_SYOGI_SET);
 		Global.g_userInfo.SetGameMode(Global.GAME_MODE.GAME_MODE_TESUJI);
-		MyDestroy(6, 19);
+		MyDestroy(6, (int)ShogiWndMgr.APP_WND_ID.APP_WND_GAME);
 		SetButtonsState();
 	}
 
@@ -477,7 +477,7 @@ public class TesujiWnd : KeyEventHandler
 			case KEYS.B:
 			case KEYS.ALT_B:
 				SoundManager.m_pYomiSound.PlaySE(GameEngine.WSD_SE_SYOGI_CANCEL);
-				MyDestroy(1, 8);
+				MyDestroy(1, (int)ShogiWndMgr.APP_WND_ID.APP_WND_CLASSROOM);
 				break;
 			case KEYS.A:
 			case KEYS.ALT_A:

@@ -141,7 +141,7 @@ public class TumeWnd : KeyEventHandler
 	{
 		SoundManager.m_pYomiSound.PlaySE(GameEngine.WSD_SE_SYOGI_SET);
 		Global.g_userInfo.SetGameMode(Global.GAME_MODE.GAME_MODE_TUME);
-		MyDestroy(8, 19);
+		MyDestroy(8, (int)ShogiWndMgr.APP_WND_ID.APP_WND_GAME);
 	}
 
 	public void OnCommand(string cmd)
@@ -167,7 +167,7 @@ public class TumeWnd : KeyEventHandler
 				break;
 			case "btnB":
 				SoundManager.m_pYomiSound.PlaySE(GameEngine.WSD_SE_SYOGI_CANCEL);
-				MyDestroy(1, 8);
+				MyDestroy(1, (int)ShogiWndMgr.APP_WND_ID.APP_WND_CLASSROOM);
 				break;
 			case "btnX":
 				StartProblem();

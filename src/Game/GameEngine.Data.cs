@@ -33,9 +33,6 @@ namespace Game
         public const int MAX_SAVE_KIFU_SIZE = 400;
         public const int MAX_HINT_COUNT_MAX = 3;
         public const int THRESHOLD_LONG_THINK_TIME = 40;
-        // マス 0x15 とゲーム画面 19
-        public const int RESULT_STRING_E_DRAW = 0x15;
-        public const int RESULT_STRING_E_TUMI = 19;
 
         // BGM (SoundManager.bgmAudioClipStr の番号)
         public const int WSD_BGM_TITLE = 0;

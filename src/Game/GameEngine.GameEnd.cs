@@ -909,14 +909,14 @@ namespace Game
         public static void SetStartCursorPos()
         {
             int nTurn = GameExtern.ShogiDXLib.DoSS_GetTurn();
-            m_ptCursor[SS_UP] = KomaBoard.getObject(RESULT_STRING_E_DRAW, -1);
+            m_ptCursor[SS_UP] = KomaBoard.getObject(0x15, -1);
             m_ptCursor[SS_DOWN] = KomaBoard.getObject(149, -1);
 
             // On a rotated board the two starting cursor objects swap sides.
             if (GameExtern.ShogiDXLib.DoSS_IsRotated() != 0)
             {
                 m_ptCursor[SS_UP] = KomaBoard.getObject(149, -1);
-                m_ptCursor[SS_DOWN] = KomaBoard.getObject(RESULT_STRING_E_DRAW, -1);
+                m_ptCursor[SS_DOWN] = KomaBoard.getObject(0x15, -1);
             }
 
 

@@ -500,7 +500,7 @@ namespace Game
 			GameSettingWnd.Instance.fadeBlack.GetComponent<UITexture>().alpha = 1f; 
 			GameSettingWnd.Instance.gameObject.SetActive( false ); 
 
-			ShogiWndMgr.Instance.SwitchWindow( 0, RESULT_STRING_E_TUMI );
+			ShogiWndMgr.Instance.SwitchWindow( 0, (int)ShogiWndMgr.APP_WND_ID.APP_WND_GAME );
 		}
 
 		public static void InitForLoadKifuForReplay()
@@ -530,7 +530,7 @@ namespace Game
 
 			GameRes.g_GameRes.GameMenuObj.GetComponent<GameSettingWnd>().MyDestroy();
 
-			ShogiWndMgr.Instance.SwitchWindow( 0, RESULT_STRING_E_TUMI );
+			ShogiWndMgr.Instance.SwitchWindow( 0, (int)ShogiWndMgr.APP_WND_ID.APP_WND_GAME );
 
 			GameRes.g_GameRes.StartCoroutine(GameRes.g_GameRes.CloseGameObjectWithoutWatch(GameSettingWnd.Instance.gameObject));
 		}

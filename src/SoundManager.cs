@@ -245,9 +245,6 @@ public class SoundManager : MonoBehaviour {
 			if (nGeneration != m_nListGeneration) {
 				yield break;
 			}
-		}
-
-		lock (m_lockStateObject) {
 			m_nListPlayState = SOUND_STATE.SND_STOPED;
 		}
 

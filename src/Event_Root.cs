@@ -1169,9 +1169,13 @@ public class Event_Root : KeyEventHandler {
     }
 
     /// <summary>
-    /// Unlike touch and key input, this path does not check isEnableKey.
+    /// Like touch and key input, this path works only while isEnableKey is set, so a second skip,
+    /// or a skip during MyDestroy's wait, does not end the scene twice.
     /// </summary>
     public void OnClickSkipBtn() {
+        if (!isEnableKey)
+            return;
+
         PlayClickedAnim(btnSkip);
         OnCommand("ID_BTN_EVENT_EXIT");
     }
@@ -1307,8 +1311,8 @@ public class Event_Root : KeyEventHandler {
     }
 
     /// <summary>
-    /// Key polling and touch stop at once through isEnableKey, before the wait; the rest runs after
-    /// delay seconds. Setting m_bExit makes any later ProcCommand return immediately.
+    /// Key polling, touch and the skip button stop at once through isEnableKey, before the wait; the
+    /// rest runs after delay seconds. Setting m_bExit makes any later ProcCommand return immediately.
     /// </summary>
     IEnumerator MyDestroy(float delay = 0) {
         isEnableKey = false;

@@ -223,8 +223,8 @@ public class GameRes : KeyEventHandler, MessageControlEvent
 		}
 		
 		LoadImg_Koma();
-		LoadImg_KomaNum();
 		imgpKomaNum		= new Texture[2,19];
+		LoadImg_KomaNum();
 		
 		InitAnalysisRoot();
 

@@ -74,8 +74,9 @@ public class ShogiYomiage : MonoBehaviour
 		for (int i = 0; i < 82; i++)
 		{
 			// Files are numbered contiguously per voice set: 001 to 004 are the player clips, 005
-			// to 086 are positions, 087 to 101 are pieces, and 102 to 111 are notes. For example,
-			// i = 0 loads "005_zahyou_default". A missing file leaves a null entry.
+			// to 086 are positions, 087 to 101 are pieces, 102 to 111 are notes, and 112 to 120 are
+			// the numbers 1 to 9. For example, i = 0 loads "005_zahyou_default". A missing file
+			// leaves a null entry.
 			IDR_WAVE_POS[0, i] = Resources.Load("Sound/Yomiage/default/" + (i + 5).ToString("D3") + "_zahyou_default") as AudioClip;
 		}
 
@@ -87,6 +88,11 @@ public class ShogiYomiage : MonoBehaviour
 		for (int i = 0; i < 10; i++)
 		{
 			IDR_WAVE_SETUMEI[0, i] = Resources.Load("Sound/Yomiage/default/" + (i + 102).ToString("D3") + "_zahyou_default") as AudioClip;
+		}
+
+		for (int i = 0; i < 9; i++)
+		{
+			IDR_WAVE_NUMBER[0, i] = Resources.Load("Sound/Yomiage/default/" + (i + 112).ToString("D3") + "_zahyou_default") as AudioClip;
 		}
 
 		//----------------------hoshino
@@ -112,6 +118,11 @@ public class ShogiYomiage : MonoBehaviour
 			IDR_WAVE_SETUMEI[1, i] = Resources.Load("Sound/Yomiage/hoshino/" + (i + 102).ToString("D3") + "_zahyou_hoshino") as AudioClip;
 		}
 
+		for (int i = 0; i < 9; i++)
+		{
+			IDR_WAVE_NUMBER[1, i] = Resources.Load("Sound/Yomiage/hoshino/" + (i + 112).ToString("D3") + "_zahyou_hoshino") as AudioClip;
+		}
+
 		//------------------kirari
 
 		// ０オリジン 0 default 1 hoshino 2 kirari 3 nikori
@@ -135,6 +146,11 @@ public class ShogiYomiage : MonoBehaviour
 			IDR_WAVE_SETUMEI[2, i] = Resources.Load("Sound/Yomiage/kirari/" + (i + 102).ToString("D3") + "_zahyou_kirari") as AudioClip;
 		}
 
+		for (int i = 0; i < 9; i++)
+		{
+			IDR_WAVE_NUMBER[2, i] = Resources.Load("Sound/Yomiage/kirari/" + (i + 112).ToString("D3") + "_zahyou_kirari") as AudioClip;
+		}
+
 		//--------------------nikori
 
 		// ０オリジン 0 default 1 hoshino 2 kirari 3 nikori
@@ -156,6 +172,11 @@ public class ShogiYomiage : MonoBehaviour
 		for (int i = 0; i < 10; i++)
 		{
 			IDR_WAVE_SETUMEI[3, i] = Resources.Load("Sound/Yomiage/nikori/" + (i + 102).ToString("D3") + "_zahyou_nikori") as AudioClip;
+		}
+
+		for (int i = 0; i < 9; i++)
+		{
+			IDR_WAVE_NUMBER[3, i] = Resources.Load("Sound/Yomiage/nikori/" + (i + 112).ToString("D3") + "_zahyou_nikori") as AudioClip;
 		}
 
 	}

@@ -31,6 +31,23 @@ public class PairTests : System.IDisposable
 		Assert.Equal(1, Global.g_userInfo.GetPairLose(0));
 	}
 
+	// A second press on skip while the story is going ends it no second time: one click sound.
+	[Fact]
+	public void SkipTwiceEndsTheStoryOnce()
+	{
+		DojoHost.Play(DojoHost.NewData(), DojoHost.Menu("MenuBtn_3"));
+		DojoHost.Play(null, "key A");
+		var said = new System.IO.StringWriter();
+		var console = System.Console.Out;
+		System.Console.SetOut(said);
+		Event_Root.Instance.OnClickSkipBtn();
+		PlayerLoop.RunSeconds(0.2f);
+		Event_Root.Instance.OnClickSkipBtn();
+		PlayerLoop.RunSeconds(1f);
+		System.Console.SetOut(console);
+		Assert.Single(System.Text.RegularExpressions.Regex.Matches(said.ToString(), "WSD_SE_SYOGI_SET"));
+	}
+
 	// A first win against the partner (the story skipped with its button) opens the next one and the story
 	// goes on after it.
 	[Fact]
